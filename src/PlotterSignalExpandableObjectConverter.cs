@@ -1,0 +1,67 @@
+namespace torneTec.Visualization.Instruments.Adapter
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+
+    /// <summary>
+    /// Property converter for signals that hides entries that do not apply to the current XY mode.
+    /// </summary>
+    internal class PlotterSignalExpandableObjectConverter : InstrumentRootConverter
+    {
+        #region Public methods
+
+        /// <summary>
+        /// Overrides <see cref="TypeConverter.GetProperties"/> and manages the visibility state of the returned properties.
+        /// </summary>
+        /// <returns>The properties returned are depending on whether the XY mode is enabled.</returns>
+        public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
+        {
+            // Create LIST here
+            List<PropertyDescriptor> list = new List<PropertyDescriptor>();
+
+            PropertyDescriptorCollection properties1 = base.GetProperties(context, value, attributes);
+
+            // A null value yields an empty property list.
+            if (value != null)
+            {
+                bool xyModeValid = false;
+                Signal sig = value as Signal;
+                if (sig != null)
+                {
+                    // Anything other than a Signal is treated as not in XY mode, so DisplayMode is
+                    // hidden for it.
+                    xyModeValid = sig.XYModeEnabled;
+                }
+
+                // Delete here the properties from the list
+                foreach (PropertyDescriptor property1 in properties1)
+                {
+                    // XY mode hides Downsampling and AutomaticHidePoints; outside XY mode
+                    // DisplayMode is hidden instead, so only one of the two groups is ever
+                    // visible.
+                    if (xyModeValid)
+                    {
+                        if (property1.Name == "Downsampling")
+                            continue;
+                        if (property1.Name == "AutomaticHidePoints")
+                            continue;
+                    }
+                    else
+                    {
+                        if (property1.Name == "DisplayMode")
+                            continue;
+                    }
+
+                    list.Add(property1);
+                }
+            }
+
+
+            // Returned the complete list
+            return new PropertyDescriptorCollection(list.ToArray());
+        }
+
+        #endregion
+    }
+}

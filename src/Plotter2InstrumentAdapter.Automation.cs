@@ -1285,6 +1285,37 @@ namespace torneTec.Visualization.Instruments.Adapter {
 
         public Plotter2InstrumentAdapter() { InitializeAdapter(); }
 
+        // Shared by both constructors: hands the control's change notifications to
+        // COMInstrumentPropertyChanged. The wrappers are built later, in OnStartCreating.
+        private void InitializeAdapter()
+        {
+            RCW.PropertyChanged += COMInstrumentPropertyChanged;
+        }
+
+        // Data of version 1 knows none of the cached wrappers; they are dropped so that each one is
+        // built again from the control when it is first used.
+        private void ResetDefaultClasses()
+        {
+            objTriggerSettings = null;
+            objExtentManager = null;
+            objInnerBorder = null;
+            objGrid = null;
+            objCursor = null;
+            objSettings = null;
+            objHeader = null;
+            objInternals = null;
+            objZoom = null;
+            objBackground = null;
+        }
+
+        // Maps a property name of the control to the name of the wrapper property that shows it.
+        private string CorrectPropertyChangedString(string propertyName)
+        {
+            if( propertyName == "PointConnectionType" )
+                return "PointConnectionTypeView";
+            return propertyName;
+        }
+
         // Deserialization constructor. The base restores the instrument state first, and then the
         // adapter is initialized.
         protected Plotter2InstrumentAdapter(SerializationInfo info, StreamingContext context)

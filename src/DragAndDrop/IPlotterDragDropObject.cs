@@ -1,6 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using torneTec.Visualization.Layouter;
+using torneTec.Visualization.DragAndDrop;
 
 namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 {
@@ -10,15 +10,9 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
     public interface IPlotterDragDropObject
     {
         /// <summary>
-        /// This method fills the data object with the deepest possible hit dSPACEx vari-
-        /// able for the plotter. Drag delivers the mouse position pointer, because the
-        /// specific variables know the hit test.
+        /// Data offered by a drag that starts from the plotter.
         /// </summary>
-        /// <param name="cdo"> The data container object to insert variable into.</param>
-        /// <param name="point"> The mouse position shape is used for hit test. </param>
-        /// <returns>In case a variable could get inserted into the data object true will
-        /// returned, false otherwise.</returns>
-        bool FillDataObject(ref IClipboardDataContainer cdo, Point point);
+        IClipboardDataBase GetDataObject();
 
         /// <summary>
         /// This method delivers the most appropriate drop target for the current drag
@@ -41,5 +35,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
         /// Resets the current drop target.
         /// </summary>
         void ResetDropTarget();
+
+        string GetAvailableDragFormat();
     }
 }

@@ -7,70 +7,14 @@ namespace torneTec.Visualization.Instruments.Adapter.Properties
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
-    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
-    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class Resources
+    internal partial class Resources
     {
-        
-        private static global::System.Resources.ResourceManager resourceMan;
-        
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
-        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
-        internal Resources()
-        {
-        }
-        
-        /// <summary>
-        ///    Returns the cached ResourceManager instance used by this class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Resources.ResourceManager ResourceManager
-        {
-            get
-            {
-                if ((resourceMan == null))
-                {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("torneTec.Visualization.Instruments.Adapter.Properties.Resources", typeof(Resources)
-                                .Assembly);
-                    resourceMan = temp;
-                }
-                return resourceMan;
-            }
-        }
-        
-        /// <summary>
-        ///   Overrides the current thread's CurrentUICulture property for all
-        ///   resource lookups using this strongly typed resource class.
-        /// </summary>
-        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
-        internal static global::System.Globalization.CultureInfo Culture
-        {
-            get
-            {
-                return resourceCulture;
-            }
-            set
-            {
-                resourceCulture = value;
-            }
-        }
         
         internal static System.Drawing.Bitmap BinarySignal
         {
             get
             {
                 object obj = ResourceManager.GetObject("BinarySignal", resourceCulture);
-                return ((System.Drawing.Bitmap)(obj));
-            }
-        }
-        
-        internal static System.Drawing.Bitmap YAxis
-        {
-            get
-            {
-                object obj = ResourceManager.GetObject("YAxis", resourceCulture);
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
@@ -83,20 +27,47 @@ namespace torneTec.Visualization.Instruments.Adapter.Properties
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &lt;BinarySignal&gt;.
+        ///   Looks up a localized string similar to Linear.
         /// </summary>
-        internal static string NAVI_DISPLAYNAME_BinarySignal {
+        internal static string POINT_CONNECTION_TYPE_LINEAR {
             get {
-                return ResourceManager.GetString("NAVI_DISPLAYNAME_BinarySignal", resourceCulture);
+                return ResourceManager.GetString("POINT_CONNECTION_TYPE_LINEAR", resourceCulture);
             }
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to &lt;YAxis&gt;.
+        ///   Looks up a localized string similar to Cubic.
         /// </summary>
-        internal static string NAVI_DISPLAYNAME_YAxis {
+        internal static string POINT_CONNECTION_TYPE_CUBIC {
             get {
-                return ResourceManager.GetString("NAVI_DISPLAYNAME_YAxis", resourceCulture);
+                return ResourceManager.GetString("POINT_CONNECTION_TYPE_CUBIC", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No connection.
+        /// </summary>
+        internal static string POINT_CONNECTION_TYPE_NO_CONNECTION {
+            get {
+                return ResourceManager.GetString("POINT_CONNECTION_TYPE_NO_CONNECTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Step left.
+        /// </summary>
+        internal static string POINT_CONNECTION_TYPE_STEP_LEFT {
+            get {
+                return ResourceManager.GetString("POINT_CONNECTION_TYPE_STEP_LEFT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Step right.
+        /// </summary>
+        internal static string POINT_CONNECTION_TYPE_STEP_RIGHT {
+            get {
+                return ResourceManager.GetString("POINT_CONNECTION_TYPE_STEP_RIGHT", resourceCulture);
             }
         }
     }

@@ -112,7 +112,7 @@ namespace torneTec.Visualization.Instruments.Adapter
 
             // Releases until the reference count reaches zero; this instance cannot be used
             // afterwards.
-            count = System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW);
+            count = System.Runtime.InteropServices.Marshal.IsComObject(RCW) ? System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW) : 0;
             while (count > 0)
             {
                 count = System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW);

@@ -11,8 +11,8 @@ using torneTec.Visualization;
 using torneTec.Common.Automation;
 using torneTec.Common.Automation.Enums;
 using torneTec.Visualization.Navigator;
-using CollectionsObserver = torneTec.Instrumentation.Collections.Observer;
 using torneTec.Visualization.Instruments.Adapter.Navigator;
+using torneTec.Visualization.Automation;
 using torneTec.Visualization.Automation.Internal;
 
 namespace torneTec.Visualization.Instruments.Adapter
@@ -391,7 +391,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             // ReleaseComObject returns the remaining reference count, so looping until it reaches
             // zero drops every reference this runtime wrapper holds, not just one; any other
             // holder of the same wrapper loses the object as well.
-            while (Marshal.ReleaseComObject(RCW) > 0)
+            while (Marshal.IsComObject(RCW) && Marshal.ReleaseComObject(RCW) > 0)
             { ;}
         }
         #endregion

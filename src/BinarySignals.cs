@@ -550,7 +550,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
 		/// Releases the COM object.
 		/// </summary>
 		public virtual void Dispose() {
-			while (Marshal.ReleaseComObject(RCW) > 0);
+			while (Marshal.IsComObject(RCW) && Marshal.ReleaseComObject(RCW) > 0);
 		}
 		#endregion
 

@@ -7,7 +7,6 @@ using torneTec.Visualization.Automation.Internal;
 
 using torneTec.Common.Automation;
 
-using torneTec.Visualization.Instruments.Properties;
 
 namespace torneTec.Visualization.Instruments.Adapter
 {
@@ -210,7 +209,7 @@ namespace torneTec.Visualization.Instruments.Adapter
     {
       // ReleaseComObject returns the remaining count of the wrapper, so loop until it reaches zero
       // to drop every reference this process holds, not just one.
-      int refCount = Marshal.ReleaseComObject(RCW);
+      int refCount = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
       while (refCount > 0)
         refCount = Marshal.ReleaseComObject(RCW);
     }
@@ -461,7 +460,7 @@ namespace torneTec.Visualization.Instruments.Adapter
     {
       // Release every reference of the wrapper; afterwards all RCW-based members of this cursor
       // fail.
-      int refCount = Marshal.ReleaseComObject(RCW);
+      int refCount = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
       while (refCount > 0)
         refCount = Marshal.ReleaseComObject(RCW);
 

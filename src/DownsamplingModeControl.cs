@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using torneTec.Common.Utilities;
-using torneTec.Visualization.Common;
 using torneTec.Visualization.Instruments.Adapter.Properties;
 using torneTec.Visualization.SpinButton;
 
@@ -1042,7 +1041,7 @@ namespace torneTec.Visualization.Instruments.Adapter
       }
     }
 
-    Cursor IParentWindow.Cursor
+    System.Windows.Forms.Cursor IParentWindow.Cursor
     {
       get
       {

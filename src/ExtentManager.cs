@@ -43,7 +43,7 @@ namespace torneTec.Visualization.Instruments.Adapter
       // ReleaseComObject returns the remaining reference count; looping until it reaches zero
       // frees the COM object fully, after which every other method here will fail on the detached
       // wrapper.
-      int i = Marshal.ReleaseComObject(RCW);
+      int i = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
       while (i > 0)
         i = Marshal.ReleaseComObject(RCW);
     }

@@ -70,7 +70,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         public virtual void Dispose()
         {
             ////Free the object which is represented by the RCW member.
-            int refCount = System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW);
+            int refCount = System.Runtime.InteropServices.Marshal.IsComObject(RCW) ? System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW) : 0;
 
             ////Free the object, also all other references exists
             while (refCount > 0)

@@ -120,7 +120,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             int count;
 
-            count = System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW);
+            count = System.Runtime.InteropServices.Marshal.IsComObject(RCW) ? System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW) : 0;
 
             while (count > 0)
             {

@@ -18,7 +18,6 @@ using torneTec.Visualization.Instruments.Adapter.Navigator;
 using torneTec.Visualization.Instruments.ArrayInstruments;
 using torneTec.Visualization.Instruments.COMInterfaces;
 using torneTec.Visualization.Instruments.Header;
-using torneTec.Visualization.Instruments.XGrid;
 using torneTec.Visualization.Layouter;
 using torneTec.Visualization.Navigator;
 using torneTec.Visualization.PropertyGrid;

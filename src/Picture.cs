@@ -122,7 +122,7 @@ namespace torneTec.Visualization.Instruments.Adapter
     public virtual void Dispose()
     {
       // Loop until the reference count is zero so the COM picture is fully released.
-      int refCount = Marshal.ReleaseComObject(RCW);
+      int refCount = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
       while (refCount > 0)
         refCount = Marshal.ReleaseComObject(RCW);
     }

@@ -1672,7 +1672,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
             // ReleaseComObject returns the remaining reference count; the loop continues until it
             // reaches zero so the runtime wrapper no longer keeps the control alive. Calls on RCW
             // after this point are not valid.
-            int referenceCount = Marshal.ReleaseComObject(this.RCW);
+            int referenceCount = Marshal.IsComObject(this.RCW) ? Marshal.ReleaseComObject(this.RCW) : 0;
             while( referenceCount > 0 )
             {
                 referenceCount = Marshal.ReleaseComObject(this.RCW);

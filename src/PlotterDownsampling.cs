@@ -493,7 +493,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             // ReleaseComObject returns the remaining reference count, so the loop keeps releasing
             // until it reaches zero; any other adapter sharing this RCW can no longer use it
             // afterwards.
-            int nRef = Marshal.ReleaseComObject(this.RCW);
+            int nRef = Marshal.IsComObject(this.RCW) ? Marshal.ReleaseComObject(this.RCW) : 0;
             while (nRef > 0)
             {
                 nRef = Marshal.ReleaseComObject(this.RCW);

@@ -318,7 +318,7 @@ namespace torneTec.Visualization.Instruments.Adapter
       public virtual void Dispose()
       {
          // Release the adapted instance itself via COM release.
-         Int32 res = Marshal.ReleaseComObject(RCW);
+         Int32 res = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
          // ReleaseComObject returns the wrapper's remaining reference count, so this loop keeps
          // releasing until it reaches zero. A single call would leave the COM header alive
          // whenever the wrapper was handed out more than once.

@@ -7,7 +7,6 @@ using torneTec.Visualization.Instruments.Adapter;
 using torneTec.Visualization.Instruments.Adapter.Properties;
 using torneTec.Visualization.Navigator;
 using torneTec.Visualization.Navigator.Adapter;
-using torneTec.Visualization.Navigator.Adapter.Commands;
 
 namespace torneTec.Visualization.Instruments.Adapter
 {

@@ -35,7 +35,7 @@ namespace torneTec.Visualization.Instruments.Adapter
 			// ReleaseComObject returns the remaining reference count of the wrapper, so the loop
 			// repeats until it reaches zero and the native object is freed however many times the
 			// wrapper was handed out.
-			int count = Marshal.ReleaseComObject(RCW);
+			int count = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
 			while (count > 0)
 			{
 				count = Marshal.ReleaseComObject(RCW);

@@ -2,7 +2,6 @@ namespace torneTec.Visualization.Instruments.Adapter {
 	using System;
 	using System.Runtime.InteropServices;
 	using torneTec.Visualization.Layouter;
-	using torneTec.Visualization.Widgets;
 	using torneTec.PlotterLib4;
 	using torneTec.Visualization.Automation;
 	using torneTec.Visualization.Automation.Internal;
@@ -396,7 +395,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
 		/// Releases the COM object.
 		/// </summary>
 		public virtual void Dispose() {
-			while (Marshal.ReleaseComObject(RCW) > 0);
+			while (Marshal.IsComObject(RCW) && Marshal.ReleaseComObject(RCW) > 0);
 		}
 		#endregion
 

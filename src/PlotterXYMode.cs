@@ -126,7 +126,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         public virtual void Dispose()
         {
             // Make sure all references are really released           
-            int refCount = Marshal.ReleaseComObject(RCW);
+            int refCount = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
 
             // ReleaseComObject returns the remaining count of the wrapper, so looping until zero
             // drops every reference held by this process.

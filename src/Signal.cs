@@ -11,15 +11,12 @@ using torneTec.Visualization.Automation.Internal;
 using torneTec.Visualization.PropertyGrid;
 using torneTec.Visualization.Navigator;
 using torneTec.Visualization.Instruments.Adapter.Navigator;
-using torneTec.Visualization.Instruments.Adapter.Displays;
 using torneTec.Common.Automation;
 using torneTec.Common.Automation.Enums;
 using torneTec.Common.VariableAccessLib;
 using torneTec.Visualization.Instruments.Adapter.Properties;
 using Resources = torneTec.Visualization.Instruments.Adapter.Properties.Resources;
-using ToolStripHelp = torneTec.Visualization.Instruments.Adapter.Displays.ToolStripHelp;
 using PointConnectionTypeConstants = torneTec.Common.Automation.Enums.PointConnectionTypeConstants;
-using torneTec.Visualization.Instruments.Properties;
 
 namespace torneTec.Visualization.Instruments.Adapter
 {
@@ -622,7 +619,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             // released. Any other managed holder of the same wrapper can no longer use it after
             // this. The child wrappers above are disposed first because they were built on objects
             // obtained from it.
-            for (int i = System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW); i > 0;
+            for (int i = System.Runtime.InteropServices.Marshal.IsComObject(RCW) ? System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW) : 0; i > 0;
                 i = System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW))
             {
             }

@@ -188,7 +188,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                 signal.Dispose();
             }
             m_Owner = null;
-            int instanceCount = Marshal.ReleaseComObject(RCW);
+            int instanceCount = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
             while (instanceCount > 0)
             {
                 instanceCount = Marshal.ReleaseComObject(RCW);

@@ -487,7 +487,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             // The loop releases until the runtime callable wrapper's count reaches zero, which
             // fully detaches the COM object. Any later use of this adapter or of other holders of
             // the same wrapper will throw.
-            int refCount = Marshal.ReleaseComObject(RCW);
+            int refCount = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
             while (refCount > 0)
             {
                 refCount = Marshal.ReleaseComObject(RCW);

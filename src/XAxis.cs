@@ -321,7 +321,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             // wrapper; releasing until it reaches zero frees the native axis even when the same
             // COM object was handed out several times, so no native reference outlives this
             // adapter.
-            int count = System.Runtime.InteropServices.Marshal.ReleaseComObject(this.RCW);
+            int count = System.Runtime.InteropServices.Marshal.IsComObject(this.RCW) ? System.Runtime.InteropServices.Marshal.ReleaseComObject(this.RCW) : 0;
             // Each call lowers the count by one, so the loop ends once the count reaches zero; RCW
             // must not be used by any member after this point.
             while (count > 0)

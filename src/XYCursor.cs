@@ -188,7 +188,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             // ReleaseComObject is called until the count reaches zero, which frees the COM header
             // whatever the number of earlier references.
-            int n = Marshal.ReleaseComObject(RCW);
+            int n = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
             while (n > 0)
             {
                 n = Marshal.ReleaseComObject(RCW);

@@ -8,16 +8,9 @@ using torneTec.Visualization;
 using torneTec.Visualization.PropertyGrid;
 using torneTec.Visualization.Instruments;
 using torneTec.Common.VariableAccessLib;
-using torneTec.Common.GlobalTypes;
-using torneTec.Common.DsSystemDefinition;
 using torneTec.Common.MeasurementConfiguration;
-using torneTec.Common.ExternalModelLib;
-using torneTec.Common.BusMasterDefinition;
-using torneTec.Measurement;
-using torneTec.Diagnostics;
 using System.Runtime.InteropServices;
 using torneTec.Visualization.Instruments.Adapter;
-using torneTec.Common.VariableDefinitionLib;
 using torneTec.Common.Automation.Enums;
 
 
@@ -199,7 +192,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             // The loop releases the wrapped signal until its reference count reaches zero; the
             // object cannot be used afterwards.
-            int refCount = Marshal.ReleaseComObject(RCW);
+            int refCount = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
             while (refCount > 0)
             {
                 refCount = Marshal.ReleaseComObject(RCW);

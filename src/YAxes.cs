@@ -7,12 +7,10 @@ using torneTec.Visualization.Automation;
 using torneTec.Visualization.PropertyGrid;
 using System.Xml.Serialization;
 using System.Drawing;
-using torneTec.Common.Plugin;
 using torneTec.PlotterLib4;
 using torneTec.Visualization.Layouter;
 using torneTec.Visualization.Navigator;
 using torneTec.Visualization.Instruments.Adapter.Navigator;
-using torneTec.Visualization.Components.Navigator;
 using torneTec.Visualization.Instruments.Adapter.DragAndDrop;
 using torneTec.Visualization.Instruments.Adapter.Properties;
 using torneTec.Common.Automation;
@@ -815,7 +813,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             int i;
             // The RCW is released repeatedly until its count reaches zero, dropping every managed
             // reference to the native axes object. It must not be used after Dispose.
-            i = Marshal.ReleaseComObject(RCW);
+            i = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
 
             while (i > 0)
             {

@@ -109,7 +109,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         /// </summary>
         public virtual void Dispose()
         {
-            int n = Marshal.ReleaseComObject(RCW);
+            int n = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
             while (n > 0)
             {
                 n = Marshal.ReleaseComObject(RCW);

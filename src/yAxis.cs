@@ -314,7 +314,7 @@ namespace torneTec.Visualization.Instruments.Adapter
 
 
 		    // This invocation properly shuts down the RCW
-            for (int count = System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW);
+            for (int count = System.Runtime.InteropServices.Marshal.IsComObject(RCW) ? System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW) : 0;
 			    count > 0;
 			 	count = System.Runtime.InteropServices.Marshal.ReleaseComObject(RCW)) ;
 		}

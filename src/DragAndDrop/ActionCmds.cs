@@ -2,8 +2,6 @@ using System.Windows.Forms;
 
 using torneTec.Visualization.Instruments;
 using torneTec.Visualization.DragAndDrop;
-using torneTec.Visualization.ApplicationPane;
-using torneTec.Visualization.Actions;
 
 namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 {

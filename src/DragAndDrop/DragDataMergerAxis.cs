@@ -1,4 +1,3 @@
-using torneTec.Layouter.DragDrop;
 
 namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 {

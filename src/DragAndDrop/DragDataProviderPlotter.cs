@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Linq;
 using torneTec.Visualization.Layouter;
 using torneTec.Visualization.DragAndDrop;
-using torneTec.Visualization.ApplicationPane;
 
 namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Runtime.InteropServices.ComTypes;
-using torneTec.AppContainer;
 using torneTec.Visualization;
 using torneTec.Visualization.Instruments.Adapter.Properties;
 using torneTec.Visualization.Layouter;

@@ -128,7 +128,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             {
                 // With binary signals present, each entry is added one at a time: binary ones to
                 // axis 32767 and the rest each to a new axis.
-                foreach (torneTec.Visualization.Instruments.VariableManagerPlotter vmp in m_SignalsDataObject.VariableManagerList.Values)
+                foreach (torneTec.Visualization.Instruments.Adapter.VariableManagerPlotter vmp in m_SignalsDataObject.VariableManagerList.Values)
                 {
                     if (vmp.AxisID == 32767)
                     {
@@ -225,7 +225,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
                 // test below.
                 m_SourceSignalCount = SignalsDataObject.VariableManagerList.Count;
 
-                foreach (torneTec.Visualization.Instruments.VariableManagerPlotter vmp in SignalsDataObject.VariableManagerList.Values)
+                foreach (torneTec.Visualization.Instruments.Adapter.VariableManagerPlotter vmp in SignalsDataObject.VariableManagerList.Values)
                 {
                     // Axis 32767 marks a binary signal; a negative signal id is ignored.
                     if (vmp.AxisID == 32767 && vmp.SignalID >= 0)
@@ -275,7 +275,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
                 // do.
                 if (m_SignalsDataObject != null && m_SignalsDataObject.VariableManagerList != null && m_SignalsDataObject.VariableManagerList.Count == 1)
                 {
-                    foreach (torneTec.Visualization.Instruments.VariableManagerPlotter vmp in m_SignalsDataObject.VariableManagerList.Values)
+                    foreach (torneTec.Visualization.Instruments.Adapter.VariableManagerPlotter vmp in m_SignalsDataObject.VariableManagerList.Values)
                     {
                         if (vmp.SignalID == TargetInfo.SignalID && vmp.AxisID == TargetInfo.AxisID)
                         {

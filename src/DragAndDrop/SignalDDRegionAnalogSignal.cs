@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using torneTec.Common.MeasurementConfiguration;
-using torneTec.Layouter.DragDrop;
-using torneTec.Common.Utility;
 using Layouter = torneTec.Visualization.Layouter;
 using torneTec.Visualization.Instruments.Adapter.Properties;
 

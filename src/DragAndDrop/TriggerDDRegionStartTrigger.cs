@@ -4,10 +4,7 @@ using System.Drawing;
 using torneTec.Visualization.Layouter;
 using torneTec.Visualization.Instruments.Adapter.Properties;
 using torneTec.Common.MeasurementConfiguration;
-using torneTec.Layouter.DragDrop;
 using System.Drawing.Drawing2D;
-using torneTec.Common.AxisVariableHandling;
-using torneTec.Common.VariableDescription.Design.WizardStrategies;
 
 namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using torneTec.Visualization.Common;
 using torneTec.Visualization.Instruments.Navigator.Commands;
 using torneTec.Visualization.Instruments.Adapter.Properties;
 using torneTec.Visualization.Layouter;

@@ -1,8 +1,6 @@
 using torneTec.Visualization.Navigator;
 using torneTec.Common.VariableAccessLib;
-using torneTec.Visualization.Instruments.Navigator.Properties;
 using torneTec.Visualization.Instruments.Adapter;
-using torneTec.Visualization.Instruments.Adapter.Automation;
 
 namespace torneTec.Visualization.Instruments.Navigator.Commands
 {

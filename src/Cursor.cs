@@ -69,6 +69,24 @@ namespace torneTec.Visualization.Instruments.Adapter
     }
 
     /// <summary>
+    /// The plotter's value for a connection type, in the order both enums list them.
+    /// </summary>
+    public static PlotterLib4.PointConnectionTypeConstants ToPlotter(PointConnectionTypeConstants pct)
+    {
+      switch (pct)
+      {
+        case PointConnectionTypeConstants.pctNone:
+          return PlotterLib4.PointConnectionTypeConstants.vaNoConnection;
+        case PointConnectionTypeConstants.pctStaircaseForward:
+          return PlotterLib4.PointConnectionTypeConstants.vaStepLeft;
+        case PointConnectionTypeConstants.pctStaircaseBackward:
+          return PlotterLib4.PointConnectionTypeConstants.vaStepRight;
+        default:
+          return PlotterLib4.PointConnectionTypeConstants.vaLinear;
+      }
+    }
+
+    /// <summary>
     /// Returns the <see cref="String"/> value as formatted output.
     /// </summary>
     /// <returns>

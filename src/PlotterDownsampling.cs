@@ -234,7 +234,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         /// <summary>
         /// Defines the display mode of the intervals.
         /// </summary>       
-        DownsamplingDisplayModeConstants IViPlotterDownsampling.IntervalDisplayMode
+        torneTec.Common.Automation.Enums.DownsamplingDisplayModeConstants IViPlotterDownsampling.IntervalDisplayMode
         {
             get
             {
@@ -242,9 +242,9 @@ namespace torneTec.Visualization.Instruments.Adapter
                 {
                     STAInvoker.STACallWrapper<DownsamplingDisplayModeConstants> RealCall = delegate ()
                     {
-                        return ((IViPlotterDownsampling)this).IntervalDisplayMode;
+                        return (DownsamplingDisplayModeConstants)((IViPlotterDownsampling)this).IntervalDisplayMode;
                     };
-                    return m_STAInvoker.Call<DownsamplingDisplayModeConstants>(RealCall);
+                    return (torneTec.Common.Automation.Enums.DownsamplingDisplayModeConstants)m_STAInvoker.Call<DownsamplingDisplayModeConstants>(RealCall);
                 }
                 else
                 {
@@ -252,7 +252,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                     {
                         if (IsValid)
                         {
-                            return this.IntervalDisplayMode;
+                            return (torneTec.Common.Automation.Enums.DownsamplingDisplayModeConstants)this.IntervalDisplayMode;
                         }
                         else
                         {
@@ -267,9 +267,9 @@ namespace torneTec.Visualization.Instruments.Adapter
                 {
                     STAInvoker.STACallWrapperVoid<DownsamplingDisplayModeConstants> RealCall = delegate (DownsamplingDisplayModeConstants args)
                     {
-                        ((IViPlotterDownsampling)this).IntervalDisplayMode = args;
+                        ((IViPlotterDownsampling)this).IntervalDisplayMode = (torneTec.Common.Automation.Enums.DownsamplingDisplayModeConstants)args;
                     };
-                    m_STAInvoker.Call<DownsamplingDisplayModeConstants>(RealCall, value);
+                    m_STAInvoker.Call<DownsamplingDisplayModeConstants>(RealCall, (DownsamplingDisplayModeConstants)value);
                 }
                 else
                 {
@@ -279,7 +279,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                         {
                             // Values outside the enum are dropped silently by the public setter,
                             // so a COM caller sees no error.
-                            this.IntervalDisplayMode = value;
+                            this.IntervalDisplayMode = (DownsamplingDisplayModeConstants)value;
                         }
                         else
                         {
@@ -438,14 +438,14 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             get
             {
-                return this.RCW.IntervalDisplayMode;
+                return (DownsamplingDisplayModeConstants)this.RCW.IntervalDisplayMode;
             }
             set
             {
                 // Integer values cast to the enum that match no named member are ignored instead
                 // of reaching the plotter.
                 if (Enum.IsDefined(typeof(DownsamplingDisplayModeConstants), value))
-                    this.RCW.IntervalDisplayMode = value;
+                    this.RCW.IntervalDisplayMode = (torneTec.Common.Automation.Enums.DownsamplingDisplayModeConstants)value;
             }
         }
         /// <summary>
@@ -620,15 +620,15 @@ namespace torneTec.Visualization.Instruments.Adapter
 		/// <summary>
 		/// Defines the display mode of the intervals.
 		/// </summary>       
-        DownsamplingDisplayModeConstants IPlotterDownsamplingInternal.IntervalDisplayMode
+        torneTec.Common.Automation.Enums.DownsamplingDisplayModeConstants IPlotterDownsamplingInternal.IntervalDisplayMode
         {
             get
             {
-                return IntervalDisplayMode;
+                return (torneTec.Common.Automation.Enums.DownsamplingDisplayModeConstants)IntervalDisplayMode;
             }
             set
             {
-                IntervalDisplayMode = value;
+                IntervalDisplayMode = (DownsamplingDisplayModeConstants)value;
             }
         }
 		/// <summary>

@@ -101,11 +101,11 @@ namespace torneTec.Visualization.Instruments.Adapter
             {
                 // No validity check here; this path is for internal callers and the property grid,
                 // which reach the COM object directly.
-                return RCW.DisplayMode;
+                return (XYDisplayModeConstants)RCW.DisplayMode;
             }
             set
             {
-                RCW.DisplayMode = value;
+                RCW.DisplayMode = (torneTec.Common.Automation.Enums.XYDisplayModeConstants)value;
             }
         }
 
@@ -204,11 +204,11 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             get
             {
-                return DisplayMode;
+                return (torneTec.Common.Automation.Enums.XYDisplayModeConstants)DisplayMode;
             }
             set
             {
-                DisplayMode = value;
+                DisplayMode = (XYDisplayModeConstants)value;
             }
         }
     }

@@ -201,7 +201,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                                 // Writing to the signal directly means every selected signal
                                 // changes, not only the one the property grid would set through
                                 // the returned value.
-                                signal.PointConnectionType = new PCT(m_ValueToWrite, signal.PointConnectionType.XYModeEnabled);
+                                signal.PointConnectionType = new Signal.PCT(PCT.ToPlotter(m_ValueToWrite), signal.PointConnectionType.XYModeEnabled);
                                 // After the loop this holds the PCT of the last Signal in the
                                 // selection.
                                 SelectedValue = signal.PointConnectionType;
@@ -233,7 +233,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                                 if (o is Signal)
                                 {
                                     Signal signal = (Signal)o;
-                                    signal.PointConnectionType = new PCT(m_ValueToWrite, signal.PointConnectionType.XYModeEnabled);
+                                    signal.PointConnectionType = new Signal.PCT(PCT.ToPlotter(m_ValueToWrite), signal.PointConnectionType.XYModeEnabled);
                                     SelectedValue = signal.PointConnectionType;
                                 }
                             }

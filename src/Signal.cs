@@ -283,7 +283,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         [HelpID(0x1E000018)]
         [TableCellDefaultWidth(45)]
         [SortOrder(200)]
-        public PointConnectionTypeConstants PointConnectionTypeView
+        public torneTec.Common.Automation.Enums.PointConnectionTypeConstants PointConnectionTypeView
         {
             get
             {
@@ -454,11 +454,11 @@ namespace torneTec.Visualization.Instruments.Adapter
             {
                 // The XY mode object is used directly from the wrapped signal, not through the
                 // cached PlotterXYMode wrapper.
-                return this.RCW.XYMode.DisplayMode;
+                return (XYDisplayModeConstants)this.RCW.XYMode.DisplayMode;
             }
             set
             {
-                this.RCW.XYMode.DisplayMode = value;
+                this.RCW.XYMode.DisplayMode = (torneTec.Common.Automation.Enums.XYDisplayModeConstants)value;
             }
         }
 
@@ -738,6 +738,11 @@ namespace torneTec.Visualization.Instruments.Adapter
                 return labelString;
             }
 
+            public bool XYModeEnabled
+            {
+                get { return m_allowCubic; }
+            }
+
             public torneTec.PlotterLib4.PointConnectionTypeConstants PointConnectionType
             {
                 get { return m_pointConnectionType; }
@@ -809,10 +814,11 @@ namespace torneTec.Visualization.Instruments.Adapter
             get { return Name; }
         }
 
-        PointConnectionTypeConstants ISignalInternal.PointConnectionType
+        torneTec.Common.Automation.Enums.PointConnectionTypeConstants ISignalInternal.PointConnectionType
         {
             // The value comes through PCT, which carries the cubic-to-linear coercion.
-            get { return PointConnectionType.PointConnectionType; }
+            get { return (torneTec.Common.Automation.Enums.PointConnectionTypeConstants)PointConnectionType.PointConnectionType; }
+            set { PointConnectionTypeView = value; }
         }
 
         int ISignalInternal.PointSize
@@ -824,6 +830,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         PointStyleConstants ISignalInternal.PointStyle
         {
             get { return PointStyle; }
+            set { PointStyle = value; }
         }
 
         bool ISignalInternal.Remove()
@@ -1389,15 +1396,15 @@ namespace torneTec.Visualization.Instruments.Adapter
         /// <returns>Returns point connection type the choosen <see 
         /// cref="torneTec.Visualization.Automation.IViSignal">Signal</see>.</returns>
         /// <exception cref="System.Runtime.InteropServices.COMException">If object is invalid.</exception>
-        PointConnectionTypeConstants IViSignal.PointConnectionType
+        torneTec.Common.Automation.Enums.PointConnectionTypeConstants IViSignal.PointConnectionType
         {
             get
             {
                 if (m_STAInvoker.InvokeRequired)
                 {
-                    STAInvoker.STACallWrapper<PointConnectionTypeConstants> d = (STAInvoker.STACallWrapper<PointConnectionTypeConstants>)Delegate.CreateDelegate(
-                        typeof(STAInvoker.STACallWrapper<PointConnectionTypeConstants>), this, "torneTec.Visualization.Automation.IViSignal.get_PointConnectionType");
-                    return m_STAInvoker.Call<PointConnectionTypeConstants>(d);
+                    STAInvoker.STACallWrapper<torneTec.Common.Automation.Enums.PointConnectionTypeConstants> d = (STAInvoker.STACallWrapper<torneTec.Common.Automation.Enums.PointConnectionTypeConstants>)Delegate.CreateDelegate(
+                        typeof(STAInvoker.STACallWrapper<torneTec.Common.Automation.Enums.PointConnectionTypeConstants>), this, "torneTec.Visualization.Automation.IViSignal.get_PointConnectionType");
+                    return m_STAInvoker.Call<torneTec.Common.Automation.Enums.PointConnectionTypeConstants>(d);
                 }
                 else
                 {
@@ -1420,9 +1427,9 @@ namespace torneTec.Visualization.Instruments.Adapter
             {
                 if (m_STAInvoker.InvokeRequired)
                 {
-                    STAInvoker.STACallWrapperVoid<PointConnectionTypeConstants> d = (STAInvoker.STACallWrapperVoid<PointConnectionTypeConstants>)Delegate.CreateDelegate(
-                        typeof(STAInvoker.STACallWrapperVoid<PointConnectionTypeConstants>), this, "torneTec.Visualization.Automation.IViSignal.set_PointConnectionType");
-                    m_STAInvoker.Call<PointConnectionTypeConstants>(d, value);
+                    STAInvoker.STACallWrapperVoid<torneTec.Common.Automation.Enums.PointConnectionTypeConstants> d = (STAInvoker.STACallWrapperVoid<torneTec.Common.Automation.Enums.PointConnectionTypeConstants>)Delegate.CreateDelegate(
+                        typeof(STAInvoker.STACallWrapperVoid<torneTec.Common.Automation.Enums.PointConnectionTypeConstants>), this, "torneTec.Visualization.Automation.IViSignal.set_PointConnectionType");
+                    m_STAInvoker.Call<torneTec.Common.Automation.Enums.PointConnectionTypeConstants>(d, value);
                 }
                 else
                 {

@@ -115,7 +115,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         [System.ComponentModel.Editor(typeof(RestrictedEnumUITypeEditor), typeof(System.Drawing.Design.UITypeEditor))]
         public TicFormatConstants TicFormat
         {
-            get { return this.RCW.TicFormat; }
+            get { return (TicFormatConstants)this.RCW.TicFormat; }
             set
             {
                 // Enum.IsDefined rejects any integer not named in TicFormatConstants, so the
@@ -123,7 +123,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                 // exception.
                 if (System.Enum.IsDefined(typeof(TicFormatConstants), value))
                 {
-                    this.RCW.TicFormat = value;
+                    this.RCW.TicFormat = (torneTec.Common.Automation.Enums.TicFormatConstants)value;
                 }
             }
         }
@@ -138,8 +138,8 @@ namespace torneTec.Visualization.Instruments.Adapter
         [SortOrder(500)]
         public ScalingModeConstants ScalingMode
         {
-            get { return this.RCW.ScalingMode; }
-            set { this.RCW.ScalingMode = value; }
+            get { return (ScalingModeConstants)this.RCW.ScalingMode; }
+            set { this.RCW.ScalingMode = (torneTec.Common.Automation.Enums.ScalingModeConstants)value; }
         }
 
         #region Docu
@@ -392,7 +392,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             }
         }
 
-        TicFormatConstants Automation.IViXAxis.TicFormat
+        torneTec.Common.Automation.Enums.TicFormatConstants Automation.IViXAxis.TicFormat
         {
             get
             {
@@ -438,7 +438,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             }
         }
 
-        ScalingModeConstants Automation.IViXAxis.ScalingMode
+        torneTec.Common.Automation.Enums.ScalingModeConstants Automation.IViXAxis.ScalingMode
         {
             get
             {
@@ -763,15 +763,15 @@ namespace torneTec.Visualization.Instruments.Adapter
             }
         }
 
-        ScalingModeConstants IXAxisInternal.ScalingMode
+        torneTec.Common.Automation.Enums.ScalingModeConstants IXAxisInternal.ScalingMode
         {
             get
             {
-                return this.ScalingMode;
+                return (torneTec.Common.Automation.Enums.ScalingModeConstants)this.ScalingMode;
             }
             set
             {
-                this.ScalingMode = value;
+                this.ScalingMode = (ScalingModeConstants)value;
             }
         }
 
@@ -795,15 +795,15 @@ namespace torneTec.Visualization.Instruments.Adapter
             }
         }
 
-        TicFormatConstants IXAxisInternal.TicFormat
+        torneTec.Common.Automation.Enums.TicFormatConstants IXAxisInternal.TicFormat
         {
             get
             {
-                return this.TicFormat;
+                return (torneTec.Common.Automation.Enums.TicFormatConstants)this.TicFormat;
             }
             set
             {
-                this.TicFormat = value;
+                this.TicFormat = (TicFormatConstants)value;
             }
         }
 

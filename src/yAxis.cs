@@ -403,15 +403,15 @@ namespace torneTec.Visualization.Instruments.Adapter
 			Rescale();
 		}
 
-		ScalingModeConstants torneTec.Visualization.Automation.Internal.IYAxisInternal.ScalingMode
+		torneTec.Common.Automation.Enums.ScalingModeConstants torneTec.Visualization.Automation.Internal.IYAxisInternal.ScalingMode
 		{
 			get
 			{
-				return ScalingMode;
+				return (torneTec.Common.Automation.Enums.ScalingModeConstants)ScalingMode;
 			}
 			set
 			{
-				ScalingMode = value;
+				ScalingMode = (ScalingModeConstants)value;
 			}
 		}
 
@@ -420,15 +420,15 @@ namespace torneTec.Visualization.Instruments.Adapter
 			get { return Signals; }
 		}
 
-		TicFormatConstants torneTec.Visualization.Automation.Internal.IYAxisInternal.TicFormat
+		torneTec.Common.Automation.Enums.TicFormatConstants torneTec.Visualization.Automation.Internal.IYAxisInternal.TicFormat
 		{
 			get
 			{
-				return TicFormat;
+				return (torneTec.Common.Automation.Enums.TicFormatConstants)TicFormat;
 			}
 			set
 			{
-				TicFormat = value;
+				TicFormat = (TicFormatConstants)value;
 			}
 		}
 
@@ -483,14 +483,14 @@ namespace torneTec.Visualization.Instruments.Adapter
             }
         }
 
-        TicFormatConstants torneTec.Visualization.Automation.IViYAxis.TicFormat
+        torneTec.Common.Automation.Enums.TicFormatConstants torneTec.Visualization.Automation.IViYAxis.TicFormat
         {
             get
             {
                 if (m_STAInvoker.InvokeRequired)
                 {
-                    STAInvoker.STACallWrapper<TicFormatConstants> visit = () => ((IViYAxis)this).TicFormat;
-                    return m_STAInvoker.Call(visit);
+                    STAInvoker.STACallWrapper<TicFormatConstants> visit = () => (TicFormatConstants)((IViYAxis)this).TicFormat;
+                    return (torneTec.Common.Automation.Enums.TicFormatConstants)m_STAInvoker.Call(visit);
                 }
 
                 using (AutomationFlag flag = new AutomationFlag(true))
@@ -509,8 +509,8 @@ namespace torneTec.Visualization.Instruments.Adapter
                     // Setters pass the value as an argument to the void wrapper rather than
                     // capturing it, and return right after the call so the body does not run a
                     // second time on the calling thread.
-                    STAInvoker.STACallWrapperVoid<TicFormatConstants> visit = newValue => ((IViYAxis)this).TicFormat = newValue;
-                    m_STAInvoker.Call(visit, value);
+                    STAInvoker.STACallWrapperVoid<TicFormatConstants> visit = newValue => ((IViYAxis)this).TicFormat = (torneTec.Common.Automation.Enums.TicFormatConstants)newValue;
+                    m_STAInvoker.Call(visit, (TicFormatConstants)value);
                     return;
                 }
 
@@ -528,14 +528,14 @@ namespace torneTec.Visualization.Instruments.Adapter
             }
         }
 
-        ScalingModeConstants torneTec.Visualization.Automation.IViYAxis.ScalingMode
+        torneTec.Common.Automation.Enums.ScalingModeConstants torneTec.Visualization.Automation.IViYAxis.ScalingMode
         {
             get
             {
                 if (m_STAInvoker.InvokeRequired)
                 {
-                    STAInvoker.STACallWrapper<ScalingModeConstants> visit = () => ((IViYAxis)this).ScalingMode;
-                    return m_STAInvoker.Call(visit);
+                    STAInvoker.STACallWrapper<ScalingModeConstants> visit = () => (ScalingModeConstants)((IViYAxis)this).ScalingMode;
+                    return (torneTec.Common.Automation.Enums.ScalingModeConstants)m_STAInvoker.Call(visit);
                 }
 
                 using (AutomationFlag flag = new AutomationFlag(true))
@@ -551,8 +551,8 @@ namespace torneTec.Visualization.Instruments.Adapter
             {
                 if (m_STAInvoker.InvokeRequired)
                 {
-                    STAInvoker.STACallWrapperVoid<ScalingModeConstants> visit = newValue => ((IViYAxis)this).ScalingMode = newValue;
-                    m_STAInvoker.Call(visit, value);
+                    STAInvoker.STACallWrapperVoid<ScalingModeConstants> visit = newValue => ((IViYAxis)this).ScalingMode = (torneTec.Common.Automation.Enums.ScalingModeConstants)newValue;
+                    m_STAInvoker.Call(visit, (ScalingModeConstants)value);
                     return;
                 }
 

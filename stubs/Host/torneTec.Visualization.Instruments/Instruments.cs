@@ -1,0 +1,187 @@
+// Host stand-in: plain replacement of the absent host program's torneTec.Visualization.Instruments types, only what the plug-in calls.
+using System;
+using System.Drawing;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using torneTec.Visualization.Layouter;
+
+namespace torneTec.Visualization.Instruments;
+
+public delegate void OnEnabledStateChanged(bool newValue);
+public delegate void OnPropertyChanged(object newValue);
+
+// Settings shared by all instruments of a layout.
+public interface IGlobalProperties
+{
+    bool UseCustomHeaderVisibility { get; set; }
+    bool InstrumentHeaderVisible { get; }
+    bool DisplayVariableInfo { get; }
+    Color PlotterBackgroundColor { get; }
+    Color PlotterForegroundColor { get; }
+    event OnPropertyChanged GlobalTextFontChanged;
+    event OnEnabledStateChanged InstrumentHeaderVisibleChanged;
+    event OnEnabledStateChanged DisplayVariableInfoChanged;
+}
+
+// The layout's settings object; each change raises its event.
+public class GlobalProperties : IGlobalProperties
+{
+    private bool m_HeaderVisible = true;
+    private bool m_DisplayVariableInfo = true;
+    private Font m_GlobalTextFont = Control.DefaultFont;
+
+    public bool UseCustomHeaderVisibility { get; set; }
+    public Color PlotterBackgroundColor { get; set; } = Color.White;
+    public Color PlotterForegroundColor { get; set; } = Color.Black;
+
+    public bool InstrumentHeaderVisible
+    {
+        get => m_HeaderVisible;
+        set { if (m_HeaderVisible != value) { m_HeaderVisible = value; InstrumentHeaderVisibleChanged?.Invoke(value); } }
+    }
+
+    public bool DisplayVariableInfo
+    {
+        get => m_DisplayVariableInfo;
+        set { if (m_DisplayVariableInfo != value) { m_DisplayVariableInfo = value; DisplayVariableInfoChanged?.Invoke(value); } }
+    }
+
+    public Font GlobalTextFont
+    {
+        get => m_GlobalTextFont;
+        set { m_GlobalTextFont = value; GlobalTextFontChanged?.Invoke(value); }
+    }
+
+    public event OnPropertyChanged GlobalTextFontChanged;
+    public event OnEnabledStateChanged InstrumentHeaderVisibleChanged;
+    public event OnEnabledStateChanged DisplayVariableInfoChanged;
+}
+
+public interface IColorProvider
+{
+    Color BackgroundSelected { get; }
+    Color ForegroundSelected { get; }
+    Color BackgroundDisabledUnsel { get; }
+    Color ForegroundDisabledLeftUpUnSelected { get; }
+    Color ForegroundDisabledRightDown { get; }
+}
+
+internal sealed class ColorProvider : IColorProvider
+{
+    public Color BackgroundSelected => SystemColors.Highlight;
+    public Color ForegroundSelected => SystemColors.HighlightText;
+    public Color BackgroundDisabledUnsel => SystemColors.Control;
+    public Color ForegroundDisabledLeftUpUnSelected => SystemColors.ControlLightLight;
+    public Color ForegroundDisabledRightDown => SystemColors.ControlDark;
+}
+
+[Serializable]
+public abstract class InstrumentRoot : InstrumentCore
+{
+    private static readonly IColorProvider s_ColorProvider = new ColorProvider();
+    [NonSerialized] private IGlobalProperties m_GlobalProperties = new GlobalProperties();
+
+    protected InstrumentRoot() { }
+
+    protected InstrumentRoot(SerializationInfo info, StreamingContext context) : base(info, context)
+    {
+        UseCustomColors = info.GetBoolean("UseCustomColors");
+    }
+
+    public override void GetObjectData(SerializationInfo info, StreamingContext context)
+    {
+        base.GetObjectData(info, context);
+        info.AddValue("UseCustomColors", UseCustomColors);
+    }
+
+    // The host gives all instruments of a layout the same object; a new instrument has its own.
+    public IGlobalProperties GlobalProperties
+    {
+        get => m_GlobalProperties ??= new GlobalProperties();
+        set => m_GlobalProperties = value;
+    }
+
+    public event EventHandler NameChanged;
+    internal override void NameSet() => NameChanged?.Invoke(this, EventArgs.Empty);
+
+    public void SetModified() { }
+
+    protected IColorProvider ColorProvider => s_ColorProvider;
+    public bool UseCustomColors { get; set; }
+}
+
+[Serializable]
+public abstract class ConnectableInstrument : InstrumentRoot
+{
+    private RedBorder m_RedBorder;
+
+    protected ConnectableInstrument() { }
+
+    protected ConnectableInstrument(SerializationInfo info, StreamingContext context) : base(info, context)
+    {
+        ConnectionObjectInternal = (ConnectionObject)info.GetValue("ConnectionObject", typeof(ConnectionObject));
+    }
+
+    public override void GetObjectData(SerializationInfo info, StreamingContext context)
+    {
+        base.GetObjectData(info, context);
+        info.AddValue("ConnectionObject", ConnectionObjectInternal);
+    }
+
+    // A deserialized instrument keeps its stored connection object.
+    internal override void CreateParts()
+    {
+        if (ConnectionObjectInternal == null)
+            ConnectionObjectInternal = CreateConnectionObject();
+    }
+
+    public ConnectionObject ConnectionObjectInternal { get; private set; }
+    protected abstract ConnectionObject CreateConnectionObject();
+
+    public virtual IVariableManager GetVariableManager() => null;
+
+    public virtual void UpdateRedBorderState()
+    {
+        if (ConnectionObjectInternal != null && !ConnectionObjectInternal.IsSufficientConnected())
+            m_RedBorder ??= CreateRedBorder();
+        else
+        {
+            m_RedBorder?.Dispose();
+            m_RedBorder = null;
+        }
+    }
+
+    protected virtual RedBorder CreateRedBorder() => new RedBorder();
+
+    // Variables dropped on the instrument go to its connection object.
+    public override IDropTarget GetRelevantDropTarget(DragEventArgs e) => ConnectionObjectInternal;
+
+    public override ContextMenuStrip GetContextMenuDragDrop(Point point, DragEventArgs dragEventArgs)
+    {
+        ContextMenuStrip menu = base.GetContextMenuDragDrop(point, dragEventArgs);
+        ConnectionObjectInternal?.FillMenu(ref menu, point, dragEventArgs);
+        return menu;
+    }
+}
+
+// Instrument that hosts a COM control.
+[Serializable]
+public abstract class InstrumentCOMAdapter : ConnectableInstrument
+{
+    [NonSerialized] private object m_OverrideInterface;
+
+    protected InstrumentCOMAdapter() { }
+    protected InstrumentCOMAdapter(SerializationInfo info, StreamingContext context) : base(info, context) { }
+
+    protected abstract object GetRCW();
+    protected object GetComInstrument() => GetRCW();
+    protected object GetOverrideInterface() => m_OverrideInterface;
+    protected void SetOverrideInterface(object overrides) => m_OverrideInterface = overrides;
+
+    public virtual void Load(Guid instrumentType, string instrumentName, int left, int top, int width, int height,
+        System.Runtime.InteropServices.ComTypes.IStream instrumentStream, string documentPath) { }
+
+    public virtual void COMInstrumentPropertyChanged(string propertyIdentification) { }
+
+    protected bool PropertyChangedNotificationAllowed => true;
+}

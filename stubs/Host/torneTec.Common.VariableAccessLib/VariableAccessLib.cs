@@ -62,6 +62,7 @@ public class VaVariableInfo : IVaVariableInfo
     public VaVariableInfo(string path, bool isBitVariable = false) { Path = path; IsBitVariable = isBitVariable; }
     public string Path { get; }
     public bool IsBitVariable { get; }
+    public override string ToString() => Path;
 }
 
 [Serializable]

@@ -1,8 +1,13 @@
 // Host stand-in: plain replacement of the absent host program's torneTec.Visualization.Instruments types, only what the plug-in calls.
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.Serialization;
+using System.IO;
 using System.Windows.Forms;
+using torneTec.Common.Interop.Win32Native;
+using torneTec.PlotterLib4;
+using torneTec.Visualization.Instruments.COMInterfaces;
 using torneTec.Visualization.Layouter;
 
 namespace torneTec.Visualization.Instruments;
@@ -95,6 +100,7 @@ public abstract class InstrumentRoot : InstrumentCore
     }
 
     // The host gives all instruments of a layout the same object; a new instrument has its own.
+    [Browsable(false)]
     public IGlobalProperties GlobalProperties
     {
         get => m_GlobalProperties ??= new GlobalProperties();
@@ -128,6 +134,9 @@ public abstract class ConnectableInstrument : InstrumentRoot
         info.AddValue("ConnectionObject", ConnectionObjectInternal);
     }
 
+    // A deserialized instrument loads the connections of its stored connection object.
+    internal override void PrepareCreating() => ConnectionObjectInternal?.LoadConnections();
+
     // A deserialized instrument keeps its stored connection object.
     internal override void CreateParts()
     {
@@ -135,6 +144,7 @@ public abstract class ConnectableInstrument : InstrumentRoot
             ConnectionObjectInternal = CreateConnectionObject();
     }
 
+    [Browsable(false)]
     public ConnectionObject ConnectionObjectInternal { get; private set; }
     protected abstract ConnectionObject CreateConnectionObject();
 
@@ -169,9 +179,55 @@ public abstract class ConnectableInstrument : InstrumentRoot
 public abstract class InstrumentCOMAdapter : ConnectableInstrument
 {
     [NonSerialized] private object m_OverrideInterface;
+    [NonSerialized] private byte[] m_ControlState;
 
-    protected InstrumentCOMAdapter() { }
-    protected InstrumentCOMAdapter(SerializationInfo info, StreamingContext context) : base(info, context) { }
+    protected InstrumentCOMAdapter() { SetSite(); }
+
+    protected InstrumentCOMAdapter(SerializationInfo info, StreamingContext context) : base(info, context)
+    {
+        SetSite();
+        m_ControlState = (byte[])info.GetValue("ControlState", typeof(byte[]));
+    }
+
+    // The control's state is written through its IPersistStreamInit.
+    public override void GetObjectData(SerializationInfo info, StreamingContext context)
+    {
+        base.GetObjectData(info, context);
+        MemoryStream state = new MemoryStream();
+        ((IPersistStreamInit)GetRCW()).Save(new MemoryComStream(state), false);
+        info.AddValue("ControlState", state.ToArray());
+    }
+
+    // Like a COM container, the host hands the control its site: the instrument, asked for variable managers
+    // through the instrument's callback interface.
+    private void SetSite()
+    {
+        if (GetRCW() is Plotter2Class control)
+            control.VariableManagerProvider = (axisID, signalID) => (IVariableManager)GetType().GetInterface("IVariableManagerAccessPlotter")
+                ?.GetMethod("GetVariableManager").Invoke(this, new object[] { axisID, signalID });
+    }
+
+    // A deserialized control reads its state once the connections are loaded; the control is shown in the
+    // container window.
+    internal override void PrepareCreating()
+    {
+        base.PrepareCreating();
+        if (m_ControlState != null)
+            ((IPersistStreamInit)GetRCW()).Load(new MemoryComStream(new MemoryStream(m_ControlState)));
+        m_ControlState = null;
+        if (GetRCW() is Control control && InstrumentContainer?.ContainerWindow is Control window)
+        {
+            control.Bounds = Position;
+            window.Controls.Add(control);
+        }
+    }
+
+    protected override Rectangle SetExtent(Rectangle position)
+    {
+        if (GetRCW() is Control control)
+            control.Bounds = position;
+        return base.SetExtent(position);
+    }
 
     protected abstract object GetRCW();
     protected object GetComInstrument() => GetRCW();

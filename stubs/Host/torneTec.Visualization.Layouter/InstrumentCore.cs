@@ -1,5 +1,6 @@
 // Host stand-in: plain replacement of the absent host program's torneTec.Visualization.Layouter types, only what the plug-in calls.
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
@@ -50,12 +51,14 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
     // Host life cycle: creation and deletion as the host runs them.
     public void Create()
     {
+        PrepareCreating();
         OnStartCreating();
         CreateParts();
         NavigatorInfo = CreateNavigatorInfo();
         OnEndCreating();
     }
 
+    internal virtual void PrepareCreating() { }
     internal virtual void CreateParts() { }
 
     public void Delete() => OnStartDeleting();
@@ -68,18 +71,23 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
 
     internal virtual void NameSet() { }
 
+    [Browsable(false)]
     public int UniqueID { get; }
     public virtual bool IsValid => true;
 
     // Every assignment tells the instrument its state, as the host does.
+    [Browsable(false)]
     public bool IsActive
     {
         get => m_IsActive;
         set { m_IsActive = value; OnActiveStateChanged(this, new ActiveStateChangedEventArgs(value)); }
     }
 
+    [Browsable(false)]
     public InstrumentCore Parent { get; private set; }
+    [Browsable(false)]
     public IInstrumentContainer InstrumentContainer { get; set; }
+    [Browsable(false)]
     public IClientComponentAccessProvider ClientComponentAccessProvider { get; set; }
 
     public void Select(bool addToSelection) => m_Selected = true;
@@ -93,7 +101,9 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
         set => SetExtent(value);
     }
 
+    [Browsable(false)]
     public Point ScrollOffset => Point.Empty;
+    [Browsable(false)]
     public IntPtr WindowHandle => InstrumentContainer?.ContainerWindow?.WindowHandle ?? IntPtr.Zero;
 
     public Point PointToScreen(Point p) => InstrumentContainer?.ContainerWindow?.PointToScreen(p) ?? p;
@@ -147,6 +157,7 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
     }
 
     protected virtual INavigatorInfo CreateNavigatorInfo() => null;
+    [Browsable(false)]
     public INavigatorInfo NavigatorInfo { get; private set; }
 
     public T GetClientComponent<T>() where T : class => ClientComponentAccessProvider?.GetComponent<T>();

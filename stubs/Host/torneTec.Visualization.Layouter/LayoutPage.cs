@@ -1,0 +1,14 @@
+// Host stand-in: plain replacement of the absent host program's torneTec.Visualization.Layouter types, only what the plug-in calls.
+using System;
+using System.Windows.Forms;
+
+namespace torneTec.Visualization.Layouter;
+
+// A layout page: the window the instruments' controls are shown in.
+public class LayoutPage : Panel, IInstrumentContainer, IContainerWindow
+{
+    public IContainerWindow ContainerWindow => this;
+    public bool AllowContextMenu { get; set; } = true;
+    public InstrumentCore MainItem { get; set; }
+    public IntPtr WindowHandle => Handle;
+}

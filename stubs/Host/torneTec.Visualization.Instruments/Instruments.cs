@@ -239,5 +239,6 @@ public abstract class InstrumentCOMAdapter : ConnectableInstrument
 
     public virtual void COMInstrumentPropertyChanged(string propertyIdentification) { }
 
-    protected bool PropertyChangedNotificationAllowed => true;
+    // The control's notifications reach the instrument once it is created.
+    protected bool PropertyChangedNotificationAllowed => IsCreated;
 }

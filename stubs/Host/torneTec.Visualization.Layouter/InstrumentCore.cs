@@ -56,12 +56,19 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
         CreateParts();
         NavigatorInfo = CreateNavigatorInfo();
         OnEndCreating();
+        IsCreated = true;
     }
+
+    internal bool IsCreated { get; private set; }
 
     internal virtual void PrepareCreating() { }
     internal virtual void CreateParts() { }
 
-    public void Delete() => OnStartDeleting();
+    public void Delete()
+    {
+        IsCreated = false;
+        OnStartDeleting();
+    }
 
     public string Name
     {

@@ -1285,10 +1285,12 @@ namespace torneTec.Visualization.Instruments.Adapter {
 
         public Plotter2InstrumentAdapter() { InitializeAdapter(); }
 
-        // Shared by both constructors: hands the control's change notifications to
-        // COMInstrumentPropertyChanged. The wrappers are built later, in OnStartCreating.
+        // Shared by both constructors: the control is the override interface until OnStartDeleting,
+        // and its change notifications go to COMInstrumentPropertyChanged. The wrappers are built
+        // later, in OnStartCreating.
         private void InitializeAdapter()
         {
+            SetOverrideInterface(RCW);
             RCW.PropertyChanged += COMInstrumentPropertyChanged;
         }
 

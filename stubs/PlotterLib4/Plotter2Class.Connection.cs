@@ -14,7 +14,7 @@ namespace torneTec.PlotterLib4;
 public partial class Plotter2Class
 {
     private const int StateMagic = 0x344C5450, StateVersion = 1;
-    internal PlotterTypeConstants PlotterType;
+    public PlotterTypeConstants PlotterType { get; private set; }
     private Hit lastHit;
 
     private Point ToClient(int x, int y) => IsHandleCreated ? PointToClient(new Point(x, y)) : new Point(x, y);

@@ -39,7 +39,8 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
 
     internal XYSignal XYSignalInternal;
     internal int NextAxisKey;
-    internal bool Measuring, Switching;
+    public bool Measuring { get; private set; }
+    public bool Switching { get; private set; }
     internal int LastHelpId;
     internal Point LastMenuPoint;
 

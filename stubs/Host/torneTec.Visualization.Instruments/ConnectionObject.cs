@@ -45,8 +45,8 @@ public abstract class ConnectionObject : ISerializable, IDropTarget
     protected abstract VariableManagerCollection GetAllVariableManagers();
     public virtual void LoadConnections() { }
     public virtual void SaveConnections() { }
-    public virtual void SwitchAllVariables(string recordedDataItemName) { }
-    public virtual void SwitchVariables(string fromRecordedDataItem, string toRecordedDataItem) { }
+    public virtual void SwitchAllVariables(string recordedDataItemName) => Switch(null, recordedDataItemName);
+    public virtual void SwitchVariables(string fromRecordedDataItem, string toRecordedDataItem) => Switch(fromRecordedDataItem, toRecordedDataItem);
     public virtual bool IsSufficientConnected() => true;
     protected virtual void FillContextMenu(ref ContextMenuStrip toFill, Point point, DragEventArgs e) { }
 
@@ -89,6 +89,23 @@ public abstract class ConnectionObject : ISerializable, IDropTarget
     }
 
     public void DisconnectMainVariable(VariableManagerBase variableManager) => variableManager?.SetConnection(null, null);
+
+    // A variable's path starts with the name of its variable access ("Access/Variable"). Switching connects each
+    // manager (of the access "from", or of any access) to the variable of the same name in the access "to", if
+    // the catalogue has it.
+    private void Switch(string from, string to)
+    {
+        foreach (VariableManagerBase manager in GetAllVariableManagers() ?? new VariableManagerCollection())
+        {
+            string path = manager.GetVariableInfo()?.Path;
+            int slash = path?.IndexOf('/') ?? -1;
+            if (slash < 0 || (from != null && path.Substring(0, slash) != from))
+                continue;
+            IVaVariableInfo target = VarAccessManager?.GetVariableInfo((object)(to + path.Substring(slash)));
+            if (target != null)
+                ConnectAsMainVariable(target, manager);
+        }
+    }
 
     internal VariableManagerCollection SelectedManagers() => GetSelectedVariableManagers() ?? new VariableManagerCollection();
     internal void FillMenu(ref ContextMenuStrip menu, Point point, DragEventArgs e) => FillContextMenu(ref menu, point, e);

@@ -9,6 +9,7 @@ using torneTec.Common.Interop.Win32Native;
 using torneTec.PlotterLib4;
 using torneTec.Visualization.Instruments.COMInterfaces;
 using torneTec.Visualization.Layouter;
+using torneTec.Visualization.PropertyGrid;
 
 namespace torneTec.Visualization.Instruments;
 
@@ -163,6 +164,13 @@ public abstract class ConnectableInstrument : InstrumentRoot
 
     protected virtual RedBorder CreateRedBorder() => new RedBorder();
 
+    // The red border is drawn around the instrument.
+    internal override void Paint(PaintEventArgs e)
+    {
+        base.Paint(e);
+        m_RedBorder?.Draw(e.Graphics, Position);
+    }
+
     // Variables dropped on the instrument go to its connection object.
     public override IDropTarget GetRelevantDropTarget(DragEventArgs e) => ConnectionObjectInternal;
 
@@ -207,14 +215,14 @@ public abstract class InstrumentCOMAdapter : ConnectableInstrument
                 ?.GetMethod("GetVariableManager").Invoke(this, new object[] { axisID, signalID });
     }
 
-    // A deserialized control reads its state once the connections are loaded; the control is shown in the
-    // container window.
+    // A deserialized control reads its state first, taking its variable managers from the stored connection
+    // object; then the connections are loaded. The control is shown in the container window.
     internal override void PrepareCreating()
     {
-        base.PrepareCreating();
         if (m_ControlState != null)
             ((IPersistStreamInit)GetRCW()).Load(new MemoryComStream(new MemoryStream(m_ControlState)));
         m_ControlState = null;
+        base.PrepareCreating();
         if (GetRCW() is Control control && InstrumentContainer?.ContainerWindow is Control window)
         {
             control.Bounds = Position;
@@ -227,6 +235,14 @@ public abstract class InstrumentCOMAdapter : ConnectableInstrument
         if (GetRCW() is Control control)
             control.Bounds = position;
         return base.SetExtent(position);
+    }
+
+    // An inactive instrument's control is hidden; the instrument draws itself on the page instead.
+    protected override void OnActiveStateChanged(object sender, ActiveStateChangedEventArgs e)
+    {
+        if (GetRCW() is Control control)
+            control.Visible = e.IsActive;
+        base.OnActiveStateChanged(sender, e);
     }
 
     protected abstract object GetRCW();

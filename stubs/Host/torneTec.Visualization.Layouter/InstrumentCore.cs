@@ -57,6 +57,7 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
         NavigatorInfo = CreateNavigatorInfo();
         OnEndCreating();
         IsCreated = true;
+        (InstrumentContainer as LayoutPage)?.Instruments.Add(this);
     }
 
     internal bool IsCreated { get; private set; }
@@ -67,6 +68,7 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
     public void Delete()
     {
         IsCreated = false;
+        (InstrumentContainer as LayoutPage)?.Instruments.Remove(this);
         OnStartDeleting();
     }
 
@@ -124,6 +126,8 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
     }
 
     protected virtual void Draw(PaintEventArgs e) { }
+    // The layout page paints each of its instruments.
+    internal virtual void Paint(PaintEventArgs e) => Draw(e);
     protected virtual void OnWindowMessage(Message message) { }
     protected virtual bool HandleCommandMessage(uint message) => false;
     public virtual void PreFilterMessage(Message msg, ref bool terminate) { }

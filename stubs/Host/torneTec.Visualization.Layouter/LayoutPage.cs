@@ -1,5 +1,6 @@
 // Host stand-in: plain replacement of the absent host program's torneTec.Visualization.Layouter types, only what the plug-in calls.
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace torneTec.Visualization.Layouter;
@@ -11,4 +12,12 @@ public class LayoutPage : Panel, IInstrumentContainer, IContainerWindow
     public bool AllowContextMenu { get; set; } = true;
     public InstrumentCore MainItem { get; set; }
     public IntPtr WindowHandle => Handle;
+    internal List<InstrumentCore> Instruments { get; } = new List<InstrumentCore>();
+
+    protected override void OnPaint(PaintEventArgs e)
+    {
+        base.OnPaint(e);
+        foreach (InstrumentCore instrument in Instruments)
+            instrument.Paint(e);
+    }
 }

@@ -49,7 +49,14 @@ public class RootMember : IDisposable
 }
 
 // Red frame of an instrument that is not sufficiently connected.
-public class RedBorder : RootMember { }
+public class RedBorder : RootMember
+{
+    public void Draw(Graphics g, Rectangle position)
+    {
+        using Pen pen = new Pen(Color.Red, 2);
+        g.DrawRectangle(pen, position.X - 2, position.Y - 2, position.Width + 3, position.Height + 3);
+    }
+}
 
 // Frame drawn around an inactive instrument.
 public class Border : RootMember

@@ -799,6 +799,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
                 YAxis yAxis = yAxes.Item(i);
                 yAxis.Color = base.GlobalProperties.PlotterForegroundColor;
             }
+            ((Plotter2InstrumentAdapter)this).XAxis.Color = base.GlobalProperties.PlotterForegroundColor;
             BackgroundInternal.Color = plotterArray.SelectionColor;
         }
         else
@@ -837,9 +838,9 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
                             {
                                 YAxis yAxis = yAxes.Item(i);
                                 yAxis.Color = base.GlobalProperties.PlotterForegroundColor;
-                                XAxis xAxis = ((Plotter2InstrumentAdapter)this).XAxis;
-                                xAxis.Color = base.GlobalProperties.PlotterForegroundColor;
                             }
+                            XAxis xAxis = ((Plotter2InstrumentAdapter)this).XAxis;
+                            xAxis.Color = base.GlobalProperties.PlotterForegroundColor;
                             BackgroundInternal.Color = plotterArray.SelectionColor;
                         }
                     }

@@ -26,13 +26,11 @@ namespace torneTec.Visualization.Instruments.Adapter
             treeView1.Size = new Size(195, 222);
             treeView1.TabIndex = 0;
 
-            // The binary tree gets the same Name as the analog tree; any lookup by control name
-            // will not tell them apart.
             treeViewBinary = new MultiSelectionTreeView();
             tabPage2.Controls.Add(treeViewBinary);
             treeViewBinary.Dock = DockStyle.Fill;
             treeViewBinary.Location = new Point(0, 0);
-            treeViewBinary.Name = "treeView1";
+            treeViewBinary.Name = "treeViewBinary";
             treeViewBinary.Size = new Size(195, 222);
             treeViewBinary.TabIndex = 0;
 

@@ -78,12 +78,12 @@ namespace torneTec.Visualization.Instruments.Adapter.Navigator
 		}
 
 		/// <summary>
-		/// The first call wires the main variable manager into every variable command and the item;
-		/// later calls only refresh the content. Both paths notify the sink when one is attached.
+		/// The first call in XY mode wires the main variable manager into every variable command and
+		/// the item; other calls only refresh the content. Both paths notify the sink when one is attached.
 		/// </summary>
 		internal void InitializeVarManager()
 		{
-			if (!varMgrInitialized)
+			if (!varMgrInitialized && owner.XYSignal != null)
 			{
 				// The flag is set before the work, so a reentrant call takes the refresh path
 				// instead of wiring twice.

@@ -85,8 +85,8 @@ public abstract class VariableManagerBase : IVariableManager, IVariableAdapter, 
     public ConnectionObject ConnectionObject => m_Owner?.ConnectionObjectInternal;
     public IVariableAdapter MainVariable => IsConnected ? this : null;
 
-    // An accessor that is also a variable info names its variable.
-    public void SetMainConnection(IVaVariableAccessor accessor) => SetConnection(accessor, accessor as IVaVariableInfo);
+    // The accessor names its variable.
+    public void SetMainConnection(IVaVariableAccessor accessor) => SetConnection(accessor, accessor?.VariableInfo);
 
     internal void SetConnection(IVaVariableAccessor accessor, IVaVariableInfo info)
     {

@@ -151,7 +151,17 @@ public abstract class NavigatorInfoBase : INavigatorInfo, IDisposable
     protected IList<INavigatorCommand> CommandsInternal => m_Commands;
     public INavigatorInfoCallback NotificationSink { get; set; }
 
-    INavigatorInfos INavigatorInfo.Children => Children;
+    // The navigator links the children it reads to this node.
+    INavigatorInfos INavigatorInfo.Children
+    {
+        get
+        {
+            for (int i = 0; i < (Children?.Count ?? 0); i++)
+                if (Children[i] is NavigatorInfoBase child)
+                    child.Parent = this;
+            return Children;
+        }
+    }
     IList<NavigatorItemElement> INavigatorInfo.Elements => m_Elements;
     IList<INavigatorCommand> INavigatorInfo.Commands => m_Commands;
 

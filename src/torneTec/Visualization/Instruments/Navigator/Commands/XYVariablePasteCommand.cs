@@ -53,14 +53,14 @@ namespace torneTec.Visualization.Instruments.Navigator.Commands
     /// <satisfies>REQ-EIU_INSTR_NAVIGATOR_PLOTTER-3</satisfies>
     protected override void VariablePaste()
     {
-      if(Enabled && xAxis != null && xAxis.XYSignal != null && xAxis.Owner != null)
+      if(Enabled && xAxis != null && xAxis.Owner != null)
       {
         // XY mode is switched on before connecting, so it stays on even when the connection below
         // is skipped.
         xAxis.Owner.XYModeEnabled = true;
 
         IVaVariableInfos varInfosFromClipboard = VariableInfosFromClipboard;
-        VariableManagerBase mainVariableManager = xAxis.XYSignal.MainVariableManager;
+        VariableManagerBase mainVariableManager = xAxis.XYSignal?.MainVariableManager;
         if (mainVariableManager != null &&
           varInfosFromClipboard != null &&
           varInfosFromClipboard.Count == 1 &&

@@ -1,8 +1,10 @@
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using torneTec.Common.VariableAccessLib;
 using torneTec.Visualization.Instruments.Adapter;
 using torneTec.Visualization.Instruments.Adapter.Navigator;
+using torneTec.Visualization.Instruments.Adapter.Navigator.Elements;
 using torneTec.Visualization.Instruments.DragAndDrop;
 using torneTec.Visualization.Instruments.Navigator.Commands;
 using torneTec.Visualization.Navigator;
@@ -122,5 +124,20 @@ public class NavigatorTests
 
         copy.XYModeEnabled = false;
         Assert.False(copy.XYModeEnabled);
+    }
+
+    [Fact]
+    public void SignalIconsShowTheAlertOverlayOverTheirShape()
+    {
+        foreach (var icon in new PlotterBaseImageElement[] { new SignalImageElement(Color.Blue), new BinarySignalImageElement(Color.Blue) })
+        {
+            using var bitmap = new Bitmap(16, 16);
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                icon.Bounds = new Rectangle(0, 0, 16, 16);
+                icon.Draw(g, NavigatorItemState.Selected | NavigatorItemState.Alert);
+            }
+            Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(10, 10).ToArgb());
+        }
     }
 }

@@ -36,8 +36,6 @@ namespace torneTec.Visualization.Instruments.Adapter.Navigator.Elements
         /// <param name="state">The state in which the item is drawn.</param>
         public override void Draw(Graphics g, NavigatorItemState state)
         {
-            // The base draws first, so the ellipse is painted on top of whatever it draws.
-            base.Draw(g, state);
             // InflateOffset is applied on every side. For example, an offset of 2 turns a 10x10
             // box into 14x14, and a negative offset shrinks it.
             Rectangle itemBounds = (Rectangle)Bounds;
@@ -46,6 +44,8 @@ namespace torneTec.Visualization.Instruments.Adapter.Navigator.Elements
             // created on every call.
             g.FillEllipse(new SolidBrush(FillColor), itemBounds);
             g.DrawEllipse(new Pen(LineColor), itemBounds);
+            // The base is drawn last, so the alert overlay lies on top of the ellipse.
+            base.Draw(g, state);
         }
 
         #endregion Public Methods 

@@ -84,7 +84,7 @@ public class NavigatorInfoEnumerator : IEnumerator<INavigatorInfo>
 }
 
 [Flags]
-public enum NavigatorItemState { Selected = 1 }
+public enum NavigatorItemState { Selected = 1, Alert = 2 }
 
 public abstract class NavigatorItemElement
 {
@@ -101,10 +101,13 @@ public class NavigatorItemImageElement : NavigatorItemElement
     public bool EnableAlertOverlay { get; set; }
     public override int NecessaryWidth => Image?.Width ?? 0;
 
+    // The alert overlay is a red mark on the lower right quarter of the image.
     public override void Draw(Graphics g, NavigatorItemState state)
     {
         if (Image != null)
             g.DrawImage(Image, Bounds.Location);
+        if (EnableAlertOverlay && (state & NavigatorItemState.Alert) != 0)
+            g.FillRectangle(Brushes.Red, Bounds.X + Bounds.Width / 2, Bounds.Y + Bounds.Height / 2, Bounds.Width - Bounds.Width / 2, Bounds.Height - Bounds.Height / 2);
     }
 }
 

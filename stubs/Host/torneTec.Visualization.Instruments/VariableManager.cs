@@ -24,7 +24,8 @@ public class VariableManagerCollection : List<VariableManagerBase> { }
 
 // Connection of one instrument part to its main variable.
 [Serializable]
-public abstract class VariableManagerBase : IVariableManager, IVariableAdapter, ISerializable
+public abstract class VariableManagerBase : IVariableManager, IVariableAdapter, ISerializable,
+    torneTec.Visualization.Automation.Internal.ISupportsMainVariableInternal
 {
     // Connections kept in memory: serialized data and connection streams carry an index into this list.
     private static readonly List<KeyValuePair<IVaVariableAccessor, IVaVariableInfo>> s_Connections =
@@ -98,6 +99,16 @@ public abstract class VariableManagerBase : IVariableManager, IVariableAdapter, 
     }
 
     public IVaVariableInfo GetVariableInfo() => m_Info;
+
+    // Scripts give the main variable by path or variable info; the instrument's connection object connects it.
+    object torneTec.Visualization.Automation.Internal.ISupportsMainVariableInternal.MainVariable
+    {
+        get => m_Info?.Path;
+        set => (ConnectionObject as IAutomationMainVariableSupport)?.ConnectMainVariable(value, this);
+    }
+
+    torneTec.Visualization.Automation.Internal.ICustomValueConversionInternal
+        torneTec.Visualization.Automation.Internal.ISupportsMainVariableInternal.CustomValueConversion => null;
     public IVaVariableInfo GetMainVariableInfo() => m_Info;
     public bool IsConnected => m_Accessor != null || m_Info != null;
     public bool Enabled => true;

@@ -84,7 +84,7 @@ public class NavigatorInfoEnumerator : IEnumerator<INavigatorInfo>
 }
 
 [Flags]
-public enum NavigatorItemState { Selected = 1 }
+public enum NavigatorItemState { Selected = 1, Alert = 2 }
 
 public abstract class NavigatorItemElement
 {
@@ -101,10 +101,13 @@ public class NavigatorItemImageElement : NavigatorItemElement
     public bool EnableAlertOverlay { get; set; }
     public override int NecessaryWidth => Image?.Width ?? 0;
 
+    // The alert overlay is a red mark on the lower right quarter of the image.
     public override void Draw(Graphics g, NavigatorItemState state)
     {
         if (Image != null)
             g.DrawImage(Image, Bounds.Location);
+        if (EnableAlertOverlay && (state & NavigatorItemState.Alert) != 0)
+            g.FillRectangle(Brushes.Red, Bounds.X + Bounds.Width / 2, Bounds.Y + Bounds.Height / 2, Bounds.Width - Bounds.Width / 2, Bounds.Height - Bounds.Height / 2);
     }
 }
 
@@ -151,7 +154,17 @@ public abstract class NavigatorInfoBase : INavigatorInfo, IDisposable
     protected IList<INavigatorCommand> CommandsInternal => m_Commands;
     public INavigatorInfoCallback NotificationSink { get; set; }
 
-    INavigatorInfos INavigatorInfo.Children => Children;
+    // The navigator links the children it reads to this node.
+    INavigatorInfos INavigatorInfo.Children
+    {
+        get
+        {
+            for (int i = 0; i < (Children?.Count ?? 0); i++)
+                if (Children[i] is NavigatorInfoBase child)
+                    child.Parent = this;
+            return Children;
+        }
+    }
     IList<NavigatorItemElement> INavigatorInfo.Elements => m_Elements;
     IList<INavigatorCommand> INavigatorInfo.Commands => m_Commands;
 

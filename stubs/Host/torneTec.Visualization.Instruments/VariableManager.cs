@@ -85,8 +85,8 @@ public abstract class VariableManagerBase : IVariableManager, IVariableAdapter, 
     public ConnectionObject ConnectionObject => m_Owner?.ConnectionObjectInternal;
     public IVariableAdapter MainVariable => IsConnected ? this : null;
 
-    // An accessor that is also a variable info names its variable.
-    public void SetMainConnection(IVaVariableAccessor accessor) => SetConnection(accessor, accessor as IVaVariableInfo);
+    // The connection's variable is the one the accessor reads.
+    public void SetMainConnection(IVaVariableAccessor accessor) => SetConnection(accessor, accessor as IVaVariableInfo ?? accessor?.VariableInfo);
 
     internal void SetConnection(IVaVariableAccessor accessor, IVaVariableInfo info)
     {

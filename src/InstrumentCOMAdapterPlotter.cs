@@ -1121,9 +1121,10 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         VariableManagerCollection allVariableManagers = GetAllVariableManagers();
         // Without any connected signal there is nothing to offer, and no menu is shown.
         // AllowContextMenu was already set to false on the button-down message; the close handler
-        // that restores it does not run in this case.
+        // that restores it does not run in this case, so it is restored here.
         if (allVariableManagers == null || ((List<VariableManagerBase>)(object)allVariableManagers).Count <= 0)
         {
+            base.InstrumentContainer.AllowContextMenu = true;
             return;
         }
         ToolStripMenuItem toolStripMenuItem = null;

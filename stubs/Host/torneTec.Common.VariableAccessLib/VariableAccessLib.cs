@@ -115,10 +115,10 @@ public class VaVariableAccessManager : IVaVariableAccessManager
             ? new VaVariableAccessor(info, accessType)
             : null;
 
-    // The variables a drag carries under DataFormat; an empty list when there are none.
+    // The variables a drag carries under DataFormat; null when it carries none.
     public IVaVariableDataObject GetVariableDataObject(System.Runtime.InteropServices.ComTypes.IDataObject dataObject)
     {
         IVaVariableInfos infos = (dataObject as IDataObject)?.GetData(DataFormat) as IVaVariableInfos;
-        return new VaVariableDataObject(infos ?? new VaVariableInfos());
+        return infos == null ? null : new VaVariableDataObject(infos);
     }
 }

@@ -125,6 +125,8 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
 
     protected virtual void Draw(PaintEventArgs e) { }
     protected virtual void OnWindowMessage(Message message) { }
+    // The host's window procedure hands the container window's messages to the instrument.
+    public void DispatchWindowMessage(Message message) => OnWindowMessage(message);
     protected virtual bool HandleCommandMessage(uint message) => false;
     public virtual void PreFilterMessage(Message msg, ref bool terminate) { }
 

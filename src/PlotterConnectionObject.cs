@@ -517,7 +517,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
         else {
           // The axis key grows only for non-binary managers, so binary entries in between do not
           // use up axis numbers.
-          keyPair.AxisKey = keyPair.AxisKey + 1;
+          keyPair.AxisKey = ++firstAxisID;
           keyPair.SignalKey = 0;
         }
         

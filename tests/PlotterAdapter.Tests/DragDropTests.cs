@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using torneTec.Common;
 using torneTec.Common.MeasurementConfiguration;
@@ -173,6 +174,23 @@ public class DragDropTests
         Assert.Equal(new[] { "Axis.Third" }, Names(control, 2));
         Assert.Equal(3, plotter.YAxes.Count);
         Assert.Equal(1, plotter.YAxes.Item(1).Signals.Count);
+    }
+
+    // Signals dropped on new axes: each analog signal gets the next new axis (signal key 0), binary signals go on
+    // the binary axis 32767 with consecutive keys, and binary signals in between use up no axis key.
+    [Fact]
+    public void SignalsForNewAxesGetConsecutiveAxisKeysAroundBinarySignals()
+    {
+        var plotter = Create(out _);
+        var connection = (PlotterConnectionObject)plotter.ConnectionObjectInternal;
+        var dragged = new Dictionary<PlotterConnectionObject.KeyPair, VariableManagerPlotter>();
+        foreach (var (axis, signal) in new[] { (0, 0), (32767, 0), (0, 1) })
+            dragged.Add(new PlotterConnectionObject.KeyPair { AxisKey = axis, SignalKey = signal }, new VariableManagerPlotter { AxisID = axis, SignalID = signal });
+
+        connection.CreateVariableManagerListForDragAndDropForNewAxes(dragged, 5, 3);
+
+        Assert.Equal(new[] { (5, 0), (32767, 3), (6, 0) },
+            connection.GetVariableManagerList().Keys.Select(k => (k.AxisKey, k.SignalKey)));
     }
 
     private sealed class Trigger : ITrigger

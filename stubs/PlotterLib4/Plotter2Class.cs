@@ -34,7 +34,7 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
     private readonly ExtentManager extentManager;
     private readonly IndicedProperty indicedProperty;
     private readonly Bag B = new Bag();
-    private readonly int plotterId = ++plotterCount;
+    private readonly int plotterId = System.Threading.Interlocked.Increment(ref plotterCount);
     private int colorIndex;
 
     internal XYSignal XYSignalInternal;

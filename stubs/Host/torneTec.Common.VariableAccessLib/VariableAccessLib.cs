@@ -89,7 +89,9 @@ public class VaVariableAccessManager : IVaVariableAccessManager
 {
     public const string DataFormat = "torneTec Variable Information";
 
-    private readonly Dictionary<string, IVaVariableInfo> variables = new Dictionary<string, IVaVariableInfo>();
+    // The host's catalogue is shared by all instruments and may be filled from several threads.
+    private readonly System.Collections.Concurrent.ConcurrentDictionary<string, IVaVariableInfo> variables =
+        new System.Collections.Concurrent.ConcurrentDictionary<string, IVaVariableInfo>();
 
     public static VaVariableAccessManager Instance { get; } = new VaVariableAccessManager();
 

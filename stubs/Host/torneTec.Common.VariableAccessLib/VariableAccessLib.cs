@@ -89,7 +89,9 @@ public class VaVariableAccessManager : IVaVariableAccessManager
 {
     public const string DataFormat = "torneTec Variable Information";
 
-    private readonly Dictionary<string, IVaVariableInfo> variables = new Dictionary<string, IVaVariableInfo>();
+    // The host's catalogue is shared by all instruments and may be filled from several threads.
+    private readonly System.Collections.Concurrent.ConcurrentDictionary<string, IVaVariableInfo> variables =
+        new System.Collections.Concurrent.ConcurrentDictionary<string, IVaVariableInfo>();
 
     public static VaVariableAccessManager Instance { get; } = new VaVariableAccessManager();
 
@@ -115,10 +117,10 @@ public class VaVariableAccessManager : IVaVariableAccessManager
             ? new VaVariableAccessor(info, accessType)
             : null;
 
-    // The variables a drag carries under DataFormat; an empty list when there are none.
+    // The variables a drag carries under DataFormat; null when it carries none.
     public IVaVariableDataObject GetVariableDataObject(System.Runtime.InteropServices.ComTypes.IDataObject dataObject)
     {
         IVaVariableInfos infos = (dataObject as IDataObject)?.GetData(DataFormat) as IVaVariableInfos;
-        return new VaVariableDataObject(infos ?? new VaVariableInfos());
+        return infos == null ? null : new VaVariableDataObject(infos);
     }
 }

@@ -129,6 +129,8 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
     // The layout page paints each of its instruments.
     internal virtual void Paint(PaintEventArgs e) => Draw(e);
     protected virtual void OnWindowMessage(Message message) { }
+    // The host's window procedure hands the container window's messages to the instrument.
+    public void DispatchWindowMessage(Message message) => OnWindowMessage(message);
     protected virtual bool HandleCommandMessage(uint message) => false;
     public virtual void PreFilterMessage(Message msg, ref bool terminate) { }
 

@@ -64,6 +64,7 @@ public class LifeCycleTests
 
         Assert.Equal(PlotterTypeConstants.PLOTTERTYPE_CD_54, control.PlotterType);
         Assert.Equal(2, plotter.YAxes.Count);
+        Assert.Equal(1, plotter.YAxes.Item(1).Signals.Count);
         Assert.True(plotter.UseCustomHeaderVisibility);
         Assert.False(plotter.HeaderVisible);
     }

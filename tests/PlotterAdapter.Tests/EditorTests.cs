@@ -18,17 +18,6 @@ namespace PlotterAdapter.Tests;
 // Drop-down editors as the host grid opens them (the grid hands the edited objects as an array), and the dialogs.
 public class EditorTests
 {
-    private class Context : ITypeDescriptorContext
-    {
-        public Context(object[] instance, PropertyDescriptor property = null) { Instance = instance; PropertyDescriptor = property; }
-        public IContainer Container => null;
-        public object Instance { get; }
-        public PropertyDescriptor PropertyDescriptor { get; }
-        public object GetService(Type t) => null;
-        public bool OnComponentChanging() => true;
-        public void OnComponentChanged() { }
-    }
-
     // Shows the drop-down in a window and lets the user act on it, as the grid's drop-down does.
     private class DropDown : IServiceProvider, IWindowsFormsEditorService
     {
@@ -65,7 +54,7 @@ public class EditorTests
     {
         PropertyDescriptor row = TypeDescriptor.GetProperties(owner)[property];
         var editor = (UITypeEditor)row.GetEditor(typeof(UITypeEditor));
-        return editor.EditValue(new Context(selected, row), new DropDown(user), value);
+        return editor.EditValue(new GridContext(selected, row), new DropDown(user), value);
     }
 
     [Fact]
@@ -180,7 +169,7 @@ public class EditorTests
         TestHost.Fill(control, axes: 1, signalsPerAxis: 2, binarySignals: 0);
         Adapter.Signals signals = plotter.YAxes.Item(0).Signals;
 
-        object result = new PointConnectionUIEditor().EditValue(new Context(new object[] { signals.Item(0), signals.Item(1) }),
+        object result = new PointConnectionUIEditor().EditValue(new GridContext(new object[] { signals.Item(0), signals.Item(1) }),
             new DropDown(c =>
             {
                 var forward = Find<RadioButton>(c, "rb_Forward");
@@ -192,7 +181,7 @@ public class EditorTests
         Assert.Equal(Lib.PointConnectionTypeConstants.vaStepLeft, ((Adapter.Signal.PCT)result).PointConnectionType);
 
         // Staircases are not offered in XY mode.
-        new PointConnectionUIEditor().EditValue(new Context(new object[] { signals.Item(0) }),
+        new PointConnectionUIEditor().EditValue(new GridContext(new object[] { signals.Item(0) }),
             new DropDown(c => Assert.False(Find<RadioButton>(c, "rb_Backward").Enabled)), new PCT(PointConnectionTypeConstants.pctDirect, true));
     }
 
@@ -203,7 +192,7 @@ public class EditorTests
         TestHost.Fill(control, axes: 1, signalsPerAxis: 2, binarySignals: 0);
         Adapter.Signals signals = plotter.YAxes.Item(0).Signals;
 
-        new XYModeUIEditor().EditValue(new Context(new object[] { signals.Item(0).XYMode, signals.Item(1).XYMode }), new DropDown(c =>
+        new XYModeUIEditor().EditValue(new GridContext(new object[] { signals.Item(0).XYMode, signals.Item(1).XYMode }), new DropDown(c =>
         {
             var modes = Find<ComboBox>(c, "cb_Mode");
             modes.SelectedItem = modes.Items.Cast<string>().Single(m => m == "Max");

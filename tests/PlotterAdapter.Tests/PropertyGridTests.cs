@@ -186,22 +186,11 @@ public class PropertyGridTests
         public DialogResult ShowDialog(Form f) => DialogResult.None;
     }
 
-    private class Context : ITypeDescriptorContext
-    {
-        public Context(object instance, PropertyDescriptor property) { Instance = instance; PropertyDescriptor = property; }
-        public IContainer Container => null;
-        public object Instance { get; }
-        public PropertyDescriptor PropertyDescriptor { get; }
-        public object GetService(Type t) => null;
-        public bool OnComponentChanging() => true;
-        public void OnComponentChanged() { }
-    }
-
     private static object[] OfferedTicFormats(object axis)
     {
         PropertyDescriptor row = Page(axis)["TicFormat"];
         var service = new ListService();
-        ((UITypeEditor)row.GetEditor(typeof(UITypeEditor))).EditValue(new Context(axis, row), service, row.GetValue(axis));
+        ((UITypeEditor)row.GetEditor(typeof(UITypeEditor))).EditValue(new GridContext(axis, row), service, row.GetValue(axis));
         return service.Offered;
     }
 

@@ -47,3 +47,15 @@ internal static class TestHost
         return infos;
     }
 }
+
+// The context the property grid hands to a type converter or editor.
+internal sealed class GridContext : System.ComponentModel.ITypeDescriptorContext
+{
+    public GridContext(object instance, System.ComponentModel.PropertyDescriptor property = null) { Instance = instance; PropertyDescriptor = property; }
+    public System.ComponentModel.IContainer Container => null;
+    public object Instance { get; }
+    public System.ComponentModel.PropertyDescriptor PropertyDescriptor { get; }
+    public object GetService(System.Type t) => null;
+    public bool OnComponentChanging() => true;
+    public void OnComponentChanged() { }
+}

@@ -215,14 +215,6 @@ public class DragDropTests
         return data;
     }
 
-    // The hover overlay of the trigger areas is a layered window drawn through user32, which Mono lacks; the host's
-    // drop itself is GetRelevantDropTarget and OnDragDrop.
-    private static DragDropEffects DropTrigger(Plotter2InstrumentAdapter target, DragEventArgs e)
-    {
-        target.GetRelevantDropTarget(e).OnDragDrop(e);
-        return e.Effect;
-    }
-
     [Fact]
     public void DroppingATriggerOnTheStartAreaSetsTheStartTrigger()
     {
@@ -230,9 +222,14 @@ public class DragDropTests
         var trigger = new Trigger("Ignition");
         var data = TriggerData(trigger);
 
-        var effect = DropTrigger(plotter, Args(data, control, StartTriggerArea, allowed: DragDropEffects.Copy));
+        var e = Args(data, control, StartTriggerArea, allowed: DragDropEffects.Copy);
+        var dropTarget = plotter.GetRelevantDropTarget(e);
+        dropTarget.OnDragEnter(e);
+        dropTarget.OnDragOver(e);
+        Assert.Contains(Application.OpenForms.Cast<Form>(), form => form is DropWindow);
+        dropTarget.OnDragDrop(e);
 
-        Assert.Equal(DragDropEffects.Copy, effect);
+        Assert.Equal(DragDropEffects.Copy, e.Effect);
         Assert.Same(trigger, control.TriggerSettings.StartTrigger);
         Assert.Null(control.TriggerSettings.StopTrigger);
     }
@@ -248,7 +245,7 @@ public class DragDropTests
         Assert.IsNotType<torneTec.Visualization.Instruments.Adapter.DragAndDrop.TriggerDDRegionStartTrigger>(
             plotter.GetRelevantDropTarget(Args(data, control, StartTriggerArea)));
 
-        DropTrigger(plotter, Args(data, control, StopTriggerArea, allowed: DragDropEffects.Copy));
+        Drop(plotter, data, Args(data, control, StopTriggerArea, allowed: DragDropEffects.Copy));
         Assert.Null(control.TriggerSettings.StartTrigger);
         Assert.Same(trigger, control.TriggerSettings.StopTrigger);
     }

@@ -419,7 +419,7 @@ public class Zoom
     internal readonly Bag B = new Bag();
     internal readonly List<double[]> Stack = new List<double[]>();
     internal Zoom(Plotter2Class p) { P = p; }
-    public bool Enabled { get => B.Get(nameof(Enabled), true); set => B.Put(P, nameof(Enabled), value); }
+    public bool Enabled { get => B.Get(nameof(Enabled), false); set => B.Put(P, nameof(Enabled), value); }
     public int StackPosition { get => B.Get(nameof(StackPosition), 0); set => B.Put(P, nameof(StackPosition), value); }
     public ZoomStateConstants State { get => B.Get(nameof(State), default(ZoomStateConstants)); set => B.Put(P, nameof(State), value); }
     public int StackSize => Stack.Count;

@@ -56,11 +56,11 @@ public class AutomationTests
         IViYAxis first = axes.Add();
         IViYAxis second = axes.Add();
         second.Label = "Volt";
+        second.Max = 5;
+        Assert.Equal(5, control.YAxes.Item(1).Max);   // a new plotter is not zoomed
         plotter.Zoom.Enabled = true;
-        second.Max = 5;
-        Assert.Equal(10, control.YAxes.Item(1).Max);
-        plotter.Zoom.Enabled = false;
-        second.Max = 5;
+        second.Max = 7;
+        Assert.Equal(5, control.YAxes.Item(1).Max);
         Assert.Equal(0, second.MoveLeft());
         Assert.Equal("Volt", control.YAxes.Item(0).Label);
         Assert.Equal(5, control.YAxes.Item(0).Max);

@@ -150,12 +150,10 @@ public class PropertyGridTests
 
         Set(axis, "Label", "Speed");
         Set(axis, "Width", 80);
-        control.Zoom.Enabled = true;
-        Set(axis, "Max", 50.0);
-        Assert.Equal(10.0, control.YAxes.Item(0).Max);   // locked while zoom is on
-        control.Zoom.Enabled = false;
         Set(axis, "Max", 50.0);
         Set(axis, "Min", -50.0);
+        control.Zoom.Enabled = true;
+        Set(axis, "Max", 60.0);   // locked while zoom is on
 
         Assert.Equal("Speed", control.YAxes.Item(0).Label);
         Assert.Equal(80, control.YAxes.Item(0).Width);

@@ -83,10 +83,10 @@ public class YAxis
     public double Max { get => B.Get(nameof(Max), 10.0); set => B.Put(P, nameof(Max), value); }
     public double Min { get => B.Get(nameof(Min), -10.0); set => B.Put(P, nameof(Min), value); }
     public string Label { get => B.Get(nameof(Label), ""); set => B.Put(P, nameof(Label), value ?? ""); }
-    public uint Color { get => B.Get(nameof(Color), 0u); set => B.Put(P, nameof(Color), value); }
+    public uint Color { get => B.Get(nameof(Color), 0u); set { if (B.Put(P, nameof(Color), value)) P.AxisPropertyChanged(this, "Color"); } }
     public bool Active { get => B.Get(nameof(Active), true); set => B.Put(P, nameof(Active), value); }
     public int Width { get => B.Get(nameof(Width), 60); set => B.Put(P, nameof(Width), value); }
-    public bool Selected { get => B.Get(nameof(Selected), false); set => B.Put(P, nameof(Selected), value); }
+    public bool Selected { get => B.Get(nameof(Selected), false); set { if (B.Put(P, nameof(Selected), value)) P.AxisPropertyChanged(this, "Selected"); } }
     public int MoveLeft() => P.MoveAxis(this, -1);
     public int MoveRight() => P.MoveAxis(this, 1);
     public int Rescale() { P.Redraw(); return 0; }

@@ -184,6 +184,12 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
         return string.IsNullOrEmpty(name) ? fallback : name;
     }
 
+    internal void AxisPropertyChanged(YAxis a, string prop)
+    {
+        int i = yAxes.L.IndexOf(a);
+        if (i >= 0) Notify("YAxes[" + i + "]." + prop);
+    }
+
     internal void SignalPropertyChanged(Signal s, string prop)
     {
         int a = s.Axis == null ? -1 : yAxes.L.IndexOf(s.Axis);

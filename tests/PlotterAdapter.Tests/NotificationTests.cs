@@ -22,6 +22,7 @@ public class NotificationTests
         TestHost.Fill(control, axes: 1, signalsPerAxis: 1, binarySignals: 1);
         var events = new List<string>();
         plotter.AxesPropertyChangedEvent += p => events.Add("Axes " + p);
+        plotter.AxisPropertyChangedEvent += (a, p) => events.Add($"Axis {a} {p}");
         plotter.SignalsPropertyChangedEvent += (a, p) => events.Add($"Signals {a} {p}");
         plotter.SignalPropertyChangedEvent += (a, s, p) => events.Add($"Signal {a} {s} {p}");
         plotter.BinarySignalChangedEvent += (s, p) => events.Add($"Binary {s} {p}");
@@ -33,6 +34,8 @@ public class NotificationTests
         control.YAxes.Add();
         control.YAxes.Item(0).Signals.Item(1).Color = 0x00FF00;
         control.BinarySignals.Item(0).Color = 0xFF0000;
+        control.YAxes.Item(0).Color = 0x0000FF;
+        control.YAxes.Item(0).Selected = true;
 
         Assert.Equal(2, plotter.YAxes.Item(0).Signals.Count);
         Assert.Equal(2, plotter.YAxes.Count);
@@ -40,7 +43,7 @@ public class NotificationTests
         Assert.Equal(4, plotter.NavigatorInfo.Children.Count);
         Assert.True(sink.Changes > 0);
         Assert.Equal(System.Drawing.Color.FromArgb(0, 0xFF, 0).ToArgb(), plotter.YAxes.Item(0).Signals.Item(1).Color.ToArgb());
-        Assert.Equal(new[] { "Signals 0 Count", "Axes Count", "Signal 0 1 Color", "Binary 0 Color" }, events);
+        Assert.Equal(new[] { "Signals 0 Count", "Axes Count", "Signal 0 1 Color", "Binary 0 Color", "Axis 0 Color", "Axis 0 Selected" }, events);
 
         // A path whose index is past the wrappers still raises the event.
         plotter.COMInstrumentPropertyChanged("YAxes[7].Signals[3].Color");

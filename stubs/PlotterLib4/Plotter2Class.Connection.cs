@@ -68,7 +68,8 @@ public partial class Plotter2Class
         XYSignalInternal = null;
         if (r.ReadBoolean())
         {
-            XYSignalInternal = new XYSignal(this, r.ReadInt32());
+            r.ReadInt32();
+            XYSignalInternal = KeptXYSignal;
             XYSignalInternal.B.Read(r);
             SkipBag(r);
             SkipBag(r);

@@ -38,6 +38,7 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
     private int colorIndex;
 
     internal XYSignal XYSignalInternal;
+    private XYSignal xySignal;
     internal int NextAxisKey;
     public bool Measuring { get; private set; }
     public bool Switching { get; private set; }
@@ -105,7 +106,9 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
     public IndicedProperty GetDSIndicedProperty() => indicedProperty;
     public bool BufferDataEnabled { get => B.Get(nameof(BufferDataEnabled), false); set => B.Put(this, nameof(BufferDataEnabled), value); }
 
-    // XAxis.XYSignal is non-null exactly while XY mode is on.
+    // The control keeps one x-signal for its life; XAxis.XYSignal shows it exactly while XY mode is on.
+    internal XYSignal KeptXYSignal => xySignal ??= new XYSignal(this, 0);
+
     public bool XYModeEnabled
     {
         get => XYSignalInternal != null;
@@ -113,7 +116,7 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
         {
             if (value == (XYSignalInternal != null)) return;
             if (!value) SignalRemoving?.Invoke(XYAxisKey, XYSignalInternal.Key);
-            XYSignalInternal = value ? new XYSignal(this, 0) : null;
+            XYSignalInternal = value ? KeptXYSignal : null;
             if (!value) SignalRemoved?.Invoke(XYAxisKey, 0);
             Notify("XYModeEnabled");
         }

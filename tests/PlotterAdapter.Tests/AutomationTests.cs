@@ -123,7 +123,7 @@ public class AutomationTests
     public void XAxisIsScriptedAndItsXSignalExistsOnlyInXYMode()
     {
         var plotter = TestHost.Create(out var control);
-        TestHost.Variables("Auto/Position");
+        TestHost.Variables("Auto/Position", "Auto/Angle");
         IViPlotterInstrument vi = plotter;
         IViXAxis xAxis = vi.XAxis;
         xAxis.Label = "t";
@@ -140,6 +140,11 @@ public class AutomationTests
         xAxis.XYSignal.Remove();
         Assert.False(control.XYModeEnabled);
         Assert.Null(xAxis.XYSignal);
+
+        // XY mode on again: the script reaches the x-signal the control shows.
+        plotter.XYModeEnabled = true;
+        xAxis.XYSignal.MainVariable = "Auto/Angle";
+        Assert.Equal("Auto/Angle", control.XAxis.SignalName);
     }
 
     [Fact]

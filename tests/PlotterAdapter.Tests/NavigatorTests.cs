@@ -109,6 +109,11 @@ public class NavigatorTests
         var copied = VaVariableAccessManager.Instance.GetVariableDataObject(
             Clipboard.GetDataObject() as System.Runtime.InteropServices.ComTypes.IDataObject).VariableInfos;
         Assert.Equal("XY/Position", copied.Item(0).Path);
+
+        // A second paste connects the x-signal the control shows.
+        PutOnClipboard("XY/Other");
+        Command<XYVariablePasteCommand>(xAxisNode).Execute();
+        Assert.Equal("XY/Other", control.XAxis.SignalName);
     }
 
     [Fact]

@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices.ComTypes;
 using System.Windows.Forms;
+using torneTec.Common.Interop.Win32Native;
 using torneTec.Visualization.Instruments.Adapter;
+using torneTec.Visualization.Instruments.COMInterfaces;
 using torneTec.Visualization.Navigator;
 using Xunit;
 
@@ -48,6 +52,16 @@ public class NotificationTests
         // A path whose index is past the wrappers still raises the event.
         plotter.COMInstrumentPropertyChanged("YAxes[7].Signals[3].Color");
         Assert.Equal("Signal 7 3 Color", events.Last());
+
+        // XY mode off and on, then the control's state loaded by the host: the x axis stays on the control's x-signal.
+        control.XYModeEnabled = true;
+        control.XYModeEnabled = false;
+        control.XYModeEnabled = true;
+        Ole32.CreateStreamOnHGlobal(IntPtr.Zero, true, out IStream state);
+        ((IPersistStreamInit)control).Save(state, false);
+        state.Seek(0, 0, IntPtr.Zero);
+        plotter.Load(Guid.Empty, "Plotter", 0, 0, 0, 0, state, null);
+        Assert.Same(control.XAxis.XYSignal.VariableManager, plotter.XAxis.XYSignal.MainVariableManager);
     }
 
     [Fact]

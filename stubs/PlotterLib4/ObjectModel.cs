@@ -478,7 +478,8 @@ public class PlotterInternals
     public bool LastVisibleValueEditable => true;
 }
 
-// Triggers and the leading raster are the host's objects: kept as given, not saved.
+// Triggers and the leading raster are the host's objects: kept as given, not saved. A leading raster is on
+// while one is set; setting a start or stop trigger ends it.
 public class TriggerSettings
 {
     internal readonly Plotter2Class P;
@@ -486,10 +487,10 @@ public class TriggerSettings
     private ITrigger start, stop;
     private IRaster leadingRaster;
     internal TriggerSettings(Plotter2Class p) { P = p; }
-    public ITrigger StartTrigger { get => start; set { start = value; P.Redraw(); } }
-    public ITrigger StopTrigger { get => stop; set { stop = value; P.Redraw(); } }
+    public ITrigger StartTrigger { get => start; set { start = value; leadingRaster = null; P.Redraw(); } }
+    public ITrigger StopTrigger { get => stop; set { stop = value; leadingRaster = null; P.Redraw(); } }
     public IRaster LeadingRaster { get => leadingRaster; set => leadingRaster = value; }
-    public bool LeadingRasterEnabled { get => B.Get(nameof(LeadingRasterEnabled), false); set => B.Put(P, nameof(LeadingRasterEnabled), value); }
+    public bool LeadingRasterEnabled { get => leadingRaster != null; set { if (!value) leadingRaster = null; } }
     public bool Enabled { get => B.Get(nameof(Enabled), false); set => B.Put(P, nameof(Enabled), value); }
     public bool ShowOriginalTimeEnabled { get => B.Get(nameof(ShowOriginalTimeEnabled), false); set => B.Put(P, nameof(ShowOriginalTimeEnabled), value); }
     // A VARIANT: the plug-in reads and writes its own enum here, kept as its number.

@@ -156,8 +156,13 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
     public void MeasurementFinished() { Measuring = false; Redraw(); }
     public void BeforeMeasurementFinished() { }
 
-    // ---- context menus: the control has no native menu of its own (0 = none) ----
-    public int GetContextMenu(int xPos, int yPos) { LastMenuPoint = new Point(xPos, yPos); return 0; }
+    // ---- context menus: Mono has no native menus, so the control keeps its menu and gives out its number
+    // (0 = none); MenuEntries reads a menu given out, entry by entry: the command id and the text ----
+    private const int PlotterMenu = 1;
+    private static readonly (int Id, string Text)[] plotterMenu =
+        { (36894, "Signals properties"), (36895, "Axes properties"), (36896, "Signals dialog"), (36897, "Axes dialog") };
+    public static (int Id, string Text)[] MenuEntries(int menu) => menu == PlotterMenu ? plotterMenu : new (int, string)[0];
+    public int GetContextMenu(int xPos, int yPos) { LastMenuPoint = new Point(xPos, yPos); return PlotterMenu; }
     public int GetDragAndDropMenu(int xPos, int yPos) { LastMenuPoint = new Point(xPos, yPos); return 0; }
 
     // ---- helpers for the object model ----

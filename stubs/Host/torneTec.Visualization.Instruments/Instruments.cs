@@ -245,6 +245,16 @@ public abstract class InstrumentCOMAdapter : ConnectableInstrument
         base.OnActiveStateChanged(sender, e);
     }
 
+    // The host's right-click menu offers the control's own menu; a chosen entry's id goes to HandleCommandMessage.
+    public override ContextMenuStrip GetContextMenu(Point point)
+    {
+        ContextMenuStrip menu = base.GetContextMenu(point);
+        if (this is DSIInstrumentContext context)
+            foreach (var (id, text) in Plotter2Class.MenuEntries(context.GetContextMenu(point.X, point.Y)))
+                menu.Items.Add(text, null, (s, e) => HandleCommandMessage((uint)id));
+        return menu;
+    }
+
     protected abstract object GetRCW();
     protected object GetComInstrument() => GetRCW();
     protected object GetOverrideInterface() => m_OverrideInterface;

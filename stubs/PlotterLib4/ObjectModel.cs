@@ -83,10 +83,10 @@ public class YAxis
     public double Max { get => B.Get(nameof(Max), 10.0); set => B.Put(P, nameof(Max), value); }
     public double Min { get => B.Get(nameof(Min), -10.0); set => B.Put(P, nameof(Min), value); }
     public string Label { get => B.Get(nameof(Label), ""); set => B.Put(P, nameof(Label), value ?? ""); }
-    public uint Color { get => B.Get(nameof(Color), 0u); set => B.Put(P, nameof(Color), value); }
+    public uint Color { get => B.Get(nameof(Color), 0u); set { if (B.Put(P, nameof(Color), value)) P.AxisPropertyChanged(this, "Color"); } }
     public bool Active { get => B.Get(nameof(Active), true); set => B.Put(P, nameof(Active), value); }
     public int Width { get => B.Get(nameof(Width), 60); set => B.Put(P, nameof(Width), value); }
-    public bool Selected { get => B.Get(nameof(Selected), false); set => B.Put(P, nameof(Selected), value); }
+    public bool Selected { get => B.Get(nameof(Selected), false); set { if (B.Put(P, nameof(Selected), value)) P.AxisPropertyChanged(this, "Selected"); } }
     public int MoveLeft() => P.MoveAxis(this, -1);
     public int MoveRight() => P.MoveAxis(this, 1);
     public int Rescale() { P.Redraw(); return 0; }
@@ -419,7 +419,7 @@ public class Zoom
     internal readonly Bag B = new Bag();
     internal readonly List<double[]> Stack = new List<double[]>();
     internal Zoom(Plotter2Class p) { P = p; }
-    public bool Enabled { get => B.Get(nameof(Enabled), true); set => B.Put(P, nameof(Enabled), value); }
+    public bool Enabled { get => B.Get(nameof(Enabled), false); set => B.Put(P, nameof(Enabled), value); }
     public int StackPosition { get => B.Get(nameof(StackPosition), 0); set => B.Put(P, nameof(StackPosition), value); }
     public ZoomStateConstants State { get => B.Get(nameof(State), default(ZoomStateConstants)); set => B.Put(P, nameof(State), value); }
     public int StackSize => Stack.Count;
@@ -478,7 +478,8 @@ public class PlotterInternals
     public bool LastVisibleValueEditable => true;
 }
 
-// Triggers and the leading raster are the host's objects: kept as given, not saved.
+// Triggers and the leading raster are the host's objects: kept as given, not saved. A leading raster is on
+// while one is set; setting a start or stop trigger ends it.
 public class TriggerSettings
 {
     internal readonly Plotter2Class P;
@@ -486,10 +487,10 @@ public class TriggerSettings
     private ITrigger start, stop;
     private IRaster leadingRaster;
     internal TriggerSettings(Plotter2Class p) { P = p; }
-    public ITrigger StartTrigger { get => start; set { start = value; P.Redraw(); } }
-    public ITrigger StopTrigger { get => stop; set { stop = value; P.Redraw(); } }
+    public ITrigger StartTrigger { get => start; set { start = value; leadingRaster = null; P.Redraw(); } }
+    public ITrigger StopTrigger { get => stop; set { stop = value; leadingRaster = null; P.Redraw(); } }
     public IRaster LeadingRaster { get => leadingRaster; set => leadingRaster = value; }
-    public bool LeadingRasterEnabled { get => B.Get(nameof(LeadingRasterEnabled), false); set => B.Put(P, nameof(LeadingRasterEnabled), value); }
+    public bool LeadingRasterEnabled { get => leadingRaster != null; set { if (!value) leadingRaster = null; } }
     public bool Enabled { get => B.Get(nameof(Enabled), false); set => B.Put(P, nameof(Enabled), value); }
     public bool ShowOriginalTimeEnabled { get => B.Get(nameof(ShowOriginalTimeEnabled), false); set => B.Put(P, nameof(ShowOriginalTimeEnabled), value); }
     // A VARIANT: the plug-in reads and writes its own enum here, kept as its number.

@@ -38,6 +38,7 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
     private int colorIndex;
 
     internal XYSignal XYSignalInternal;
+    private XYSignal xySignal;
     internal int NextAxisKey;
     public bool Measuring { get; private set; }
     public bool Switching { get; private set; }
@@ -105,7 +106,9 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
     public IndicedProperty GetDSIndicedProperty() => indicedProperty;
     public bool BufferDataEnabled { get => B.Get(nameof(BufferDataEnabled), false); set => B.Put(this, nameof(BufferDataEnabled), value); }
 
-    // XAxis.XYSignal is non-null exactly while XY mode is on.
+    // The control keeps one x-signal for its life; XAxis.XYSignal shows it exactly while XY mode is on.
+    internal XYSignal KeptXYSignal => xySignal ??= new XYSignal(this, 0);
+
     public bool XYModeEnabled
     {
         get => XYSignalInternal != null;
@@ -113,7 +116,7 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
         {
             if (value == (XYSignalInternal != null)) return;
             if (!value) SignalRemoving?.Invoke(XYAxisKey, XYSignalInternal.Key);
-            XYSignalInternal = value ? new XYSignal(this, 0) : null;
+            XYSignalInternal = value ? KeptXYSignal : null;
             if (!value) SignalRemoved?.Invoke(XYAxisKey, 0);
             Notify("XYModeEnabled");
         }
@@ -153,8 +156,13 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
     public void MeasurementFinished() { Measuring = false; Redraw(); }
     public void BeforeMeasurementFinished() { }
 
-    // ---- context menus: the control has no native menu of its own (0 = none) ----
-    public int GetContextMenu(int xPos, int yPos) { LastMenuPoint = new Point(xPos, yPos); return 0; }
+    // ---- context menus: Mono has no native menus, so the control keeps its menu and gives out its number
+    // (0 = none); MenuEntries reads a menu given out, entry by entry: the command id and the text ----
+    private const int PlotterMenu = 1;
+    private static readonly (int Id, string Text)[] plotterMenu =
+        { (36894, "Signals properties"), (36895, "Axes properties"), (36896, "Signals dialog"), (36897, "Axes dialog") };
+    public static (int Id, string Text)[] MenuEntries(int menu) => menu == PlotterMenu ? plotterMenu : new (int, string)[0];
+    public int GetContextMenu(int xPos, int yPos) { LastMenuPoint = new Point(xPos, yPos); return PlotterMenu; }
     public int GetDragAndDropMenu(int xPos, int yPos) { LastMenuPoint = new Point(xPos, yPos); return 0; }
 
     // ---- helpers for the object model ----
@@ -182,6 +190,12 @@ public partial class Plotter2Class : UserControl, DSIPlotter2, IDSPlotterTimeCur
         string name = null;
         try { name = (vm as VariableManagerBase)?.DisplayName; } catch (Exception) { }
         return string.IsNullOrEmpty(name) ? fallback : name;
+    }
+
+    internal void AxisPropertyChanged(YAxis a, string prop)
+    {
+        int i = yAxes.L.IndexOf(a);
+        if (i >= 0) Notify("YAxes[" + i + "]." + prop);
     }
 
     internal void SignalPropertyChanged(Signal s, string prop)

@@ -45,10 +45,12 @@ public class LifeCycleTests
         IViPlotterInstrument automation = plotter;
         IViSignal signal = automation.YAxes.Item(0).Signals.Item(0);
         IViBinarySignal binarySignal = automation.BinarySignals.Item(0);
+        var page = (LayoutPage)control.Parent;
 
         automation.Delete();
 
         Assert.False(plotter.IsValid);
+        Assert.Empty(page.Controls);
         Assert.Equal("Object is invalid.", Assert.Throws<COMException>(() => automation.Grid).Message);
         Assert.Equal("Object is invalid.", Assert.Throws<COMException>(() => signal.Name).Message);
         Assert.Equal("Object is invalid.", Assert.Throws<COMException>(() => binarySignal.Name).Message);

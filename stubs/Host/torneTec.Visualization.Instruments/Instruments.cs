@@ -230,6 +230,14 @@ public abstract class InstrumentCOMAdapter : ConnectableInstrument
         }
     }
 
+    // A deleted instrument's control is taken off the container window.
+    protected override void OnStartDeleting()
+    {
+        if (GetRCW() is Control control)
+            control.Parent?.Controls.Remove(control);
+        base.OnStartDeleting();
+    }
+
     protected override Rectangle SetExtent(Rectangle position)
     {
         if (GetRCW() is Control control)

@@ -1,11 +1,8 @@
 using System;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
-using System.Runtime.Serialization;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using torneTec.Common;
 using torneTec.Common.Interop.Win32Native;
@@ -115,6 +112,7 @@ public class LifeCycleTests
     {
         var plotter = TestHost.Create(out _);
         plotter.ConnectionObjectInternal.ConnectWithVariables(TestHost.Variables("Copy/Speed", "Copy/DoorBit"));
+        plotter.UseCustomHeaderVisibility = true;
         plotter.HeaderVisible = false;
         plotter.DisplayVarInfo = false;
         plotter.InternalSelection = true;
@@ -124,6 +122,7 @@ public class LifeCycleTests
         Assert.Equal(1, copy.YAxes.Count);
         Assert.Equal(1, copy.YAxes.Item(0).Signals.Count);
         Assert.Equal(1, copy.BinarySignals.Count);
+        Assert.True(copy.UseCustomHeaderVisibility);
         Assert.False(copy.HeaderVisible);
         Assert.False(copy.DisplayVarInfo);
         Assert.True(copy.InternalSelection);
@@ -239,14 +238,10 @@ public class LifeCycleTests
         return stream;
     }
 
-    // Copy and paste as the host does them: a BinaryFormatter round trip, then the copy is created on a page.
+    // Copy and paste as the host does them: CloneObject, then the copy is created on a page.
     private static Plotter2InstrumentAdapter Paste(Plotter2InstrumentAdapter plotter)
     {
-        var formatter = new BinaryFormatter(null, new StreamingContext(StreamingContextStates.Clone));
-        using var memory = new MemoryStream();
-        formatter.Serialize(memory, plotter);
-        memory.Position = 0;
-        var copy = (Plotter2InstrumentAdapter)formatter.Deserialize(memory);
+        var copy = InstrumentCOMAdapterPlotter.CloneObject(plotter);
         var components = new ClientComponents();
         components.Register<IVaVariableAccessManager>(VaVariableAccessManager.Instance);
         copy.InstrumentContainer = new LayoutPage();

@@ -30,6 +30,7 @@ public interface IGlobalProperties
 }
 
 // The layout's settings object; each change raises its event.
+[Serializable]
 public class GlobalProperties : IGlobalProperties
 {
     private bool m_HeaderVisible = true;
@@ -58,9 +59,9 @@ public class GlobalProperties : IGlobalProperties
         set { m_GlobalTextFont = value; GlobalTextFontChanged?.Invoke(value); }
     }
 
-    public event OnPropertyChanged GlobalTextFontChanged;
-    public event OnEnabledStateChanged InstrumentHeaderVisibleChanged;
-    public event OnEnabledStateChanged DisplayVariableInfoChanged;
+    [field: NonSerialized] public event OnPropertyChanged GlobalTextFontChanged;
+    [field: NonSerialized] public event OnEnabledStateChanged InstrumentHeaderVisibleChanged;
+    [field: NonSerialized] public event OnEnabledStateChanged DisplayVariableInfoChanged;
 }
 
 public interface IColorProvider
@@ -85,19 +86,21 @@ internal sealed class ColorProvider : IColorProvider
 public abstract class InstrumentRoot : InstrumentCore
 {
     private static readonly IColorProvider s_ColorProvider = new ColorProvider();
-    [NonSerialized] private IGlobalProperties m_GlobalProperties = new GlobalProperties();
+    private IGlobalProperties m_GlobalProperties = new GlobalProperties();
 
     protected InstrumentRoot() { }
 
     protected InstrumentRoot(SerializationInfo info, StreamingContext context) : base(info, context)
     {
         UseCustomColors = info.GetBoolean("UseCustomColors");
+        m_GlobalProperties = (IGlobalProperties)info.GetValue("GlobalProperties", typeof(IGlobalProperties));
     }
 
     public override void GetObjectData(SerializationInfo info, StreamingContext context)
     {
         base.GetObjectData(info, context);
         info.AddValue("UseCustomColors", UseCustomColors);
+        info.AddValue("GlobalProperties", m_GlobalProperties);
     }
 
     // The host gives all instruments of a layout the same object; a new instrument has its own.

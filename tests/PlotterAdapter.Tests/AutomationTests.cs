@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using torneTec.Common.Automation.Enums;
 using torneTec.PlotterLib4;
 using torneTec.Visualization.Automation;
+using torneTec.Visualization.Layouter;
 using Xunit;
 
 namespace PlotterAdapter.Tests;
@@ -34,11 +35,13 @@ public class AutomationTests
         {
             vi.BufferDataEnabled = true;
             vi.Name = "Scripted";
+            vi.IsMainItem = true;
             axes = vi.YAxes.Add().Signals.Add() != null ? vi.YAxes.Count : -1;
             xy = vi.XYModeEnabled;
         });
         Assert.True(control.BufferDataEnabled);
         Assert.Equal("Scripted", plotter.Name);
+        Assert.Same(plotter, ((LayoutPage)plotter.InstrumentContainer).MainItem);
         Assert.Equal(1, axes);
         Assert.Equal(1, control.YAxes.Item(0).Signals.Count);
         Assert.False(xy);

@@ -133,7 +133,7 @@ public class EditorTests
     {
         var plotter = TestHost.Create(out var control);
         TestHost.Fill(control, axes: 2, signalsPerAxis: 1, binarySignals: 1);
-        ((LayoutPage)plotter.InstrumentContainer).MainItem = plotter;
+        plotter.Select(false);
         control.YAxes.Item(1).Signals.Item(0).Selected = true;
         string[] analog = null;
         int binaryNodes = -1, tab = -1;

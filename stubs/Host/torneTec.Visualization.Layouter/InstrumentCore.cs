@@ -99,7 +99,13 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
     [Browsable(false)]
     public IClientComponentAccessProvider ClientComponentAccessProvider { get; set; }
 
-    public void Select(bool addToSelection) => m_Selected = true;
+    // The instrument selected last is the page's main item, as on a layout.
+    public void Select(bool addToSelection)
+    {
+        m_Selected = true;
+        if (InstrumentContainer is LayoutPage page)
+            page.MainItem = this;
+    }
     public void Deselect() => m_Selected = false;
     public bool IsSelected() => m_Selected;
 
@@ -183,7 +189,7 @@ public abstract class InstrumentCore : IInstrumentCore, INavigatorInfoAccess, IS
     object IInstrumentCoreInternal.Parent => Parent;
     SelectionBorderStyle IInstrumentCoreInternal.SelectionBorderStyle { get => m_SelectionBorderStyle; set => m_SelectionBorderStyle = value; }
     bool IInstrumentCoreInternal.Selected => IsSelected();
-    bool IInstrumentCoreInternal.IsMainItem { get => InstrumentContainer?.MainItem == this; set { } }
+    bool IInstrumentCoreInternal.IsMainItem { get => InstrumentContainer?.MainItem == this; set { if (value) Select(true); } }
     bool IInstrumentCoreInternal.Active { get => IsActive; set => IsActive = value; }
     void IInstrumentCoreInternal.Delete() => Delete();
     void IInstrumentCoreInternal.Deselect() => Deselect();

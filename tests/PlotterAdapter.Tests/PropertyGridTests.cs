@@ -135,6 +135,14 @@ public class PropertyGridTests
         Assert.True(second.DisplayVarInfo);
         Assert.False(third.DisplayVarInfo);
 
+        // New settings the array hands out reach all its members and stay the array's.
+        var manager = (ISynchronizationManager)array.SynchronizationManager;
+        manager.SetSynchronizationInfo(PlotterHeaderSynchronizationGuid.Guid, new SynchronizationInfo(new HeaderSynchronization { UseCustomSettings = false, HeaderVisible = false, VariableInfoVisible = true }));
+        var info = (IHeaderSynchronization)manager.GetSynchronizationInfo(PlotterHeaderSynchronizationGuid.Guid).GetSubInstrumentInfo();
+        Assert.Equal((false, false, true), (info.UseCustomSettings, info.HeaderVisible, info.VariableInfoVisible));
+        foreach (var member in new[] { first, third })
+            Assert.Equal((false, false, true), (member.UseCustomHeaderVisibility, member.HeaderVisible, member.DisplayVarInfo));
+
         // Without header synchronization each plotter keeps its own.
         array.HeaderSynchronizationEnabled = false;
         first.HeaderVisible = true;

@@ -23,19 +23,19 @@ public class PlotterArray : ConnectableInstrument, IArrayInstrument, IPlotterArr
     protected override ConnectionObject CreateConnectionObject() => null;
 }
 
-// Keeps one info per key; every set is announced to all members.
+// Keeps one info per key as a value: each caller gets its own copy; every set is announced to all members.
 public class SynchronizationManager : ISynchronizationManager, ISynchronizationManagerEvents
 {
-    private readonly Dictionary<Guid, ISynchronizationInfo> m_Infos = new Dictionary<Guid, ISynchronizationInfo>();
+    private readonly Dictionary<Guid, SynchronizationInfo> m_Infos = new Dictionary<Guid, SynchronizationInfo>();
 
     public event SynchronizationInfoChangedEventHandler SynchronizationInfoChanged;
 
-    public ISynchronizationInfo GetSynchronizationInfo(Guid id) => m_Infos.TryGetValue(id, out ISynchronizationInfo info) ? info : null;
+    public ISynchronizationInfo GetSynchronizationInfo(Guid id) => m_Infos.TryGetValue(id, out SynchronizationInfo info) ? info.Copy() : null;
 
     public void SetSynchronizationInfo(Guid id, ISynchronizationInfo info)
     {
-        m_Infos[id] = info;
-        SynchronizationInfoChanged?.Invoke(this, new SynchronizationEventInfo(id, info));
+        m_Infos[id] = ((SynchronizationInfo)info).Copy();
+        SynchronizationInfoChanged?.Invoke(this, new SynchronizationEventInfo(id, m_Infos[id].Copy()));
     }
 }
 
@@ -44,6 +44,7 @@ public class SynchronizationInfo : ISynchronizationInfo
     private readonly object m_SubInstrumentInfo;
     public SynchronizationInfo(object subInstrumentInfo) { m_SubInstrumentInfo = subInstrumentInfo; }
     public object GetSubInstrumentInfo() => m_SubInstrumentInfo;
+    internal SynchronizationInfo Copy() => new SynchronizationInfo(m_SubInstrumentInfo is HeaderSynchronization h ? h.Copy() : m_SubInstrumentInfo);
 }
 
 public class HeaderSynchronization : IHeaderSynchronization
@@ -51,4 +52,5 @@ public class HeaderSynchronization : IHeaderSynchronization
     public bool HeaderVisible { get; set; } = true;
     public bool VariableInfoVisible { get; set; } = true;
     public bool UseCustomSettings { get; set; }
+    internal HeaderSynchronization Copy() => (HeaderSynchronization)MemberwiseClone();
 }

@@ -86,6 +86,15 @@ public class PropertyGridTests
         Assert.False(control.BinarySignals.XAxisVisible);
         Assert.False(control.BinarySignals.AutoSizingEnabled);
         Assert.True(control.YAxes.ActiveSignalHighlighted);
+
+        // The grid in a shown form has a text for every category and shows the signals' rows under Signals.
+        TestHost.Fill(control, axes: 1, signalsPerAxis: 1, binarySignals: 0);
+        using var form = new Form();
+        GridItem[] categories = TestHost.Categories(form, plotter);
+        Assert.Equal(new[] { "ActiveSignalHighlighted", "AnalogSignalsDialog", "AutoSizingEnabled", "BinarySignalsDialog" },
+            categories.Single(c => c.Label == "Signals").GridItems.Cast<GridItem>().Select(r => r.PropertyDescriptor.Name).OrderBy(n => n));
+        foreach (GridItem category in categories.Concat(TestHost.Categories(form, plotter.YAxes.Item(0).Signals.Item(0))))
+            Assert.DoesNotContain("_", category.Label);
     }
 
     [Fact]

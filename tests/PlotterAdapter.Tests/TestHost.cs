@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using torneTec.Common;
 using torneTec.Common.VariableAccessLib;
 using torneTec.PlotterLib4;
@@ -33,6 +34,17 @@ internal static class TestHost
         }
         for (int b = 0; b < binarySignals; b++)
             control.BinarySignals.Add();
+    }
+
+    // The category rows of a grid shown in a form, with the objects selected; each holds its property rows.
+    public static System.Windows.Forms.GridItem[] Categories(System.Windows.Forms.Form form, params object[] selected)
+    {
+        var grid = new torneTec.Visualization.PropertyGrid.XGrid { Parent = form, Dock = System.Windows.Forms.DockStyle.Fill, SelectedObjects = selected };
+        form.Show();
+        System.Windows.Forms.GridItem root = grid.SelectedGridItem;
+        while (root.Parent != null)
+            root = root.Parent;
+        return root.GridItems.Cast<System.Windows.Forms.GridItem>().ToArray();
     }
 
     public static VaVariableInfos Variables(params string[] paths)

@@ -20,7 +20,8 @@ public class LocalizableEnumDescriptionAttribute : DescriptionAttribute
     public override string Description => ResourceText.Get(key, resourceBaseName, assemblyName);
 }
 
-// Text of a key from the named resource of the named assembly; the key itself when either is missing.
+// Text of a key from the named resource of the named assembly; the stand-in holds the resource of a host assembly
+// (Properties/Resources.resx of its namespace). The key itself when the resource or the key is missing.
 internal static class ResourceText
 {
     private static readonly Dictionary<string, ResourceManager> managers = new Dictionary<string, ResourceManager>();
@@ -34,7 +35,7 @@ internal static class ResourceText
             if (!managers.TryGetValue(id, out manager))
             {
                 try { manager = new ResourceManager(resourceBaseName, Assembly.Load(assemblyName)); }
-                catch (Exception) { manager = null; }
+                catch (Exception) { manager = new ResourceManager(resourceBaseName, typeof(ResourceText).Assembly); }
                 managers[id] = manager;
             }
         }

@@ -87,6 +87,9 @@ public class ActiveStateChangedEventArgs : EventArgs
 // The host's property grid: a WinForms PropertyGrid with the host's events and selection calls.
 public class XGrid : System.Windows.Forms.PropertyGrid, IXGridPropertyNotifyChanged
 {
+    // Like the host's grid, it hands an editor the row's objects as an array, for one object too.
+    static XGrid() => TypeDescriptor.AddProvider(new RowObjectsEditorProvider(), typeof(UITypeEditor));
+
     public event HelpRequestEventHandler HelpRequest;
     public new event PropertyValueChangedHandler PropertyValueChanged;
 
@@ -119,5 +122,36 @@ public class XGrid : System.Windows.Forms.PropertyGrid, IXGridPropertyNotifyChan
         }
         else
             base.OnHelpRequested(hevent);
+    }
+
+    // Every editor is made wrapped, so that a grid row it edits gives all its objects as the context's instance.
+    private sealed class RowObjectsEditorProvider : TypeDescriptionProvider
+    {
+        public RowObjectsEditorProvider() : base(TypeDescriptor.GetProvider(typeof(UITypeEditor))) { }
+
+        public override object CreateInstance(IServiceProvider provider, Type objectType, Type[] argTypes, object[] args) =>
+            new RowObjectsEditor((UITypeEditor)base.CreateInstance(provider, objectType, argTypes, args));
+    }
+
+    private sealed class RowObjectsEditor : UITypeEditor
+    {
+        private readonly UITypeEditor editor;
+        public RowObjectsEditor(UITypeEditor editor) { this.editor = editor; }
+        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context) => editor.GetEditStyle(context);
+        public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) =>
+            editor.EditValue(context is GridItem ? new RowObjects(context) : context, provider, value);
+    }
+
+    // A row of Mono's grid gives only its first object as Instance; it holds all of them in PropertyOwners.
+    private sealed class RowObjects : ITypeDescriptorContext
+    {
+        private readonly ITypeDescriptorContext row;
+        public RowObjects(ITypeDescriptorContext row) { this.row = row; }
+        public object Instance => row.GetType().GetProperty("PropertyOwners").GetValue(row);
+        public IContainer Container => row.Container;
+        public PropertyDescriptor PropertyDescriptor => row.PropertyDescriptor;
+        public object GetService(Type serviceType) => row.GetService(serviceType);
+        public bool OnComponentChanging() => row.OnComponentChanging();
+        public void OnComponentChanged() => row.OnComponentChanged();
     }
 }

@@ -50,11 +50,13 @@ public class EditorTests
     private static void Raise(Control c, string handler, EventArgs e) =>
         c.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
 
-    private static object Edit(object owner, string property, object[] selected, object value, Action<Control> user)
+    // Opens the editor of a row of the grid in a shown form, with that row as its context, as the grid does.
+    private static object Edit(object[] selected, string property, Action<Control> user)
     {
-        PropertyDescriptor row = TypeDescriptor.GetProperties(owner)[property];
-        var editor = (UITypeEditor)row.GetEditor(typeof(UITypeEditor));
-        return editor.EditValue(new GridContext(selected, row), new DropDown(user), value);
+        using var form = new Form();
+        GridItem row = TestHost.Categories(form, selected).SelectMany(c => c.GridItems.Cast<GridItem>()).Single(r => r.PropertyDescriptor.Name == property);
+        var editor = (UITypeEditor)row.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+        return editor.EditValue((ITypeDescriptorContext)row, new DropDown(user), row.Value);
     }
 
     [Fact]
@@ -67,7 +69,7 @@ public class EditorTests
         control.YAxes.Item(0).Signals.Item(1).Downsampling.PointIntervalLength = 7;
 
         Assert.NotNull(TypeDescriptor.GetConverter(signals.Item(0)).GetProperties(null, signals.Item(0), null)["Downsampling"]);
-        Edit(signals.Item(0), "Downsampling", selected, null, c =>
+        Edit(selected, "Downsampling", c =>
         {
             Assert.Equal("", Find<TextBox>(c, "tb_NumericValue").Text);   // the lengths differ
             Find<CheckBox>(c, "cb_Automatic").Checked = false;
@@ -93,9 +95,10 @@ public class EditorTests
         var downsampling = control.YAxes.Item(0).Signals.Item(0).Downsampling;
         downsampling.Automatic = false;
         downsampling.PointIntervalLength = 4;
+        downsampling.TimeIntervalLength = 2;
         downsampling.IntervalDisplayMode = Enums.DownsamplingDisplayModeConstants.ddmMinMax;
 
-        Edit(signal, "Downsampling", new object[] { signal }, signal.Downsampling, c =>
+        Edit(new object[] { signal }, "Downsampling", c =>
         {
             var modes = Find<ComboBox>(c, "cb_Downsampling");
             Assert.Equal("MinMax", modes.SelectedItem);
@@ -104,9 +107,13 @@ public class EditorTests
             Find<TextBox>(c, "tb_NumericValue").Text = "two";
             Find<Button>(c, "b_Ok").PerformClick();
             Assert.Equal("4", Find<TextBox>(c, "tb_NumericValue").Text);
+            Find<RadioButton>(c, "rb_Time").Checked = true;
+            Find<TextBox>(c, "tb_NumericValue").Text = "0.001";   // below the 0.01 s minimum
+            Find<Button>(c, "b_Ok").PerformClick();
         });
 
         Assert.Equal(4, downsampling.PointIntervalLength);
+        Assert.Equal(0.01, downsampling.TimeIntervalLength);
     }
 
     // Runs the user's part once the modal dialog is up, then closes it.

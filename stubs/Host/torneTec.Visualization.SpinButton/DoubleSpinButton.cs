@@ -23,6 +23,7 @@ public class DoubleSpinButton
     private readonly IParentWindow parent;
     private bool disabled;
     private int pressed;   // 1 upper half, -1 lower half, 0 none
+    private double value;
 
     public DoubleSpinButton(Rectangle rect, IParentWindow parent)
     {
@@ -32,7 +33,13 @@ public class DoubleSpinButton
 
     public event SpinButtonValueChangedEventHandler ValueChanged;
 
-    public double Value { get; set; }
+    // A change of Value raises ValueChanged.
+    public double Value
+    {
+        get => value;
+        set { if (this.value != value) { this.value = value; ValueChanged?.Invoke(this, value); } }
+    }
+
     public double RangeMin { get; set; }
     public double RangeMax { get; set; }
     public double LowerBound { get; set; }
@@ -55,12 +62,7 @@ public class DoubleSpinButton
         pressed = e.Y < Rect.Y + Rect.Height / 2 ? 1 : -1;
         parent.Capture = true;
         double step = RangeMax - RangeMin > 0 ? (RangeMax - RangeMin) / 100 : 1;
-        double newValue = Math.Min(UpperBound, Math.Max(LowerBound, Value + pressed * step));
-        if (newValue != Value)
-        {
-            Value = newValue;
-            ValueChanged?.Invoke(this, newValue);
-        }
+        Value = Math.Min(UpperBound, Math.Max(LowerBound, Value + pressed * step));
         parent.Invalidate(Rect);
     }
 

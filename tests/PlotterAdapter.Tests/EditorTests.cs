@@ -95,7 +95,6 @@ public class EditorTests
         var downsampling = control.YAxes.Item(0).Signals.Item(0).Downsampling;
         downsampling.Automatic = false;
         downsampling.PointIntervalLength = 4;
-        downsampling.TimeIntervalLength = 2;
         downsampling.IntervalDisplayMode = Enums.DownsamplingDisplayModeConstants.ddmMinMax;
 
         Edit(new object[] { signal }, "Downsampling", c =>
@@ -107,12 +106,17 @@ public class EditorTests
             Find<TextBox>(c, "tb_NumericValue").Text = "two";
             Find<Button>(c, "b_Ok").PerformClick();
             Assert.Equal("4", Find<TextBox>(c, "tb_NumericValue").Text);
+        });
+        Assert.Equal(4, downsampling.PointIntervalLength);
+
+        // A time below the 0.01 s minimum is raised to it.
+        downsampling.TimeIntervalLength = 2;
+        Edit(new object[] { signal }, "Downsampling", c =>
+        {
             Find<RadioButton>(c, "rb_Time").Checked = true;
-            Find<TextBox>(c, "tb_NumericValue").Text = "0.001";   // below the 0.01 s minimum
+            Find<TextBox>(c, "tb_NumericValue").Text = "0.001";
             Find<Button>(c, "b_Ok").PerformClick();
         });
-
-        Assert.Equal(4, downsampling.PointIntervalLength);
         Assert.Equal(0.01, downsampling.TimeIntervalLength);
     }
 

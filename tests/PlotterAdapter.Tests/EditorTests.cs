@@ -50,11 +50,13 @@ public class EditorTests
     private static void Raise(Control c, string handler, EventArgs e) =>
         c.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { e.GetType() }, null).Invoke(c, new object[] { e });
 
-    private static object Edit(object owner, string property, object[] selected, object value, Action<Control> user)
+    // Opens the editor of a row of the grid in a shown form, with that row as its context, as the grid does.
+    private static object Edit(object[] selected, string property, Action<Control> user)
     {
-        PropertyDescriptor row = TypeDescriptor.GetProperties(owner)[property];
-        var editor = (UITypeEditor)row.GetEditor(typeof(UITypeEditor));
-        return editor.EditValue(new GridContext(selected, row), new DropDown(user), value);
+        using var form = new Form();
+        GridItem row = TestHost.Categories(form, selected).SelectMany(c => c.GridItems.Cast<GridItem>()).Single(r => r.PropertyDescriptor.Name == property);
+        var editor = (UITypeEditor)row.PropertyDescriptor.GetEditor(typeof(UITypeEditor));
+        return editor.EditValue((ITypeDescriptorContext)row, new DropDown(user), row.Value);
     }
 
     [Fact]
@@ -67,7 +69,7 @@ public class EditorTests
         control.YAxes.Item(0).Signals.Item(1).Downsampling.PointIntervalLength = 7;
 
         Assert.NotNull(TypeDescriptor.GetConverter(signals.Item(0)).GetProperties(null, signals.Item(0), null)["Downsampling"]);
-        Edit(signals.Item(0), "Downsampling", selected, null, c =>
+        Edit(selected, "Downsampling", c =>
         {
             Assert.Equal("", Find<TextBox>(c, "tb_NumericValue").Text);   // the lengths differ
             Find<CheckBox>(c, "cb_Automatic").Checked = false;
@@ -95,7 +97,7 @@ public class EditorTests
         downsampling.PointIntervalLength = 4;
         downsampling.IntervalDisplayMode = Enums.DownsamplingDisplayModeConstants.ddmMinMax;
 
-        Edit(signal, "Downsampling", new object[] { signal }, signal.Downsampling, c =>
+        Edit(new object[] { signal }, "Downsampling", c =>
         {
             var modes = Find<ComboBox>(c, "cb_Downsampling");
             Assert.Equal("MinMax", modes.SelectedItem);
@@ -105,8 +107,17 @@ public class EditorTests
             Find<Button>(c, "b_Ok").PerformClick();
             Assert.Equal("4", Find<TextBox>(c, "tb_NumericValue").Text);
         });
-
         Assert.Equal(4, downsampling.PointIntervalLength);
+
+        // A time below the 0.01 s minimum is raised to it.
+        downsampling.TimeIntervalLength = 2;
+        Edit(new object[] { signal }, "Downsampling", c =>
+        {
+            Find<RadioButton>(c, "rb_Time").Checked = true;
+            Find<TextBox>(c, "tb_NumericValue").Text = "0.001";
+            Find<Button>(c, "b_Ok").PerformClick();
+        });
+        Assert.Equal(0.01, downsampling.TimeIntervalLength);
     }
 
     // Runs the user's part once the modal dialog is up, then closes it.
@@ -133,7 +144,7 @@ public class EditorTests
     {
         var plotter = TestHost.Create(out var control);
         TestHost.Fill(control, axes: 2, signalsPerAxis: 1, binarySignals: 1);
-        ((LayoutPage)plotter.InstrumentContainer).MainItem = plotter;
+        plotter.Select(false);
         control.YAxes.Item(1).Signals.Item(0).Selected = true;
         string[] analog = null;
         int binaryNodes = -1, tab = -1;

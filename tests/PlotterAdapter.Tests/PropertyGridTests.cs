@@ -86,6 +86,15 @@ public class PropertyGridTests
         Assert.False(control.BinarySignals.XAxisVisible);
         Assert.False(control.BinarySignals.AutoSizingEnabled);
         Assert.True(control.YAxes.ActiveSignalHighlighted);
+
+        // The grid in a shown form has a text for every category and shows the signals' rows under Signals.
+        TestHost.Fill(control, axes: 1, signalsPerAxis: 1, binarySignals: 0);
+        using var form = new Form();
+        GridItem[] categories = TestHost.Categories(form, plotter);
+        Assert.Equal(new[] { "ActiveSignalHighlighted", "AnalogSignalsDialog", "AutoSizingEnabled", "BinarySignalsDialog" },
+            categories.Single(c => c.Label == "Signals").GridItems.Cast<GridItem>().Select(r => r.PropertyDescriptor.Name).OrderBy(n => n));
+        foreach (GridItem category in categories.Concat(TestHost.Categories(form, plotter.YAxes.Item(0).Signals.Item(0))))
+            Assert.DoesNotContain("_", category.Label);
     }
 
     [Fact]
@@ -134,6 +143,14 @@ public class PropertyGridTests
         first.DisplayVarInfo = false;
         Assert.True(second.DisplayVarInfo);
         Assert.False(third.DisplayVarInfo);
+
+        // New settings the array hands out reach all its members and stay the array's.
+        var manager = (ISynchronizationManager)array.SynchronizationManager;
+        manager.SetSynchronizationInfo(PlotterHeaderSynchronizationGuid.Guid, new SynchronizationInfo(new HeaderSynchronization { UseCustomSettings = false, HeaderVisible = false, VariableInfoVisible = true }));
+        var info = (IHeaderSynchronization)manager.GetSynchronizationInfo(PlotterHeaderSynchronizationGuid.Guid).GetSubInstrumentInfo();
+        Assert.Equal((false, false, true), (info.UseCustomSettings, info.HeaderVisible, info.VariableInfoVisible));
+        foreach (var member in new[] { first, third })
+            Assert.Equal((false, false, true), (member.UseCustomHeaderVisibility, member.HeaderVisible, member.DisplayVarInfo));
 
         // Without header synchronization each plotter keeps its own.
         array.HeaderSynchronizationEnabled = false;

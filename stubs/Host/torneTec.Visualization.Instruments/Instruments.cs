@@ -219,7 +219,8 @@ public abstract class InstrumentCOMAdapter : ConnectableInstrument
     }
 
     // A deserialized control reads its state first, taking its variable managers from the stored connection
-    // object; then the connections are loaded. The control is shown in the container window.
+    // object; then the connections are loaded. The control is shown in the container window, and a right click on
+    // it shows the instrument's context menu there while the page allows one.
     internal override void PrepareCreating()
     {
         if (m_ControlState != null)
@@ -230,6 +231,12 @@ public abstract class InstrumentCOMAdapter : ConnectableInstrument
         {
             control.Bounds = Position;
             window.Controls.Add(control);
+            control.MouseUp += (s, e) =>
+            {
+                Point point = window.PointToClient(control.PointToScreen(e.Location));
+                if (e.Button == MouseButtons.Right && InstrumentContainer.AllowContextMenu)
+                    GetContextMenu(point).Show(window, point);
+            };
         }
     }
 

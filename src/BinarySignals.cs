@@ -427,13 +427,17 @@ namespace torneTec.Visualization.Instruments.Adapter {
 			// and the wrapper is appended here. A "Count" change reaching PropertyChanged would
 			// otherwise run ReInitCollection alongside this append.
 			Owner.LockPropertyChangeEvents = true;
-			PlotterLib4.BinarySignal s = RCW.Add();
-			BinarySignal signal = new BinarySignal(s, this);
-			signalColl.Add(signal);
-
-			// The events are unlocked only after the wrapper is in the list, so later
-			// notifications see a consistent Count.
-			Owner.LockPropertyChangeEvents = false;
+			BinarySignal signal;
+			try {
+				PlotterLib4.BinarySignal s = RCW.Add();
+				signal = new BinarySignal(s, this);
+				signalColl.Add(signal);
+			}
+			finally {
+				// The events are unlocked only after the wrapper is in the list, so later
+				// notifications see a consistent Count; a failed add unlocks them too.
+				Owner.LockPropertyChangeEvents = false;
+			}
 
 			// inform LNS due to collection change.
 			if (naviImpl.NotificationSink != null) {
@@ -463,8 +467,10 @@ namespace torneTec.Visualization.Instruments.Adapter {
 		/// </code>
 		/// </example>
 		public bool Remove(int index) {
-			// The wrapper is removed before the plotter signal. An out-of-range index throws from
-			// the list before RCW is touched. The returned bool is the plotter's result only.
+			// The wrapper is disposed and removed before the plotter signal. An out-of-range index
+			// throws from the list before RCW is touched. The returned bool is the plotter's result
+			// only.
+			signalColl[index].Dispose();
 			signalColl.RemoveAt(index);
 			return RCW.Remove(index);
 		}

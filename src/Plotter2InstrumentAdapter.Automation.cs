@@ -1027,13 +1027,12 @@ namespace torneTec.Visualization.Instruments.Adapter {
             }
         }
 
-        // ValueT1 and ValueT2 return the cursor positions, the same values as PositionT1 and
-        // PositionT2.
+        // ValueT1 and ValueT2 return the signal values at the cursors, not their positions.
         double PlotterLib4.IDSPlotterDataCursor2.ValueT1
         {
             get
             {
-                return RCW.PositionT1;
+                return ((PlotterLib4.IDSPlotterDataCursor2)RCW).ValueT1;
             }
         }
 
@@ -1041,7 +1040,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
         {
             get
             {
-                return RCW.PositionT2;
+                return ((PlotterLib4.IDSPlotterDataCursor2)RCW).ValueT2;
             }
         }
 

@@ -608,9 +608,9 @@ namespace torneTec.Visualization.Instruments.Adapter {
     }
 
     public void ConnectSignal(IVaVariableInfo variable, VariableManagerBase varManager) {
-      // The automation path requests a Write accessor, while the drop handlers below request Read
-      // accessors.
-      IVaVariableAccessor accessor = VarAccessManager.GetVariableAccessor(variable, VaVariableAccessType.Write);
+      // The plotter only shows values, so the automation path requests a Read accessor, like the
+      // drop handlers below.
+      IVaVariableAccessor accessor = VarAccessManager.GetVariableAccessor(variable, VaVariableAccessType.Read);
       varManager.SetMainConnection(accessor);
     }
 

@@ -594,10 +594,9 @@ namespace torneTec.Visualization.Instruments.Adapter
         /// </summary>
         public override int GetHashCode()
         {
-            // The hash stays reference-based while Equals compares by value, so two equal
-            // instances can hash differently; keep this in mind before using these as dictionary
-            // keys.
-            return base.GetHashCode();
+            // The hash is built from the values Equals compares, so equal instances hash alike.
+            return Automatic.GetHashCode() ^ IntervalDisplayMode.GetHashCode() ^ IsPointInterval.GetHashCode() ^
+                PointIntervalLength ^ TimeIntervalLength.GetHashCode();
         }
         #endregion
 

@@ -186,14 +186,13 @@ namespace torneTec.Visualization.Instruments.Adapter
         }
 
         /// <summary>
-        /// Hashing function for this class. Just wraps the class base method <see cref="object.GetHashCode"/>.
+        /// Hashing function for this class, built from the display mode that <see cref="Equals(object)"/> compares.
         /// </summary>
         /// <returns>A hash code for the current <see cref="PlotterXYMode"/>.</returns>
         public override int GetHashCode()
         {
-            // This hash is per instance, so two objects that are equal by display mode can still
-            // hash differently.
-            return base.GetHashCode();
+            // Wrappers equal by display mode hash alike.
+            return DisplayMode.GetHashCode();
         }
 
         /// <summary>

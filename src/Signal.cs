@@ -959,8 +959,8 @@ namespace torneTec.Visualization.Instruments.Adapter
             get
             {
                 // The VariableManager property above returns null when the manager is not a
-                // VariableManagerBase, and this getter dereferences that result.
-                return this.VariableManager.VariableManagerPropertyAccess;
+                // VariableManagerBase; this getter then returns null too.
+                return this.VariableManager?.VariableManagerPropertyAccess;
             }
         }
 

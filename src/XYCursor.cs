@@ -186,15 +186,9 @@ namespace torneTec.Visualization.Instruments.Adapter
 
         public void Dispose()
         {
-            // ReleaseComObject is called until the count reaches zero, which frees the COM header
-            // whatever the number of earlier references.
-            int n = Marshal.IsComObject(RCW) ? Marshal.ReleaseComObject(RCW) : 0;
-            while (n > 0)
-            {
-                n = Marshal.ReleaseComObject(RCW);
-            }
-            // The field is cleared so that a later access fails with a null reference and not on a
-            // released COM wrapper; a second Dispose would throw.
+            // The COM header belongs to the owning header wrapper, which releases it in its own
+            // Dispose. The field is only cleared, so that a later access fails with a null
+            // reference.
             RCW = null;
         }
 

@@ -620,6 +620,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                 // after one removal. Each call drops at most one stale wrapper.
                 if (RcwExists(axis) == false)
                 {
+                    axis.Dispose();
                     axisColl.Remove(axis);
                     break;
                 }
@@ -734,10 +735,16 @@ namespace torneTec.Visualization.Instruments.Adapter
             PlotterLib4.YAxis o1;
             YAxis help;
 
-            o1 = RCW.Add();
-            help = new YAxis(o1, this);
-            this.axisColl.Add(help);
-            this.m_Owner.LockPropertyChangeEvents = false;
+            try
+            {
+                o1 = RCW.Add();
+                help = new YAxis(o1, this);
+                this.axisColl.Add(help);
+            }
+            finally
+            {
+                this.m_Owner.LockPropertyChangeEvents = false;
+            }
             this.m_Owner.NavigatorChildCollectionChanged();
             return help;
         }

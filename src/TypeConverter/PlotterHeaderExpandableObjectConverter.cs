@@ -25,7 +25,7 @@ namespace torneTec.Visualization.Instruments.Adapter.TypeConverter
         /// using the specified context.</returns>
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            return (true);
+            return (destinationType == typeof(string));
         }
 
         /// <summary>

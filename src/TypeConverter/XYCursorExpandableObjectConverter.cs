@@ -13,13 +13,12 @@ namespace torneTec.Visualization.Instruments.Adapter.TypeConverter
         #region Public methods
 
         /// <summary>
-        /// Overrides <see cref="TypeConverter.CanConvertTo"/>. Must return true for special properties to work.
+        /// Overrides <see cref="TypeConverter.CanConvertTo"/>. True for a string only.
         /// </summary>
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
         {
-            // Claims every destination type so the grid treats the cursor as expandable; ConvertTo
-            // then returns an empty string for all of them.
-            return true;
+            // Only the grid's text is offered; ConvertTo returns an empty string for it.
+            return destinationType == typeof(string);
         }
 
         /// <summary>

@@ -2,7 +2,9 @@ using System;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
+using torneTec.Common;
 using torneTec.Common.Automation.Enums;
+using torneTec.Common.VariableAccessLib;
 using torneTec.PlotterLib4;
 using torneTec.Visualization.Automation;
 using torneTec.Visualization.Layouter;
@@ -100,6 +102,30 @@ public class AutomationTests
         Assert.True(signal.Remove());
         Assert.Equal(0, signals.Count);
         Assert.Throws<COMException>(() => signal.Name);
+    }
+
+    // The host's access to read-only variables: a display, which only reads, gets an accessor; a writer gets none.
+    private sealed class ReadOnlyVariables : IVaVariableAccessManager
+    {
+        private readonly VaVariableAccessManager all = VaVariableAccessManager.Instance;
+        public IVaVariableInfo GetVariableInfo(string variablePath) => all.GetVariableInfo(variablePath);
+        public IVaVariableInfo GetVariableInfo(object automationVariable) => all.GetVariableInfo(automationVariable);
+        public object CreateInstance(Guid interfaceId) => all.CreateInstance(interfaceId);
+        public IVaVariableAccessor GetVariableAccessor(IVaVariableInfo variableInfo, VaVariableAccessType accessType) =>
+            accessType == VaVariableAccessType.Write ? null : all.GetVariableAccessor(variableInfo, accessType);
+        public IVaVariableDataObject GetVariableDataObject(System.Runtime.InteropServices.ComTypes.IDataObject dataObject) =>
+            all.GetVariableDataObject(dataObject);
+    }
+
+    [Fact]
+    public void AScriptConnectsAReadOnlyVariableToASignal()
+    {
+        var plotter = TestHost.Create(out var control);
+        ((ClientComponents)plotter.ClientComponentAccessProvider).Register<IVaVariableAccessManager>(new ReadOnlyVariables());
+        TestHost.Variables("Auto/Speed");
+        IViSignal signal = ((IViPlotterInstrument)plotter).YAxes.Add().Signals.Add();
+        signal.MainVariable = "Auto/Speed";
+        Assert.Equal("Auto/Speed", control.YAxes.Item(0).Signals.Item(0).Name);
     }
 
     [Fact]

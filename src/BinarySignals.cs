@@ -515,9 +515,10 @@ namespace torneTec.Visualization.Instruments.Adapter {
 			// collections having the same order.
 			for (int i = 0; i < signalColl.Count; i++) {
 				if (signalColl[i] == toRemove) {
-					// The list entry is removed before the plotter call, matching Remove(int). The
-					// plotter's result is not used; found only reports that the wrapper was in the
-					// list.
+					// The wrapper is disposed and removed before the plotter call, matching
+					// Remove(int). The plotter's result is not used; found only reports that the
+					// wrapper was in the list.
+					signalColl[i].Dispose();
 					signalColl.RemoveAt(i);
 					RCW.Remove(i);
 					found = true;

@@ -148,10 +148,17 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             // lock re initializing while adding a new line
             Owner.Owner.Owner.LockPropertyChangeEvents = true;
-            torneTec.PlotterLib4.Signal rcwSignal = RCW.Add();
-            Signal signal = new Signal(rcwSignal, this);
-            this.signalColl.Add(signal);
-            Owner.Owner.Owner.LockPropertyChangeEvents = false;
+            Signal signal;
+            try
+            {
+                torneTec.PlotterLib4.Signal rcwSignal = RCW.Add();
+                signal = new Signal(rcwSignal, this);
+                this.signalColl.Add(signal);
+            }
+            finally
+            {
+                Owner.Owner.Owner.LockPropertyChangeEvents = false;
+            }
 
             // call OnCollectionChanged automatically
             if (naviImpl.NotificationSink != null)

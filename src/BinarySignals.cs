@@ -427,13 +427,17 @@ namespace torneTec.Visualization.Instruments.Adapter {
 			// and the wrapper is appended here. A "Count" change reaching PropertyChanged would
 			// otherwise run ReInitCollection alongside this append.
 			Owner.LockPropertyChangeEvents = true;
-			PlotterLib4.BinarySignal s = RCW.Add();
-			BinarySignal signal = new BinarySignal(s, this);
-			signalColl.Add(signal);
-
-			// The events are unlocked only after the wrapper is in the list, so later
-			// notifications see a consistent Count.
-			Owner.LockPropertyChangeEvents = false;
+			BinarySignal signal;
+			try {
+				PlotterLib4.BinarySignal s = RCW.Add();
+				signal = new BinarySignal(s, this);
+				signalColl.Add(signal);
+			}
+			finally {
+				// The events are unlocked only after the wrapper is in the list, so later
+				// notifications see a consistent Count; a failed add unlocks them too.
+				Owner.LockPropertyChangeEvents = false;
+			}
 
 			// inform LNS due to collection change.
 			if (naviImpl.NotificationSink != null) {
@@ -463,8 +467,10 @@ namespace torneTec.Visualization.Instruments.Adapter {
 		/// </code>
 		/// </example>
 		public bool Remove(int index) {
-			// The wrapper is removed before the plotter signal. An out-of-range index throws from
-			// the list before RCW is touched. The returned bool is the plotter's result only.
+			// The wrapper is disposed and removed before the plotter signal. An out-of-range index
+			// throws from the list before RCW is touched. The returned bool is the plotter's result
+			// only.
+			signalColl[index].Dispose();
 			signalColl.RemoveAt(index);
 			return RCW.Remove(index);
 		}
@@ -509,9 +515,10 @@ namespace torneTec.Visualization.Instruments.Adapter {
 			// collections having the same order.
 			for (int i = 0; i < signalColl.Count; i++) {
 				if (signalColl[i] == toRemove) {
-					// The list entry is removed before the plotter call, matching Remove(int). The
-					// plotter's result is not used; found only reports that the wrapper was in the
-					// list.
+					// The wrapper is disposed and removed before the plotter call, matching
+					// Remove(int). The plotter's result is not used; found only reports that the
+					// wrapper was in the list.
+					signalColl[i].Dispose();
 					signalColl.RemoveAt(i);
 					RCW.Remove(i);
 					found = true;

@@ -134,7 +134,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         // it whenever a field is added, and read that field only from the new version on.
         info.AddValue("InstrumentCOMAdapterPlotterVersion", 2, typeof(int));
         info.AddValue("InstrumentHeaderPlotter", m_InstrumentHeaderPlotter);
-        info.AddValue("InternalSelection", m_InternalSelection, typeof(int));
+        info.AddValue("InternalSelection", m_InternalSelection, typeof(bool));
     }
 
     /// <summary>
@@ -935,7 +935,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
             // Position is in scrolled coordinates and is shifted by the scroll offset to get paint
             // coordinates.
             position.Offset(-scrollOffset.X, -base.ScrollOffset.Y);
-            e.Graphics.FillRectangle(new SolidBrush(base.ColorProvider.BackgroundDisabledUnsel), position);
+            using (SolidBrush brush = new SolidBrush(base.ColorProvider.BackgroundDisabledUnsel)) e.Graphics.FillRectangle(brush, position);
             m_Border.Draw(e);
             instrumentHeader.Paint(e.Graphics);
             // The cross lines start 5 pixels below the header and are inset by the border width
@@ -1233,8 +1233,10 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
     {
         base.InstrumentContainer.AllowContextMenu = true;
         // The cancel check must run before the stored triggers and raster are cleared below,
-        // because it reads them. Clearing afterwards keeps the references from outliving the menu.
+        // because it reads them. Clearing afterwards keeps the references and the flag from
+        // outliving the menu, so a click that comes after the close restores nothing.
         CancelContextMenuSettingsIfNecessary();
+        m_RasterContextMenuCancelSetting = false;
         m_CancelStartTrigger = null;
         m_CancelStopTrigger = null;
         m_CancelLeadingRaster = null;
@@ -1242,8 +1244,8 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
 
     private void RasterContextMenu_Click(object sender, EventArgs e)
     {
-        // Any click commits the selection, so the close handler must not undo it.
-        m_RasterContextMenuCancelSetting = false;
+        // Any click but "current settings" commits the selection, so the close handler must not undo it.
+        m_RasterContextMenuCancelSetting &= sender is ToolStripItem clickedItem && clickedItem.Text == Properties.Resources.CONTEXTMENU_TRIGGER_CurrentSettings;
         if (!(sender is ToolStripMenuItem toolStripMenuItem))
         {
             return;
@@ -1358,8 +1360,9 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
     }
 
     /// <summary>
-    /// Restores the trigger state stored when the menu opened. It acts only while no entry has been
-    /// clicked, because a click clears m_RasterContextMenuCancelSetting. If a leading raster was
+    /// Restores the trigger state stored when the menu opened. It acts only until an entry other
+    /// than "current settings" is clicked or the menu has closed, because both clear
+    /// m_RasterContextMenuCancelSetting. If a leading raster was
     /// active before, only that raster is put back. Otherwise both triggers and the trigger mode
     /// are restored.
     /// </summary>

@@ -148,7 +148,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             // Every update rebuilds the window; the previous one is always closed first.
             CloseWindow();
-            if (!rect.IsEmpty)
+            if (rect.Width > 0 && rect.Height > 0)
             {
                 IntPtr hWnd = GetActiveWindow();
                 // Assigned after CloseWindow, which clears this field.

@@ -42,7 +42,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
         /// </summary>
         public const int SHIFT_KEY = 4;
         public const int CTRL_KEY = 8;
-        public const int ALT_KEY = 3;
+        public const int ALT_KEY = 32;
         /// <summary>
         /// Sub keys for the trigger regions sit at the bottom of the 16-bit signed range, so they
         /// can never clash with a non-negative region index.
@@ -220,9 +220,9 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
                 // Every manager is queried, even once a target is found, because each call may
                 // also update that manager's own drop state.
                 dropTarget = dragDropUnit.GetRelevantDropTarget(e);
-                // The target found so far is passed second, so an earlier match is kept unless it
+                // The target found so far is passed first, so an earlier match is kept unless it
                 // is null; later managers only fill a gap.
-                dropTargetToReturn = GetPriorOneDropTarget(dropTarget, dropTargetToReturn);
+                dropTargetToReturn = GetPriorOneDropTarget(dropTargetToReturn, dropTarget);
             }
 
             return dropTargetToReturn;

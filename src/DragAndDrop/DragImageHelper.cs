@@ -27,10 +27,10 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
         /// </summary>
         private void CreateImageList()
         {
-            // Both bitmaps are loaded on every call, and the image size is taken from the first
-            // one, so the second one is expected to match it.
-            Image bmpPlus = Image.FromFile("D:\\TestProjectDD\\DragImageTest\\DragImageTest\\Bitmap1.bmp");
-            Image bmpMinus = Image.FromFile("D:\\TestProjectDD\\DragImageTest\\DragImageTest\\Bitmap2.bmp");
+            // Both bitmaps are loaded from the resources on every call, and the image size is taken
+            // from the first one, so the second one is expected to match it.
+            Image bmpPlus = Properties.Resources.DragImagePlus;
+            Image bmpMinus = Properties.Resources.DragImageMinus;
 
             m_ImageListDrag.ImageSize = bmpPlus.Size;
             m_ImageListDrag.Images.Add(bmpPlus);
@@ -45,8 +45,8 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
         public void DragEnter(int imageIndex, Point pos)
         {
             m_ImageIndex = imageIndex;
-            // The image list is rebuilt on each drag enter; DragDrop clears it again, so the two
-            // calls are meant to come in pairs.
+            // The image list is rebuilt on each drag enter; DragDrop or DragLeave clears it again,
+            // so the calls are meant to come in pairs.
             CreateImageList();
 
             DragImageAPIHelper.ImageList_BeginDrag(m_ImageListDrag.Handle, imageIndex, 0, 0);
@@ -64,6 +64,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             // the same index only moves the existing image.
             if (m_ImageIndex != imageIndex)
             {
+                m_ImageIndex = imageIndex;
                 DragImageAPIHelper.ImageList_EndDrag();
                 DragImageAPIHelper.ImageList_BeginDrag(m_ImageListDrag.Handle, imageIndex, 0, 0);
                 DragImageAPIHelper.ImageList_DragEnter(m_Owner.InstrumentContainer.ContainerWindow.WindowHandle, pos.X, pos.Y);
@@ -88,9 +89,11 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
         /// </summary>
         public void DragLeave()
         {
-            // This only hides the drag image; the image list is not cleared here, unlike in
-            // DragDrop.
+            // The drag image is hidden and the drag ended, and the image list is cleared as in
+            // DragDrop, so the next DragEnter starts afresh.
             DragImageAPIHelper.ImageList_DragLeave(m_Owner.InstrumentContainer.ContainerWindow.WindowHandle);
+            DragImageAPIHelper.ImageList_EndDrag();
+            m_ImageListDrag.Images.Clear();
         }
     }
 }

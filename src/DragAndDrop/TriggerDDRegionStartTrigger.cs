@@ -184,13 +184,19 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 
             // Bottom right edge
             graphics.TranslateTransform(2, 2);
-            graphics.FillPath(new SolidBrush(Color.FromArgb(100, Color.Black)), pathTriangle);
+            using (SolidBrush shadowBrush = new SolidBrush(Color.FromArgb(100, Color.Black))) graphics.FillPath(shadowBrush, pathTriangle);
             // Set the bottom right edge
             graphics.TranslateTransform(-2, -2);
             // edge around triangle
             graphics.DrawPath(triangleOutline, pathTriangle);
             // filling of triangle
-            graphics.FillPath(new SolidBrush(Color.LightGreen), pathTriangle);
+            using (SolidBrush fillBrush = new SolidBrush(Color.LightGreen)) graphics.FillPath(fillBrush, pathTriangle);
+            // The pens and the path are released after their last use.
+            lightGreen.Dispose();
+            whiteEdge.Dispose();
+            blackEdge.Dispose();
+            triangleOutline.Dispose();
+            pathTriangle.Dispose();
         }
     }
 }

@@ -155,11 +155,16 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 			// The shadow is filled 2 pixels down and right, then the square is outlined and filled
 			// in red at its real position.
 			graphics.TranslateTransform(2, 2);
-			graphics.FillRectangle(new SolidBrush(Color.FromArgb(100, Color.Black)), radialRect);
+			using (SolidBrush shadowBrush = new SolidBrush(Color.FromArgb(100, Color.Black))) graphics.FillRectangle(shadowBrush, radialRect);
 
 			graphics.TranslateTransform(-2, -2);
 			graphics.DrawRectangle(blackPen120, radialRect.X, radialRect.Y, radialRect.Width, radialRect.Height);
-			graphics.FillRectangle(new SolidBrush(Color.FromArgb(220, Color.Red)), radialRect);
+			using (SolidBrush fillBrush = new SolidBrush(Color.FromArgb(220, Color.Red))) graphics.FillRectangle(fillBrush, radialRect);
+			// The pens are released after their last use.
+			redPen.Dispose();
+			whitePen.Dispose();
+			blackPen.Dispose();
+			blackPen120.Dispose();
 		}
 		#endregion
 	}

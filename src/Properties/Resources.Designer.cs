@@ -19,6 +19,20 @@ namespace torneTec.Visualization.Instruments.Adapter.Properties
             }
         }
         
+        internal static System.Drawing.Bitmap DragImageMinus {
+            get {
+                object obj = ResourceManager.GetObject("DragImageMinus", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap DragImagePlus {
+            get {
+                object obj = ResourceManager.GetObject("DragImagePlus", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
         internal static System.Drawing.Bitmap ErrorOverlay {
             get {
                 object obj = ResourceManager.GetObject("ErrorOverlay", resourceCulture);

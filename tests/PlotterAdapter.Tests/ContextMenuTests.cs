@@ -121,9 +121,13 @@ public class ContextMenuTests
 
     private static void Pump(int ms) { for (var end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; System.Threading.Thread.Sleep(10)) Application.DoEvents(); }
 
-    // The user hovers a raster in the trigger icon's menu and closes it without a click: the triggers are as before.
-    [Fact]
-    public void HoveringARasterInTheTriggerIconMenuAndClosingItPutsTheTriggersBack()
+    // The user hovers a raster in the trigger icon's menu and closes it without a click, or clicks "Current settings":
+    // the triggers are as before. Windows Forms on .NET raises the click before the menu closes, Mono after it.
+    [Theory]
+    [InlineData(null)]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void HoveringARasterInTheTriggerIconMenuAndClosingItPutsTheTriggersBack(bool? clickBeforeClose)
     {
         var plotter = DragDropTests.Create(out var control);
         var page = (LayoutPage)plotter.InstrumentContainer;
@@ -147,6 +151,8 @@ public class ContextMenuTests
         Cursor.Position = found.Menu.PointToScreen(new Point(raster.Bounds.X + 10, raster.Bounds.Y + 5));
         Pump(1000);
         Assert.NotNull(control.TriggerSettings.LeadingRaster);
+        found.Menu.Closing += (s, e) => e.Cancel = clickBeforeClose == true && e.CloseReason == ToolStripDropDownCloseReason.ItemClicked;
+        if (clickBeforeClose != null) Item(found.Menu, "Current settings").PerformClick();
         found.Menu.Close();
         form.Dispose();
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using torneTec.Common;
 using torneTec.Common.MeasurementConfiguration;
@@ -232,6 +233,34 @@ public class DragDropTests
         Assert.Equal(DragDropEffects.Copy, e.Effect);
         Assert.Same(trigger, control.TriggerSettings.StartTrigger);
         Assert.Null(control.TriggerSettings.StopTrigger);
+    }
+
+    // The drop highlight of an area without width or height at a non-zero position opens no drop window.
+    [Fact]
+    public void AHighlightWithoutAreaOpensNoDropWindow()
+    {
+        var plotter = Create(out _);
+        var highlight = (ILayeredWindow)typeof(InstrumentCOMAdapterPlotter).GetField("m_LayeredWindow", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plotter);
+        int open = Application.OpenForms.OfType<DropWindow>().Count();
+
+        highlight.Rectangle = new Rectangle(330, 0, 60, 0);
+
+        Assert.Equal(open, Application.OpenForms.OfType<DropWindow>().Count());
+    }
+
+    // The drag image takes its images from the plug-in, so a drag that enters, changes its image, leaves and enters
+    // again, then drops, runs on any machine.
+    [Fact]
+    public void TheDragImageFollowsADragInAndOutOfThePlotter()
+    {
+        var plotter = Create(out _);
+        var dragImage = new torneTec.Visualization.Instruments.Adapter.DragAndDrop.DragImageHelper(plotter);
+
+        dragImage.DragEnter(0, new Point(20, 20));
+        dragImage.DragOver(1, new Point(25, 20));
+        dragImage.DragLeave();
+        dragImage.DragEnter(0, new Point(20, 20));
+        dragImage.DragDrop();
     }
 
     // A duration trigger needs a start and an end: the start area refuses it, the stop area takes it.

@@ -41,9 +41,9 @@ namespace torneTec.Visualization.Instruments.Adapter.Navigator.Elements
             Rectangle itemBounds = (Rectangle)Bounds;
             itemBounds.Inflate(InflateOffset, InflateOffset);
             // The fill comes before the outline so the border stays visible. The brush and pen are
-            // created on every call.
-            g.FillEllipse(new SolidBrush(FillColor), itemBounds);
-            g.DrawEllipse(new Pen(LineColor), itemBounds);
+            // created and released on every call.
+            using (SolidBrush brush = new SolidBrush(FillColor)) g.FillEllipse(brush, itemBounds);
+            using (Pen pen = new Pen(LineColor)) g.DrawEllipse(pen, itemBounds);
             // The base is drawn last, so the alert overlay lies on top of the ellipse.
             base.Draw(g, state);
         }

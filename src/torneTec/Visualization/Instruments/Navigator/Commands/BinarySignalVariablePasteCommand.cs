@@ -32,9 +32,9 @@ namespace torneTec.Visualization.Instruments.Navigator.Commands
                 {
                     // Do we have a variable name in the clipboard?
                     IVaVariableInfos variableInfos = this.VariableInfosFromClipboard;
-                    // Enabled only in the full feature set, and only when the first clipboard
-                    // variable is a bit variable.
-                    if (variableInfos != null && variableInfos.Count > 0)
+                    // Enabled only in the full feature set, and only when the clipboard holds
+                    // exactly one variable and it is a bit variable.
+                    if (variableInfos != null && variableInfos.Count == 1)
                     {
                         if (variableInfos.Item(0) != null)
                         {
@@ -55,8 +55,7 @@ namespace torneTec.Visualization.Instruments.Navigator.Commands
             if (Enabled)
             {
                 IVaVariableInfos variableInfos = this.VariableInfosFromClipboard;
-                // Pastes only when there is exactly one variable; Enabled also allows more than
-                // one, so a multi-variable clipboard enables the command but nothing is pasted.
+                // Pastes only when there is exactly one variable, as Enabled requires.
                 if (this.VariableManagerBase != null && variableInfos != null && variableInfos.Count == 1)
                 {
                     if (this.VariableManagerBase.ConnectionObject != null)

@@ -109,10 +109,11 @@ namespace torneTec.Visualization.Instruments.Adapter
         // Signal in the context array.
         if (value != null && ((object[])m_Context.Instance).Length < 2)
         {
-          // SelectedValue and BackupValue start as the same reference, so Escape restores only
-          // which object is selected, not property changes already written into it.
+          // BackupValue keeps the opening values, not the edited object, which every change is
+          // written into, so that Escape can write them back.
           SelectedValue = value as PlotterDownsampling;
-          BackupValue = value as PlotterDownsampling;
+          PlotterDownsampling down = (PlotterDownsampling)value;
+          BackupValue = new object[] { down.Automatic, down.IsPointInterval, down.PointIntervalLength, down.TimeIntervalLength, down.IntervalDisplayMode };
           PrepareValues(value as PlotterDownsampling);
         }
         else
@@ -165,6 +166,9 @@ namespace torneTec.Visualization.Instruments.Adapter
     {
       // do drawing
       base.OnPaint(e);
+      // An editor opened without a signal has no spin button or child controls to draw.
+      if (this.m_SpinButton == null)
+        return;
 
       // draw spin button
       this.m_SpinButton.Draw(e);
@@ -174,7 +178,7 @@ namespace torneTec.Visualization.Instruments.Adapter
       g.SmoothingMode = SmoothingMode.HighQuality;
 
       // draw rectangle around sine
-      Pen blakPen = new Pen(Color.Black);
+      using Pen blakPen = new Pen(Color.Black);
       Size red_point_size = new Size(5, 5);
       Rectangle sineRect = new Rectangle(10, 119, 230, 115);
       // The preview is a fixed 230 by 115 pixel area; the sine runs from y offset 0 at its top to
@@ -193,11 +197,12 @@ namespace torneTec.Visualization.Instruments.Adapter
       // horizontal center line
       g.DrawLine(new Pen(SystemBrushes.ControlText, 2), new Point(sineRect.X, (sineRect.Height / 2) + sineRect.Y), new Point(sineRect.Width + sineRect.X, (sineRect.Height / 2) + sineRect.Y));
 
-      // Draws 115 lines 76 pixels apart; only the first four fall inside the preview, the rest are
-      // clipped.
+      // Draws 115 lines 76 pixels apart, all with one pen; only the first four fall inside the
+      // preview, the rest are clipped.
+      using Pen bluePen = new Pen(Brushes.Blue, 2);
       for (int i = 0; i < (sineRect.Width / 2); i++)
       {
-        g.DrawLine(new Pen(Brushes.Blue, 2), new Point((xIntervalTimer * i) + sineRect.X, sineRect.Y - 10), new Point((xIntervalTimer * i) + sineRect.X, sineRect.Height + sineRect.Y + 10));
+        g.DrawLine(bluePen, new Point((xIntervalTimer * i) + sineRect.X, sineRect.Y - 10), new Point((xIntervalTimer * i) + sineRect.X, sineRect.Height + sineRect.Y + 10));
       }
 
       for (int i = 0; i < sineRect.Width; i++)
@@ -261,8 +266,8 @@ namespace torneTec.Visualization.Instruments.Adapter
           }
           else if (this.cb_Downsampling.SelectedItem.ToString() == Resources.ENUM_MEMBER_DownsamplingDisplayModeConstants_ddmMean)
           {
-            // The first sample of each group is skipped in the sums because xCounter is reset to 0
-            // and then incremented, so each mean averages 75 of 76 columns.
+            // The sample that closes a group starts the next group's sums, so each mean averages
+            // the 76 columns counted in xCounter.
             if (xCounter < xIntervalTimer)
             {
               hSumValue += normSine;
@@ -280,9 +285,9 @@ namespace torneTec.Visualization.Instruments.Adapter
                 lineData.Add(new Point(sineRect.X, hSumValue / xCounter + sineRect.Y - 2));
 
               lineData.Add(lineDataMin);
-              hSumValue = 0;
+              hSumValue = normSine;
               xCounter = 0;
-              xSumValue = 0;
+              xSumValue = i;
             }
             xCounter++;
           }
@@ -308,9 +313,8 @@ namespace torneTec.Visualization.Instruments.Adapter
       // block.
       if (lineData.Count != 0)
       {
-        // This compares with a fixed text, not the resource string used above, so the MinMax end
-        // offset only applies when that resource text equals it.
-        if (!(this.cb_Downsampling.SelectedItem.ToString() == "MinMax"))
+        // MinMax ends with the same offset as its start point.
+        if (!(this.cb_Downsampling.SelectedItem.ToString() == Resources.ENUM_MEMBER_DownsamplingDisplayModeConstants_ddmMinMax))
           lineData.Add(new Point(sineRect.Width + sineRect.X, lineData[lineData.Count - 1].Y));
         else
           lineData.Add(new Point(sineRect.Width + sineRect.X, lineData[lineData.Count - 1].Y - (sineRect.Height / 2) + 10));
@@ -329,13 +333,15 @@ namespace torneTec.Visualization.Instruments.Adapter
     protected override void OnMouseDown(MouseEventArgs e)
     {
       base.OnMouseDown(e);
+      if (this.m_SpinButton == null)
+        return;
       // The spin button is not a child control, so mouse events are routed to it by hit-testing
       // its rectangle.
       if (this.m_SpinButton.Rect.Contains(e.Location))
       {
         this.m_SpinButton.OnLButtonDown(e);
-        // After a press inside the spin button, m_Capture keeps forwarding moves and releases even
-        // when the pointer leaves its rectangle.
+        // After a press inside the spin button, m_Capture keeps forwarding moves and the release
+        // even when the pointer leaves its rectangle; the release clears it.
         this.m_Capture = true;
         this.Invalidate(this.m_SpinButton.Rect);
       }
@@ -348,9 +354,12 @@ namespace torneTec.Visualization.Instruments.Adapter
     protected override void OnMouseUp(MouseEventArgs e)
     {
       base.OnMouseUp(e);
+      if (this.m_SpinButton == null)
+        return;
       if (this.m_SpinButton.Rect.Contains(e.Location) || this.m_Capture)
       {
         this.m_SpinButton.OnMouseUp(e);
+        this.m_Capture = false;
         this.Invalidate(this.m_SpinButton.Rect);
       }
     }
@@ -362,6 +371,8 @@ namespace torneTec.Visualization.Instruments.Adapter
     protected override void OnMouseMove(MouseEventArgs e)
     {
       base.OnMouseMove(e);
+      if (this.m_SpinButton == null)
+        return;
       if (this.m_SpinButton.Rect.Contains(e.Location) || this.m_Capture)
       {
         this.m_SpinButton.OnMouseMove(e);
@@ -462,6 +473,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         this.rb_Point.Checked = false;
         this.rb_Time.Checked = false;
         this.m_DoNotChange = false;
+        this.tb_NumericValue.Text = "";
       }
 
       // downsampling type
@@ -609,12 +621,15 @@ namespace torneTec.Visualization.Instruments.Adapter
         this.rb_Point.Checked = true;
         this.tb_NumericValue.Text = down.PointIntervalLength.ToString();
         // Point intervals: the spin range runs 0..100 with bounds 1 to 1e300, so at least one
-        // point per interval.
+        // point per interval; as for times, the loaded length is not written straight back, which
+        // with several signals would give every one of them this signal's length.
         this.m_SpinButton.RangeMin = 0;
         this.m_SpinButton.RangeMax = 100;
         this.m_SpinButton.LowerBound = 1;
         this.m_SpinButton.UpperBound = 1e300;
+        this.m_WriteBack = false;
         this.m_SpinButton.Value = down.PointIntervalLength;
+        this.m_WriteBack = true;
         this.l_Seconds.Visible = false;
       }
       else
@@ -884,12 +899,17 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
           object[] arrayContext = (object[])this.m_Context.Instance;
           Signal tempSignal;
+          // m_DoNotChange keeps the radio buttons' flips from writing one interval type to all
+          // signals; afterwards the controls show the common values again, not the last signal's.
+          this.m_DoNotChange = true;
           foreach (object signal in arrayContext)
           {
             tempSignal = (Signal)signal;
             tempSignal.Downsampling.Automatic = isAutomatic;
             ChangeRadioButtons(tempSignal.Downsampling, tempSignal.Downsampling.IsPointInterval);
           }
+          this.m_DoNotChange = false;
+          this.SetTristates();
         }
         CheckDownsamplingState();
       }
@@ -920,6 +940,9 @@ namespace torneTec.Visualization.Instruments.Adapter
           {
             ChangeRadioButtons(((Signal)signal).Downsampling, isPoint);
           }
+          // Shows the common length again, not the last signal's, so closing does not write it
+          // to all.
+          this.SetTristates();
         }
       }
     }
@@ -1011,12 +1034,22 @@ namespace torneTec.Visualization.Instruments.Adapter
       switch (e.KeyCode)
       {
         case Keys.Return:
-          // Return keeps the current value as the new backup; Escape brings the backup back.
+          // Return keeps the current value as the new backup; Escape writes the opening values
+          // back into the edited value.
           this.m_BackupValue = this.m_SelectedValue;
           this.m_Service.CloseDropDown();
           break;
         case Keys.Escape:
-          this.m_SelectedValue = this.m_BackupValue;
+          object[] backup = this.m_BackupValue as object[];
+          if (backup != null)
+          {
+            PlotterDownsampling down = (PlotterDownsampling)this.m_SelectedValue;
+            down.Automatic = (bool)backup[0];
+            down.IsPointInterval = (bool)backup[1];
+            down.PointIntervalLength = (int)backup[2];
+            down.TimeIntervalLength = (double)backup[3];
+            down.IntervalDisplayMode = (DownsamplingDisplayModeConstants)backup[4];
+          }
           this.m_Service.CloseDropDown();
           break;
       }

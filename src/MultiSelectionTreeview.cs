@@ -58,6 +58,15 @@ namespace torneTec.Visualization.Instruments.Adapter
             OnSystemColorsChanged(null);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_ToolTip.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         #endregion C'tor / D'tor    
 
         #region Protected Members
@@ -243,7 +252,8 @@ namespace torneTec.Visualization.Instruments.Adapter
         protected override void OnMouseDown(MouseEventArgs e)
         {
             // This suppresses the OnAfterSelect selection logic that the base mouse handling can
-            // raise, so a click is processed only once, here. OnAfterSelect clears the flag again.
+            // raise, so a click is processed only once, here. OnAfterSelect clears the flag again,
+            // or OnMouseUp when the click raised no AfterSelect.
             m_bBlockSelectEvent = true;
             base.OnMouseDown(e);
 
@@ -300,16 +310,22 @@ namespace torneTec.Visualization.Instruments.Adapter
                     {
                         m_ToolTip.Active = true;
                         m_ToolTip.UseFading = true;
-                        // This relies on m_LastSelectedNode being set. A refusal needs an existing
-                        // selection, and that selection came from a click that set the anchor.
-                        m_ToolTip.Show("Multiple selection of axes and signals is not possible !", this, m_LastSelectedNode.Bounds.Location, 5000);
+                        // A refusal needs an existing selection; when it was made through Select
+                        // and no click set the anchor, the tip is shown at its first node.
+                        m_ToolTip.Show("Multiple selection of axes and signals is not possible !", this, (m_LastSelectedNode ?? m_SelectedNodes[0]).Bounds.Location, 5000);
                     }
                     SelectionChanged();
                 }
             }
         }
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            m_bBlockSelectEvent = false;
+        }
         protected override void OnKeyDown(KeyEventArgs e)
         {
+            base.OnKeyDown(e);
             bool bSelected = false;
             MultiSelectionTreeNode newNode = null;
             // The modifiers must be exactly Ctrl, not Ctrl combined with others, for this keyboard
@@ -580,8 +596,8 @@ namespace torneTec.Visualization.Instruments.Adapter
             while (node != null)
             {
                 // When the one-level limit is on, only nodes on the anchor's level within the
-                // range are taken.
-                if (m_MultiHierarchiesSelection == true || IsSameHirachie(m_LastSelectedNode, node))
+                // range are taken; without an anchor, on the level of the first root node.
+                if (m_MultiHierarchiesSelection == true || IsSameHirachie(m_LastSelectedNode ?? this.Nodes[0] as MultiSelectionTreeNode, node))
                 {
                     nodes2Select.Add(node);
                 }

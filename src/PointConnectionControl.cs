@@ -16,8 +16,9 @@ namespace torneTec.Visualization.Instruments.Adapter
         bool m_XYModeEnabled;
         ITypeDescriptorContext m_Context;
         /// <summary>
-        /// Written by every checked-state change, so with mouse-over selection it holds the button
-        /// last hovered, and that is what a click or Return writes to the signals.
+        /// Set to the opening value and then written by every checked-state change, so with
+        /// mouse-over selection it holds the button last hovered, and that is what a click or
+        /// Return writes to the signals.
         /// </summary>
         PointConnectionTypeConstants m_ValueToWrite;
 
@@ -42,8 +43,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             }
 
             // Handlers are attached after PrepareValue, so the initial checking does not go
-            // through SetNewValue; m_ValueToWrite keeps its default until the user moves or
-            // clicks.
+            // through the handler; PrepareValue sets m_ValueToWrite to the opening value itself.
             rb_Forward.CheckedChanged += new EventHandler(RadioButtonStateChanged);
             rb_Backward.CheckedChanged += new EventHandler(RadioButtonStateChanged);
             rb_Direct.CheckedChanged += new EventHandler(RadioButtonStateChanged);
@@ -61,6 +61,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             LinearGradientBrush b = new LinearGradientBrush(rect, Color.FromArgb(20, Color.SkyBlue), Color.FromArgb(100, Color.SkyBlue), LinearGradientMode.Vertical);
             b.SetSigmaBellShape(.5f, 1);
             g.FillRectangle(b, new Rectangle(rect.X, rect.Y + 5, rect.Width, rect.Height));
+            b.Dispose();
 
             // The preview always draws BackupValue, the value the editor opened with, not the
             // hovered button; the three dots mark the sample points at (10,65), (35,40) and
@@ -70,21 +71,24 @@ namespace torneTec.Visualization.Instruments.Adapter
                 PCT connectionType = (PCT)BackupValue;
                 if (connectionType.PointConnectionType == PointConnectionTypeConstants.pctDirect)
                 {
-                    g.DrawLine(new Pen(Brushes.Red, 2), new Point(rect.X + 10, rect.Y + 65), new Point(rect.X + 60, rect.Y + 15));
+                    using Pen red = new Pen(Brushes.Red, 2);
+                    g.DrawLine(red, new Point(rect.X + 10, rect.Y + 65), new Point(rect.X + 60, rect.Y + 15));
                 }
                 else if (connectionType.PointConnectionType == PointConnectionTypeConstants.pctStaircaseForward)
                 {
-                    g.DrawLine(new Pen(Brushes.Green, 2), new Point(rect.X + 10, rect.Y + 65), new Point(rect.X + 35, rect.Y + 65));
-                    g.DrawLine(new Pen(Brushes.Green, 2), new Point(rect.X + 35, rect.Y + 65), new Point(rect.X + 35, rect.Y + 40));
-                    g.DrawLine(new Pen(Brushes.Green, 2), new Point(rect.X + 35, rect.Y + 40), new Point(rect.X + 60, rect.Y + 40));
-                    g.DrawLine(new Pen(Brushes.Green, 2), new Point(rect.X + 60, rect.Y + 40), new Point(rect.X + 60, rect.Y + 10));
+                    using Pen green = new Pen(Brushes.Green, 2);
+                    g.DrawLine(green, new Point(rect.X + 10, rect.Y + 65), new Point(rect.X + 35, rect.Y + 65));
+                    g.DrawLine(green, new Point(rect.X + 35, rect.Y + 65), new Point(rect.X + 35, rect.Y + 40));
+                    g.DrawLine(green, new Point(rect.X + 35, rect.Y + 40), new Point(rect.X + 60, rect.Y + 40));
+                    g.DrawLine(green, new Point(rect.X + 60, rect.Y + 40), new Point(rect.X + 60, rect.Y + 10));
                 }
                 else if (connectionType.PointConnectionType == PointConnectionTypeConstants.pctStaircaseBackward)
                 {
-                    g.DrawLine(new Pen(Brushes.Blue, 2), new Point(rect.X + 60, rect.Y + 15), new Point(rect.X + 35, rect.Y + 15));
-                    g.DrawLine(new Pen(Brushes.Blue, 2), new Point(rect.X + 35, rect.Y + 15), new Point(rect.X + 35, rect.Y + 40));
-                    g.DrawLine(new Pen(Brushes.Blue, 2), new Point(rect.X + 35, rect.Y + 40), new Point(rect.X + 10, rect.Y + 40));
-                    g.DrawLine(new Pen(Brushes.Blue, 2), new Point(rect.X + 10, rect.Y + 40), new Point(rect.X + 10, rect.Y + 65));
+                    using Pen blue = new Pen(Brushes.Blue, 2);
+                    g.DrawLine(blue, new Point(rect.X + 60, rect.Y + 15), new Point(rect.X + 35, rect.Y + 15));
+                    g.DrawLine(blue, new Point(rect.X + 35, rect.Y + 15), new Point(rect.X + 35, rect.Y + 40));
+                    g.DrawLine(blue, new Point(rect.X + 35, rect.Y + 40), new Point(rect.X + 10, rect.Y + 40));
+                    g.DrawLine(blue, new Point(rect.X + 10, rect.Y + 40), new Point(rect.X + 10, rect.Y + 65));
                 }
             }
 
@@ -101,6 +105,9 @@ namespace torneTec.Visualization.Instruments.Adapter
             // BackupValue keeps the opening value for the preview even after SelectedValue is
             // replaced or nulled.
             BackupValue = SelectedValue;
+            // A click or Return on the button already checked raises no CheckedChanged, so
+            // this is what it writes.
+            SetNewValue(value);
 
             // Disable staircase modes for XY plots
             if (m_XYModeEnabled)
@@ -188,9 +195,10 @@ namespace torneTec.Visualization.Instruments.Adapter
 
                 if (m_Context != null)
                 {
-                    // With a multi-selection, Instance is an object array; each Signal keeps its
-                    // own XYModeEnabled and only the connection type is replaced.
-                    object[] oarr = m_Context.Instance as object[];
+                    // With a multi-selection, Instance is an object array, and for a single
+                    // selection it may be the Signal itself; each Signal keeps its own
+                    // XYModeEnabled and only the connection type is replaced.
+                    object[] oarr = m_Context.Instance as object[] ?? new object[] { m_Context.Instance };
                     if (oarr != null)
                     {
                         foreach (object o in oarr)
@@ -225,7 +233,7 @@ namespace torneTec.Visualization.Instruments.Adapter
 
                     if (m_Context != null)
                     {
-                        object[] oarr = m_Context.Instance as object[];
+                        object[] oarr = m_Context.Instance as object[] ?? new object[] { m_Context.Instance };
                         if (oarr != null)
                         {
                             foreach (object o in oarr)

@@ -33,6 +33,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                 // the property keeps its old value; a click or Return replaces it with the value
                 // just written to the signals.
                 result = pc.SelectedValue;
+                pc.Dispose();
             }
 
             // Without an editor service the method returns null rather than the incoming value.
@@ -62,7 +63,8 @@ namespace torneTec.Visualization.Instruments.Adapter
                 {
                     // Glyph coordinates assume the standard property-grid swatch of about 20 by 13
                     // pixels; Y+12 is the bottom edge and Y+1 the top.
-                    g.DrawLine(new Pen(Brushes.Red, 2), new Point(e.Bounds.X + 1, e.Bounds.Y + 12), new Point(e.Bounds.X + 19, e.Bounds.Y + 1));
+                    using Pen red = new Pen(Brushes.Red, 2);
+                    g.DrawLine(red, new Point(e.Bounds.X + 1, e.Bounds.Y + 12), new Point(e.Bounds.X + 19, e.Bounds.Y + 1));
                 }
                 else if (connectionType.PointConnectionType == PointConnectionTypeConstants.pctStaircaseForward)
                 {

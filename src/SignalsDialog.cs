@@ -540,8 +540,8 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             Bitmap bmp = new Bitmap(16, 16);
             Graphics graphics = Graphics.FromImage(bmp);
-            // The brush is not disposed here.
-            graphics.FillEllipse(new SolidBrush(color), new Rectangle(1, 1, 12, 12));
+            using (Brush brush = new SolidBrush(color))
+                graphics.FillEllipse(brush, new Rectangle(1, 1, 12, 12));
             graphics.DrawEllipse(Pens.DarkGray, new Rectangle(1, 1, 12, 12));
             graphics.Dispose();
             return bmp;
@@ -558,7 +558,8 @@ namespace torneTec.Visualization.Instruments.Adapter
             graphics.DrawRectangle(Pens.DarkGray, new Rectangle(3, 3, 10, 10));
             // The fill starts one pixel inside the frame, so the outline stays visible on the top
             // and left edges.
-            graphics.FillRectangle(new SolidBrush(color), new Rectangle(4, 4, 9, 9));
+            using (Brush brush = new SolidBrush(color))
+                graphics.FillRectangle(brush, new Rectangle(4, 4, 9, 9));
             graphics.Dispose();
             return bmp;
         }      

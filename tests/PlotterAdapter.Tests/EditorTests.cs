@@ -120,6 +120,112 @@ public class EditorTests
         Assert.Equal(0.01, downsampling.TimeIntervalLength);
     }
 
+    [Fact]
+    public void DownsamplingEditorKeepsEachSignalsIntervalWhenTheUserTogglesAutomaticOrTheIntervalType()
+    {
+        var plotter = TestHost.Create(out var control);
+        TestHost.Fill(control, axes: 1, signalsPerAxis: 2, binarySignals: 0);
+        Adapter.Signals signals = plotter.YAxes.Item(0).Signals;
+        object[] selected = { signals.Item(0), signals.Item(1) };
+        Lib.Signal[] analog = Analog(control);
+        analog[0].Downsampling.PointIntervalLength = 4;
+        analog[0].Downsampling.TimeIntervalLength = 0.5;
+        analog[1].Downsampling.IsPointInterval = false;
+        analog[1].Downsampling.PointIntervalLength = 7;
+        analog[1].Downsampling.TimeIntervalLength = 2;
+
+        Edit(selected, "Downsampling", c =>
+        {
+            Find<CheckBox>(c, "cb_Automatic").Checked = false;
+            Assert.Equal("", Find<TextBox>(c, "tb_NumericValue").Text);
+            Find<Button>(c, "b_Ok").PerformClick();
+        });
+        Assert.All(analog, s => Assert.False(s.Downsampling.Automatic));
+        Assert.Equal(new object[] { true, 4, 0.5, false, 7, 2.0 }, analog.SelectMany(s => new object[] { s.Downsampling.IsPointInterval, s.Downsampling.PointIntervalLength, s.Downsampling.TimeIntervalLength }));
+
+        // Choosing point intervals for both keeps their lengths.
+        Edit(selected, "Downsampling", c =>
+        {
+            Find<RadioButton>(c, "rb_Point").Checked = true;
+            Find<Button>(c, "b_Ok").PerformClick();
+        });
+        Assert.Equal(new object[] { true, 4, true, 7 }, analog.SelectMany(s => new object[] { s.Downsampling.IsPointInterval, s.Downsampling.PointIntervalLength }));
+    }
+
+    [Fact]
+    public void DownsamplingEditorRestoresTheValueOnEscapeAndDrawsWithoutASignal()
+    {
+        var plotter = TestHost.Create(out var control);
+        TestHost.Fill(control, axes: 1, signalsPerAxis: 1, binarySignals: 0);
+        var downsampling = control.YAxes.Item(0).Signals.Item(0).Downsampling;
+        Enums.DownsamplingDisplayModeConstants mode = downsampling.IntervalDisplayMode;
+
+        Edit(new object[] { plotter.YAxes.Item(0).Signals.Item(0) }, "Downsampling", c =>
+        {
+            Find<CheckBox>(c, "cb_Automatic").Checked = false;
+            Find<ComboBox>(c, "cb_Downsampling").SelectedItem = "Mean";
+            Raise(Find<CheckBox>(c, "cb_Automatic"), "OnKeyDown", new KeyEventArgs(Keys.Escape));
+        });
+        Assert.True(downsampling.Automatic);
+        Assert.Equal(mode, downsampling.IntervalDisplayMode);
+
+        // Opened with no signal, the editor stays empty and can be drawn and pointed at.
+        new DownsamplingModeUIEditor().EditValue(new GridContext(new object[] { null }), new DropDown(c =>
+        {
+            using var bitmap = new System.Drawing.Bitmap(c.Width, c.Height);
+            using var graphics = System.Drawing.Graphics.FromImage(bitmap);
+            Raise(c, "OnPaint", new PaintEventArgs(graphics, c.ClientRectangle));
+            Raise(c, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 220, 40, 0));
+        }), null);
+    }
+
+    private static void Click(Control c, int x, int y)
+    {
+        Raise(c, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+        Raise(c, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+    }
+
+    // Holds a key down as the keyboard state of Mono's X11 driver, which Control.ModifierKeys reads.
+    private static void WithKeyDown(int virtualKey, Action user)
+    {
+        object keyboard = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUIX11").GetField("Keyboard", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        var state = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(keyboard);
+        state[virtualKey] = 0x80;
+        try { user(); } finally { state[virtualKey] = 0; }
+    }
+
+    [Fact]
+    public void SignalsTreeRefusesAnotherLevelAndFollowsTheKeyboardAfterAClickOnEmptySpace()
+    {
+        var plotter = TestHost.Create(out var control);
+        TestHost.Fill(control, axes: 2, signalsPerAxis: 1, binarySignals: 0);
+        plotter.Select(false);
+        control.YAxes.Item(1).Signals.Item(0).Selected = true;
+        object refused = null;
+        TreeNode keyed = null;
+        MultiSelectionTreeNode[] afterKey = null;
+
+        PressButtonCellWhileDialogOpen<SignalsDialog>("AnalogSignalsDialog", plotter, dialog =>
+        {
+            var tree = Find<MultiSelectionTreeView>(dialog, "treeView1");
+            // The signal was selected by the dialog, not clicked; Ctrl-click on an axis is refused.
+            System.Drawing.Rectangle axis = tree.Nodes[1].Bounds;
+            WithKeyDown(17, () => Click(tree, axis.X + 2, axis.Y + 2));
+            refused = Assert.Single(tree.SelectedNodes).Tag;
+
+            // A click on empty space selects nothing; the next key still changes the selection.
+            Click(tree, 5, tree.ClientSize.Height - 5);
+            TreeNode before = tree.SelectedNode;
+            Raise(tree, "OnKeyDown", new KeyEventArgs(Keys.Down));
+            keyed = tree.SelectedNode;
+            Assert.NotSame(before, keyed);
+            afterKey = tree.SelectedNodes.ToArray();
+        });
+
+        Assert.Same(plotter.YAxes.Item(1).Signals.Item(0), refused);
+        Assert.Same(keyed, Assert.Single(afterKey));
+    }
+
     // Runs the user's part once the modal dialog is up, then closes it.
     private static void PressButtonCellWhileDialogOpen<T>(string property, object selected, Action<T> user) where T : Form
     {
@@ -194,6 +300,32 @@ public class EditorTests
         // Staircases are not offered in XY mode.
         new PointConnectionUIEditor().EditValue(new GridContext(new object[] { signals.Item(0) }),
             new DropDown(c => Assert.False(Find<RadioButton>(c, "rb_Backward").Enabled)), new PCT(PointConnectionTypeConstants.pctDirect, true));
+    }
+
+    [Fact]
+    public void PointConnectionEditorWritesTheCheckedTypeToASingleSignalOnClickAndReturn()
+    {
+        var plotter = TestHost.Create(out var control);
+        TestHost.Fill(control, axes: 1, signalsPerAxis: 1, binarySignals: 0);
+        Adapter.Signal signal = plotter.YAxes.Item(0).Signals.Item(0);
+        Lib.Signal native = control.YAxes.Item(0).Signals.Item(0);
+        native.PointConnectionType = Lib.PointConnectionTypeConstants.vaStepLeft;
+
+        // A click on the button that is already checked keeps its type.
+        object result = new PointConnectionUIEditor().EditValue(new GridContext(signal), new DropDown(c =>
+            Raise(Find<RadioButton>(c, "rb_Forward"), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0))),
+            new PCT(PointConnectionTypeConstants.pctStaircaseForward, false));
+        Assert.Equal(Lib.PointConnectionTypeConstants.vaStepLeft, native.PointConnectionType);
+        Assert.Equal(Lib.PointConnectionTypeConstants.vaStepLeft, ((Adapter.Signal.PCT)result).PointConnectionType);
+
+        result = new PointConnectionUIEditor().EditValue(new GridContext(signal), new DropDown(c =>
+        {
+            var none = Find<RadioButton>(c, "rb_None");
+            Raise(none, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0));
+            Raise(none, "OnKeyDown", new KeyEventArgs(Keys.Return));
+        }), new PCT(PointConnectionTypeConstants.pctStaircaseForward, false));
+        Assert.Equal(Lib.PointConnectionTypeConstants.vaNoConnection, native.PointConnectionType);
+        Assert.Equal(Lib.PointConnectionTypeConstants.vaNoConnection, ((Adapter.Signal.PCT)result).PointConnectionType);
     }
 
     [Fact]

@@ -195,7 +195,8 @@ namespace torneTec.Visualization.Instruments.Adapter
       g.DrawRectangle(blakPen, new Rectangle(sineRect.X, sineRect.Y - 10, sineRect.Width, sineRect.Height + 20));
 
       // horizontal center line
-      g.DrawLine(new Pen(SystemBrushes.ControlText, 2), new Point(sineRect.X, (sineRect.Height / 2) + sineRect.Y), new Point(sineRect.Width + sineRect.X, (sineRect.Height / 2) + sineRect.Y));
+      using (Pen centerPen = new Pen(SystemBrushes.ControlText, 2))
+        g.DrawLine(centerPen, new Point(sineRect.X, (sineRect.Height / 2) + sineRect.Y), new Point(sineRect.Width + sineRect.X, (sineRect.Height / 2) + sineRect.Y));
 
       // Draws 115 lines 76 pixels apart, all with one pen; only the first four fall inside the
       // preview, the rest are clipped.
@@ -279,7 +280,8 @@ namespace torneTec.Visualization.Instruments.Adapter
               // here, so no division by zero happens.
               Point redMaxPoint = new Point(xSumValue / xCounter + sineRect.X - 2, hSumValue / xCounter + sineRect.Y - 2);
               Point lineDataMin = new Point(xSumValue / xCounter + sineRect.X, hSumValue / xCounter + sineRect.Y);
-              g.DrawEllipse(new Pen(Brushes.Red, 2), new Rectangle(redMaxPoint, new Size(5, 5)));
+              using (Pen redPen = new Pen(Brushes.Red, 2))
+                g.DrawEllipse(redPen, new Rectangle(redMaxPoint, new Size(5, 5)));
 
               if (lineData.Count == 0)
                 lineData.Add(new Point(sineRect.X, hSumValue / xCounter + sineRect.Y - 2));
@@ -299,7 +301,8 @@ namespace torneTec.Visualization.Instruments.Adapter
             {
               Point redMaxPoint = new Point(sineRect.X + i - 2, sineRect.Y + normSine - 2);
               Point lineDataMin = new Point(sineRect.X + i, sineRect.Y + normSine);
-              g.DrawEllipse(new Pen(Brushes.Red, 2), new Rectangle(redMaxPoint, new Size(5, 5)));
+              using (Pen redPen = new Pen(Brushes.Red, 2))
+                g.DrawEllipse(redPen, new Rectangle(redMaxPoint, new Size(5, 5)));
               if (lineData.Count == 0)
                 lineData.Add(new Point(sineRect.X, sineRect.Y + (normSine - (sineRect.Height / 2) + 10)));
               lineData.Add(lineDataMin);
@@ -319,7 +322,8 @@ namespace torneTec.Visualization.Instruments.Adapter
         else
           lineData.Add(new Point(sineRect.Width + sineRect.X, lineData[lineData.Count - 1].Y - (sineRect.Height / 2) + 10));
 
-        g.DrawLines(new Pen(Brushes.Green, 2), lineData.ToArray());
+        using (Pen greenPen = new Pen(Brushes.Green, 2))
+          g.DrawLines(greenPen, lineData.ToArray());
       }
 
       // Resets smoothing on the shared Graphics before it returns to the paint pipeline.

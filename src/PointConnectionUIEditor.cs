@@ -68,17 +68,19 @@ namespace torneTec.Visualization.Instruments.Adapter
                 }
                 else if (connectionType.PointConnectionType == PointConnectionTypeConstants.pctStaircaseForward)
                 {
-                    g.DrawLine(new Pen(Brushes.Green, 2), new Point(e.Bounds.X + 1, e.Bounds.Y + 12), new Point(e.Bounds.X + 9, e.Bounds.Y + 12));
-                    g.DrawLine(new Pen(Brushes.Green, 2), new Point(e.Bounds.X + 9, e.Bounds.Y + 12), new Point(e.Bounds.X + 9, e.Bounds.Y + 6));
-                    g.DrawLine(new Pen(Brushes.Green, 2), new Point(e.Bounds.X + 9, e.Bounds.Y + 6), new Point(e.Bounds.X + 17, e.Bounds.Y + 6));
-                    g.DrawLine(new Pen(Brushes.Green, 2), new Point(e.Bounds.X + 17, e.Bounds.Y + 6), new Point(e.Bounds.X + 17, e.Bounds.Y + 1));
+                    using Pen green = new Pen(Brushes.Green, 2);
+                    g.DrawLine(green, new Point(e.Bounds.X + 1, e.Bounds.Y + 12), new Point(e.Bounds.X + 9, e.Bounds.Y + 12));
+                    g.DrawLine(green, new Point(e.Bounds.X + 9, e.Bounds.Y + 12), new Point(e.Bounds.X + 9, e.Bounds.Y + 6));
+                    g.DrawLine(green, new Point(e.Bounds.X + 9, e.Bounds.Y + 6), new Point(e.Bounds.X + 17, e.Bounds.Y + 6));
+                    g.DrawLine(green, new Point(e.Bounds.X + 17, e.Bounds.Y + 6), new Point(e.Bounds.X + 17, e.Bounds.Y + 1));
                 }
                 else if (connectionType.PointConnectionType == PointConnectionTypeConstants.pctStaircaseBackward)
                 {
-                    g.DrawLine(new Pen(Brushes.Blue, 2), new Point(e.Bounds.X + 17, e.Bounds.Y + 1), new Point(e.Bounds.X + 10, e.Bounds.Y + 1));
-                    g.DrawLine(new Pen(Brushes.Blue, 2), new Point(e.Bounds.X + 10, e.Bounds.Y + 1), new Point(e.Bounds.X + 10, e.Bounds.Y + 8));
-                    g.DrawLine(new Pen(Brushes.Blue, 2), new Point(e.Bounds.X + 10, e.Bounds.Y + 8), new Point(e.Bounds.X + 1, e.Bounds.Y + 8));
-                    g.DrawLine(new Pen(Brushes.Blue, 2), new Point(e.Bounds.X + 1, e.Bounds.Y + 8), new Point(e.Bounds.X + 1, e.Bounds.Y + 12));
+                    using Pen blue = new Pen(Brushes.Blue, 2);
+                    g.DrawLine(blue, new Point(e.Bounds.X + 17, e.Bounds.Y + 1), new Point(e.Bounds.X + 10, e.Bounds.Y + 1));
+                    g.DrawLine(blue, new Point(e.Bounds.X + 10, e.Bounds.Y + 1), new Point(e.Bounds.X + 10, e.Bounds.Y + 8));
+                    g.DrawLine(blue, new Point(e.Bounds.X + 10, e.Bounds.Y + 8), new Point(e.Bounds.X + 1, e.Bounds.Y + 8));
+                    g.DrawLine(blue, new Point(e.Bounds.X + 1, e.Bounds.Y + 8), new Point(e.Bounds.X + 1, e.Bounds.Y + 12));
                 }
 
                 // The Graphics object belongs to the property grid, so the smoothing mode is put

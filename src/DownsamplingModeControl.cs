@@ -91,10 +91,10 @@ namespace torneTec.Visualization.Instruments.Adapter
         // The close button is resized to its localized text plus 10 pixels of padding and shifted
         // left by the same amount, so its right edge stays fixed; a 54 pixel button with 60 pixel
         // text grows by 16 and moves 16 left.
-        Size s = TextRenderer.MeasureText(this.b_Ok.Text, this.b_Ok.Font);
+        Size textSize = TextRenderer.MeasureText(this.b_Ok.Text, this.b_Ok.Font);
         int buttonWidth = this.b_Ok.Width;
-        int difference = s.Width + 10 - buttonWidth;
-        this.b_Ok.Width = s.Width + 10;
+        int difference = textSize.Width + 10 - buttonWidth;
+        this.b_Ok.Width = textSize.Width + 10;
         Point buttonLocation = this.b_Ok.Location;
         buttonLocation.X -= difference;
         this.b_Ok.Location = buttonLocation;
@@ -178,7 +178,7 @@ namespace torneTec.Visualization.Instruments.Adapter
       g.SmoothingMode = SmoothingMode.HighQuality;
 
       // draw rectangle around sine
-      using Pen blakPen = new Pen(Color.Black);
+      using Pen blackPen = new Pen(Color.Black);
       Size red_point_size = new Size(5, 5);
       Rectangle sineRect = new Rectangle(10, 119, 230, 115);
       // The preview is a fixed 230 by 115 pixel area; the sine runs from y offset 0 at its top to
@@ -187,12 +187,12 @@ namespace torneTec.Visualization.Instruments.Adapter
       List<Point> lineData = new List<Point>();
       // Interval width of 230 / 3 = 76 pixels, used both for the blue interval lines and for
       // grouping samples in the mean and last-value modes.
-      int xIntervalTimer = (sineRect.Width / 3);
+      int xIntervalWidth = (sineRect.Width / 3);
       int hSumValue = 0;
       int xSumValue = 0;
       int xCounter = 0;
 
-      g.DrawRectangle(blakPen, new Rectangle(sineRect.X, sineRect.Y - 10, sineRect.Width, sineRect.Height + 20));
+      g.DrawRectangle(blackPen, new Rectangle(sineRect.X, sineRect.Y - 10, sineRect.Width, sineRect.Height + 20));
 
       // horizontal center line
       using (Pen centerPen = new Pen(SystemBrushes.ControlText, 2))
@@ -203,7 +203,7 @@ namespace torneTec.Visualization.Instruments.Adapter
       using Pen bluePen = new Pen(Brushes.Blue, 2);
       for (int i = 0; i < (sineRect.Width / 2); i++)
       {
-        g.DrawLine(bluePen, new Point((xIntervalTimer * i) + sineRect.X, sineRect.Y - 10), new Point((xIntervalTimer * i) + sineRect.X, sineRect.Height + sineRect.Y + 10));
+        g.DrawLine(bluePen, new Point((xIntervalWidth * i) + sineRect.X, sineRect.Y - 10), new Point((xIntervalWidth * i) + sineRect.X, sineRect.Height + sineRect.Y + 10));
       }
 
       for (int i = 0; i < sineRect.Width; i++)
@@ -269,7 +269,7 @@ namespace torneTec.Visualization.Instruments.Adapter
           {
             // The sample that closes a group starts the next group's sums, so each mean averages
             // the 76 columns counted in xCounter.
-            if (xCounter < xIntervalTimer)
+            if (xCounter < xIntervalWidth)
             {
               hSumValue += normSine;
               xSumValue += i;
@@ -297,7 +297,7 @@ namespace torneTec.Visualization.Instruments.Adapter
           {
             // Marks the column where xCounter reaches 75, the last of each 76-column group, then
             // restarts the count.
-            if (xCounter == xIntervalTimer - 1)
+            if (xCounter == xIntervalWidth - 1)
             {
               Point redMaxPoint = new Point(sineRect.X + i - 2, sineRect.Y + normSine - 2);
               Point lineDataMin = new Point(sineRect.X + i, sineRect.Y + normSine);
@@ -422,40 +422,40 @@ namespace torneTec.Visualization.Instruments.Adapter
     {
       // Collects for each field whether any selected signal differs from the first.
       object[] arrayContext = (object[])this.m_Context.Instance;
-      bool automatic = false;
-      bool pointTime = false;
-      bool downsample = false;
-      bool pointlength = false;
-      bool timelength = false;
+      bool automaticDiffers = false;
+      bool intervalTypeDiffers = false;
+      bool displayModeDiffers = false;
+      bool pointLengthDiffers = false;
+      bool timeLengthDiffers = false;
 
-      Signal tempSignal = arrayContext[0] as Signal;
-      Signal approveSignal;
+      Signal firstSignal = arrayContext[0] as Signal;
+      Signal otherSignal;
       // The first element must be a Signal; otherwise no differences are recorded and the casts
       // below throw.
-      if (tempSignal != null)
+      if (firstSignal != null)
       {
         foreach (object signal in arrayContext)
         {
           // Check values and set visible states for controls.
-          approveSignal = signal as Signal;
-          if (approveSignal != null)
+          otherSignal = signal as Signal;
+          if (otherSignal != null)
           {
-            if (tempSignal.Downsampling.Automatic != approveSignal.Downsampling.Automatic)
-              automatic = true;
-            if (tempSignal.Downsampling.IsPointInterval != approveSignal.Downsampling.IsPointInterval)
-              pointTime = true;
-            if (tempSignal.Downsampling.IntervalDisplayMode != approveSignal.Downsampling.IntervalDisplayMode)
-              downsample = true;
-            if (tempSignal.Downsampling.PointIntervalLength != approveSignal.Downsampling.PointIntervalLength)
-              pointlength = true;
-            if (tempSignal.Downsampling.TimeIntervalLength != approveSignal.Downsampling.TimeIntervalLength)
-              timelength = true;
+            if (firstSignal.Downsampling.Automatic != otherSignal.Downsampling.Automatic)
+              automaticDiffers = true;
+            if (firstSignal.Downsampling.IsPointInterval != otherSignal.Downsampling.IsPointInterval)
+              intervalTypeDiffers = true;
+            if (firstSignal.Downsampling.IntervalDisplayMode != otherSignal.Downsampling.IntervalDisplayMode)
+              displayModeDiffers = true;
+            if (firstSignal.Downsampling.PointIntervalLength != otherSignal.Downsampling.PointIntervalLength)
+              pointLengthDiffers = true;
+            if (firstSignal.Downsampling.TimeIntervalLength != otherSignal.Downsampling.TimeIntervalLength)
+              timeLengthDiffers = true;
           }
         }
       }
 
       // automatic checkbox
-      if (automatic)
+      if (automaticDiffers)
       {
         this.cb_Automatic.CheckState = CheckState.Indeterminate;
       }
@@ -465,7 +465,7 @@ namespace torneTec.Visualization.Instruments.Adapter
       }
 
       // radio button point time
-      if (!pointTime)
+      if (!intervalTypeDiffers)
       {
         this.rb_Point.Checked = ((Signal)arrayContext[0]).Downsampling.IsPointInterval;
       }
@@ -481,7 +481,7 @@ namespace torneTec.Visualization.Instruments.Adapter
       }
 
       // downsampling type
-      if (!downsample)
+      if (!displayModeDiffers)
       {
         switch (((Signal)arrayContext[0]).Downsampling.IntervalDisplayMode)
         {
@@ -511,7 +511,7 @@ namespace torneTec.Visualization.Instruments.Adapter
       // length; otherwise it stays empty.
       if ((this.rb_Point.Checked))
       {
-        if (!pointlength)
+        if (!pointLengthDiffers)
         {
           this.tb_NumericValue.Text = ((Signal)arrayContext[0]).Downsampling.PointIntervalLength.ToString();
         }
@@ -523,7 +523,7 @@ namespace torneTec.Visualization.Instruments.Adapter
 
       if ((this.rb_Time.Checked))
       {
-        if (!timelength)
+        if (!timeLengthDiffers)
         {
           this.tb_NumericValue.Text = ((Signal)arrayContext[0]).Downsampling.TimeIntervalLength.ToString();
         }
@@ -544,11 +544,11 @@ namespace torneTec.Visualization.Instruments.Adapter
     private int GetNormalizedSine(int x, int halfY, int maxX)
     {
       // 7π over the full width gives three and a half sine periods across the preview.
-      double u = 7 * Math.PI;
-      double nSine = u / maxX;
+      double totalAngle = 7 * Math.PI;
+      double anglePerPixel = totalAngle / maxX;
       // Offsets the sine by halfY so results fall in 0..2*halfY; with halfY 57 and sin = 1 the
       // result is 114.
-      return (int)(Math.Sin(x * nSine) * halfY + halfY);
+      return (int)(Math.Sin(x * anglePerPixel) * halfY + halfY);
     }
 
     /// <summary>
@@ -666,21 +666,21 @@ namespace torneTec.Visualization.Instruments.Adapter
         object convertedValue = StringToNumberConverter.Convert(this.tb_NumericValue.Text);
         int intValue = 0;
         double doubleValue = 0;
-        bool intVal = false;
-        bool doubleVal = false;
+        bool isInt = false;
+        bool isDouble = false;
         if (convertedValue != null)
         {
           // Point lengths must parse as int and time lengths as double; text that fails the
           // required parse is replaced by the stored value.
-          intVal = int.TryParse(convertedValue.ToString(), out intValue);
-          doubleVal = double.TryParse(convertedValue.ToString(), out doubleValue);
+          isInt = int.TryParse(convertedValue.ToString(), out intValue);
+          isDouble = double.TryParse(convertedValue.ToString(), out doubleValue);
 
           if (this.SelectedValue != null)
           {
 
             if (rb_Point.Checked)
             {
-              if (intVal)
+              if (isInt)
               {
                 ((PlotterDownsampling)this.SelectedValue).PointIntervalLength = intValue;
               }
@@ -691,7 +691,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             }
             else
             {
-              if (doubleVal)
+              if (isDouble)
               {
                 ((PlotterDownsampling)this.SelectedValue).TimeIntervalLength = doubleValue;
               }
@@ -712,7 +712,7 @@ namespace torneTec.Visualization.Instruments.Adapter
               tempSignal = (Signal)signal;
               if (rb_Point.Checked)
               {
-                if (intVal)
+                if (isInt)
                 {
                   tempSignal.Downsampling.PointIntervalLength = intValue;
                 }
@@ -723,7 +723,7 @@ namespace torneTec.Visualization.Instruments.Adapter
               }
               else
               {
-                if (doubleVal)
+                if (isDouble)
                 {
                   tempSignal.Downsampling.TimeIntervalLength = doubleValue;
                 }
@@ -739,14 +739,14 @@ namespace torneTec.Visualization.Instruments.Adapter
           // and close paths, so this does not write again.
           if (rb_Point.Checked)
           {
-            if (intVal)
+            if (isInt)
             {
               this.m_SpinButton.Value = intValue;
             }
           }
           else
           {
-            if (doubleVal)
+            if (isDouble)
             {
               this.m_SpinButton.Value = doubleValue;
             }
@@ -776,15 +776,15 @@ namespace torneTec.Visualization.Instruments.Adapter
     /// <returns>True if input is convertable to integer.</returns>
     private Boolean VerifyInt(string value, ref int intVal)
     {
-      bool _run = false;
-      double _doubleVal = 0;
+      bool isInt = false;
+      double doubleValue = 0;
 
       // Parses as double first, then requires the double's text to be an integer, so "3.0" passes
       // while "3.5" fails.
-      _run = double.TryParse(value, out _doubleVal);
-      if (_run)
-        _run = int.TryParse(_doubleVal.ToString(), out intVal);
-      return _run;
+      isInt = double.TryParse(value, out doubleValue);
+      if (isInt)
+        isInt = int.TryParse(doubleValue.ToString(), out intVal);
+      return isInt;
     }
 
     /// <summary>
@@ -993,11 +993,9 @@ namespace torneTec.Visualization.Instruments.Adapter
       else
       {
         object[] arrayContext = (object[])this.m_Context.Instance;
-        PlotterDownsampling tempPlottDowns;
         foreach (object signal in arrayContext)
         {
-          tempPlottDowns = ((Signal)signal).Downsampling;
-          tempPlottDowns.IntervalDisplayMode = GetDownSamplingMode(cb_Downsampling.SelectedItem.ToString());
+          ((Signal)signal).Downsampling.IntervalDisplayMode = GetDownSamplingMode(cb_Downsampling.SelectedItem.ToString());
         }
       }
       // The preview depends on the selected mode, so the whole control is repainted.

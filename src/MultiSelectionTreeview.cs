@@ -269,7 +269,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                     {
                         SelectRange(m_LastSelectedNode, snode);
                     }
-                    else if (IsMultiHirachieSelectionAllowed(snode))
+                    else if (IsMultiHierarchySelectionAllowed(snode))
                     {
                         m_LastSelectedNode = snode;
                         // unselect all Nodes 
@@ -378,7 +378,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                     }
                     else if (e.KeyCode == Keys.Space)
                     {
-                        if (IsMultiHirachieSelectionAllowed(m_LastSelectedNode))
+                        if (IsMultiHierarchySelectionAllowed(m_LastSelectedNode))
                         {
                             if (m_LastSelectedNode.IsSelected == true)
                             {
@@ -444,7 +444,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                         {
                             SelectRange(m_LastSelectedNode, snode);
                         }
-                        else if (IsMultiHirachieSelectionAllowed(snode))
+                        else if (IsMultiHierarchySelectionAllowed(snode))
                         {
 
                             m_LastSelectedNode = snode;
@@ -534,7 +534,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         #endregion Protected Functions
 
         #region Private Functions
-        private bool IsMultiHirachieSelectionAllowed(MultiSelectionTreeNode multiNode)
+        private bool IsMultiHierarchySelectionAllowed(MultiSelectionTreeNode multiNode)
         {
             bool Result = true;
             // A plain click without Shift or Ctrl always counts as allowed, since it replaces the
@@ -552,7 +552,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         }
 
 
-        private bool IsSameHirachie(MultiSelectionTreeNode nodeA, MultiSelectionTreeNode nodeB)
+        private bool IsSameHierarchy(MultiSelectionTreeNode nodeA, MultiSelectionTreeNode nodeB)
         {
             bool Result = false;
             if (nodeA != null && nodeB != null)
@@ -597,7 +597,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             {
                 // When the one-level limit is on, only nodes on the anchor's level within the
                 // range are taken; without an anchor, on the level of the first root node.
-                if (m_MultiHierarchiesSelection == true || IsSameHirachie(m_LastSelectedNode ?? this.Nodes[0] as MultiSelectionTreeNode, node))
+                if (m_MultiHierarchiesSelection == true || IsSameHierarchy(m_LastSelectedNode ?? this.Nodes[0] as MultiSelectionTreeNode, node))
                 {
                     nodes2Select.Add(node);
                 }

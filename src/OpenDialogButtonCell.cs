@@ -50,19 +50,19 @@ namespace torneTec.Visualization.Instruments.Adapter
 					// opening the dialogs depends on the property name
 					string propertyDescName = PropertyHolder.PropertyDescriptor.Name;
 
-					object obj = null;
+					object reflectedObject = null;
 					// Walks the reflected objects and stops at the first instrument that is the
-					// main item of its container; if none matches, obj is left as the last
+					// main item of its container; if none matches, reflectedObject is left as the last
 					// element, which may be null.
 					for(int i = 0; i < PropertyHolder.ReflectedObjects.Length; i++)
 					{
-						obj = PropertyHolder.ReflectedObjects[i];	
+						reflectedObject = PropertyHolder.ReflectedObjects[i];	
 						
-						if (obj != null)
+						if (reflectedObject != null)
 						{
-							if (obj is InstrumentCore)
+							if (reflectedObject is InstrumentCore)
 							{
-								if ((obj as InstrumentCore).InstrumentContainer.MainItem.UniqueID == (obj as InstrumentCore).UniqueID)
+								if ((reflectedObject as InstrumentCore).InstrumentContainer.MainItem.UniqueID == (reflectedObject as InstrumentCore).UniqueID)
 									break;
 							}
 						}
@@ -70,7 +70,7 @@ namespace torneTec.Visualization.Instruments.Adapter
 
 					// For the axes dialog the chosen object is expected to be a YAxes; any other
 					// type opens nothing.
-					YAxes axes = obj as YAxes;
+					YAxes axes = reflectedObject as YAxes;
 					Plotter2InstrumentAdapter plotter;
 					switch (propertyDescName)
 					{
@@ -81,26 +81,26 @@ namespace torneTec.Visualization.Instruments.Adapter
 						case "BinarySignalsDialog":
 							// An array of plotters is accepted as well, in which case the dialog
 							// opens for its selected child.
-							plotter = obj as Plotter2InstrumentAdapter;
+							plotter = reflectedObject as Plotter2InstrumentAdapter;
 							if (plotter == null)
 							{
 								// When the array has no selected child of this type, the cast
 								// yields null and nothing is shown.
-								IPlotterArray tmpArray = obj as IPlotterArray;
-								if (tmpArray != null)
-									plotter = tmpArray.SelectedChild as Plotter2InstrumentAdapter;
+								IPlotterArray plotterArray = reflectedObject as IPlotterArray;
+								if (plotterArray != null)
+									plotter = plotterArray.SelectedChild as Plotter2InstrumentAdapter;
 							}
 									
 							if (plotter != null)
 								plotter.ShowSignalsAxesDialog(true, false, true);
 							break;
 						case "AnalogSignalsDialog":
-							plotter = obj as Plotter2InstrumentAdapter;
+							plotter = reflectedObject as Plotter2InstrumentAdapter;
 							if (plotter == null)
 							{
-								IPlotterArray tmpArray = obj as IPlotterArray;
-								if (tmpArray != null)
-									plotter = tmpArray.SelectedChild as Plotter2InstrumentAdapter;
+								IPlotterArray plotterArray = reflectedObject as IPlotterArray;
+								if (plotterArray != null)
+									plotter = plotterArray.SelectedChild as Plotter2InstrumentAdapter;
 							}
 
 							if (plotter != null)

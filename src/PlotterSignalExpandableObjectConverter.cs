@@ -20,40 +20,40 @@ namespace torneTec.Visualization.Instruments.Adapter
             // Create LIST here
             List<PropertyDescriptor> list = new List<PropertyDescriptor>();
 
-            PropertyDescriptorCollection properties1 = base.GetProperties(context, value, attributes);
+            PropertyDescriptorCollection properties = base.GetProperties(context, value, attributes);
 
             // A null value yields an empty property list.
             if (value != null)
             {
-                bool xyModeValid = false;
-                Signal sig = value as Signal;
-                if (sig != null)
+                bool xyModeEnabled = false;
+                Signal signal = value as Signal;
+                if (signal != null)
                 {
                     // Anything other than a Signal is treated as not in XY mode, so DisplayMode is
                     // hidden for it.
-                    xyModeValid = sig.XYModeEnabled;
+                    xyModeEnabled = signal.XYModeEnabled;
                 }
 
                 // Delete here the properties from the list
-                foreach (PropertyDescriptor property1 in properties1)
+                foreach (PropertyDescriptor property in properties)
                 {
                     // XY mode hides Downsampling and AutomaticHidePoints; outside XY mode
                     // DisplayMode is hidden instead, so only one of the two groups is ever
                     // visible.
-                    if (xyModeValid)
+                    if (xyModeEnabled)
                     {
-                        if (property1.Name == "Downsampling")
+                        if (property.Name == "Downsampling")
                             continue;
-                        if (property1.Name == "AutomaticHidePoints")
+                        if (property.Name == "AutomaticHidePoints")
                             continue;
                     }
                     else
                     {
-                        if (property1.Name == "DisplayMode")
+                        if (property.Name == "DisplayMode")
                             continue;
                     }
 
-                    list.Add(property1);
+                    list.Add(property);
                 }
             }
 

@@ -58,10 +58,10 @@ namespace torneTec.Visualization.Instruments.Adapter
             Rectangle rect = new Rectangle(140, 5, 75, 75);
             Graphics g = e.Graphics;
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-            LinearGradientBrush b = new LinearGradientBrush(rect, Color.FromArgb(20, Color.SkyBlue), Color.FromArgb(100, Color.SkyBlue), LinearGradientMode.Vertical);
-            b.SetSigmaBellShape(.5f, 1);
-            g.FillRectangle(b, new Rectangle(rect.X, rect.Y + 5, rect.Width, rect.Height));
-            b.Dispose();
+            LinearGradientBrush gradientBrush = new LinearGradientBrush(rect, Color.FromArgb(20, Color.SkyBlue), Color.FromArgb(100, Color.SkyBlue), LinearGradientMode.Vertical);
+            gradientBrush.SetSigmaBellShape(.5f, 1);
+            g.FillRectangle(gradientBrush, new Rectangle(rect.X, rect.Y + 5, rect.Width, rect.Height));
+            gradientBrush.Dispose();
 
             // The preview always draws BackupValue, the value the editor opened with, not the
             // hovered button; the three dots mark the sample points at (10,65), (35,40) and
@@ -198,14 +198,14 @@ namespace torneTec.Visualization.Instruments.Adapter
                     // With a multi-selection, Instance is an object array, and for a single
                     // selection it may be the Signal itself; each Signal keeps its own
                     // XYModeEnabled and only the connection type is replaced.
-                    object[] oarr = m_Context.Instance as object[] ?? new object[] { m_Context.Instance };
-                    if (oarr != null)
+                    object[] instances = m_Context.Instance as object[] ?? new object[] { m_Context.Instance };
+                    if (instances != null)
                     {
-                        foreach (object o in oarr)
+                        foreach (object instance in instances)
                         {
-                            if (o is Signal)
+                            if (instance is Signal)
                             {
-                                Signal signal = (Signal)o;
+                                Signal signal = (Signal)instance;
                                 // Writing to the signal directly means every selected signal
                                 // changes, not only the one the property grid would set through
                                 // the returned value.
@@ -233,14 +233,14 @@ namespace torneTec.Visualization.Instruments.Adapter
 
                     if (m_Context != null)
                     {
-                        object[] oarr = m_Context.Instance as object[] ?? new object[] { m_Context.Instance };
-                        if (oarr != null)
+                        object[] instances = m_Context.Instance as object[] ?? new object[] { m_Context.Instance };
+                        if (instances != null)
                         {
-                            foreach (object o in oarr)
+                            foreach (object instance in instances)
                             {
-                                if (o is Signal)
+                                if (instance is Signal)
                                 {
-                                    Signal signal = (Signal)o;
+                                    Signal signal = (Signal)instance;
                                     signal.PointConnectionType = new Signal.PCT(PCT.ToPlotter(m_ValueToWrite), signal.PointConnectionType.XYModeEnabled);
                                     SelectedValue = signal.PointConnectionType;
                                 }

@@ -187,8 +187,8 @@ namespace torneTec.Visualization.Instruments.Adapter
             bool signalSelected = false;
             if (xAxis != null)
             {
-                string s = torneTec.Visualization.Instruments.Adapter.Properties.Resources.DIALOG_NAME_TREE_XAxis;
-                node = new MultiSelectionTreeNode(s);
+                string nodeText = torneTec.Visualization.Instruments.Adapter.Properties.Resources.DIALOG_NAME_TREE_XAxis;
+                node = new MultiSelectionTreeNode(nodeText);
                 this.treeView1.Nodes.Add(node);
 
                 node.Tag = xAxis;
@@ -199,8 +199,8 @@ namespace torneTec.Visualization.Instruments.Adapter
             {
                 yAxis = yAxes.Item(i);
                 signals = yAxis.Signals;
-                string s = torneTec.Visualization.Instruments.Adapter.Properties.Resources.DIALOG_NAME_TREE_Axis + " " + i.ToString();
-                node = new MultiSelectionTreeNode(s);
+                string nodeText = torneTec.Visualization.Instruments.Adapter.Properties.Resources.DIALOG_NAME_TREE_Axis + " " + i.ToString();
+                node = new MultiSelectionTreeNode(nodeText);
                 this.treeView1.Nodes.Add(node);
 
                 node.Tag = yAxis;

@@ -10,11 +10,11 @@ namespace torneTec.Visualization.Instruments.Adapter {
         /// </summary>
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) {
             XYModeControl xyControl = null;
-            IWindowsFormsEditorService wfes = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
+            IWindowsFormsEditorService editorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
 
-            if (wfes != null) {
-                xyControl = new XYModeControl(wfes, context, value);
-                wfes.DropDownControl(xyControl);
+            if (editorService != null) {
+                xyControl = new XYModeControl(editorService, context, value);
+                editorService.DropDownControl(xyControl);
             }
 
             return xyControl.SelectedValue;

@@ -18,21 +18,21 @@ namespace torneTec.Visualization.Instruments.Adapter.TypeConverter
         {
             List<PropertyDescriptor> list = new List<PropertyDescriptor>();
 
-            PropertyDescriptorCollection properties1 = base.GetProperties(context, value, attributes);
+            PropertyDescriptorCollection properties = base.GetProperties(context, value, attributes);
 
             // A null value yields an empty property list.
             if (value != null)
             {
-                foreach (PropertyDescriptor property1 in properties1)
+                foreach (PropertyDescriptor property in properties)
                 {
                     // These two options are never shown for the plotter instrument, whatever the
                     // mode.
-                    if (property1.Name == "UseCustomColors")
+                    if (property.Name == "UseCustomColors")
                         continue;
-                    if (property1.Name == "UseCustomFonts")
+                    if (property.Name == "UseCustomFonts")
                         continue;
 
-                    list.Add(property1);
+                    list.Add(property);
                 }
             }
 

@@ -24,24 +24,24 @@ namespace torneTec.Visualization.Instruments.Adapter.TypeConverter
     public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context,
               object value, Attribute[] attributes)
     {
-      List<PropertyDescriptor> clonedProperties = new List<PropertyDescriptor>();
+      List<PropertyDescriptor> visibleProperties = new List<PropertyDescriptor>();
       // Only the descriptors from the base converter are filtered; nothing is added.
       PropertyDescriptorCollection properties = base.GetProperties(context, value, attributes);
-      XAxis theObject = value as XAxis;
+      XAxis xAxis = value as XAxis;
       // For any value that is not an XAxis the result is an empty collection, not the base
       // properties.
-      if (theObject != null)
+      if (xAxis != null)
       {
                 
         foreach (PropertyDescriptor property in properties)
         {
           // In XY mode everything but MinimumScrolling is shown; otherwise the scaling and
           // variable entries below are hidden.
-          if (theObject.Owner.XYModeEnabled)
+          if (xAxis.Owner.XYModeEnabled)
           {
             if (property.Name == "MinimumScrolling")
               continue;
-            clonedProperties.Add(property);
+            visibleProperties.Add(property);
             continue;
           }
 
@@ -54,10 +54,10 @@ namespace torneTec.Visualization.Instruments.Adapter.TypeConverter
             case "VariableManagerPropertyAccess":
               continue;
           }
-          clonedProperties.Add(property);
+          visibleProperties.Add(property);
         }
       }
-      return new PropertyDescriptorCollection(clonedProperties.ToArray());
+      return new PropertyDescriptorCollection(visibleProperties.ToArray());
     }
   }
 }

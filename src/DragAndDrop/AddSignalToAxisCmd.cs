@@ -39,7 +39,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             // The base command runs first so its copy/move handling for the drag arguments takes
             // place before the signals are added.
             base.Execute();
-            // The stored axis ID is passed unchanged; for the binary area this is 32767.
+            // The stored axis ID is passed unchanged; for the binary area this is AXISID_LOGICANALYZER.
             m_FunctionToCall(m_AxisID);
         }
     }

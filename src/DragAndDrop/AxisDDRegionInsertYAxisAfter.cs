@@ -64,20 +64,20 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
         /// <inheritdoc/>
         public override void FillContextMenu(ref ContextMenuStrip toFill, Point point, DragEventArgs e)
         {
-            ToolStripMenuItem movesignals = new ToolStripMenuItem();
-            movesignals.Text = Properties.Resources.CONTEXTMENU_MOVE_AXIS;
-            movesignals.Click += new System.EventHandler(contextMenuItem_Click);
+            ToolStripMenuItem moveMenuItem = new ToolStripMenuItem();
+            moveMenuItem.Text = Properties.Resources.CONTEXTMENU_MOVE_AXIS;
+            moveMenuItem.Click += new System.EventHandler(contextMenuItem_Click);
             // Move and copy items share the target axis and region and differ only in the copy
             // flag handed to AddAxisCmd.
-            movesignals.Tag = new AddAxisCmd(TargetInfo.AxisID, PlotterDropRegions.YAxisAfter, new AddNewAxisEventHandler(this.AddNewAxis),
+            moveMenuItem.Tag = new AddAxisCmd(TargetInfo.AxisID, PlotterDropRegions.YAxisAfter, new AddNewAxisEventHandler(this.AddNewAxis),
                 false, e);
-            toFill.Items.Add(movesignals);
-            ToolStripMenuItem copysignals = new ToolStripMenuItem();
-            copysignals.Text = Properties.Resources.CONTEXTMENU_COPY_AXIS;
-            copysignals.Click += new System.EventHandler(contextMenuItem_Click);
-            copysignals.Tag = new AddAxisCmd(TargetInfo.AxisID, PlotterDropRegions.YAxisAfter, new AddNewAxisEventHandler(this.AddNewAxis),
+            toFill.Items.Add(moveMenuItem);
+            ToolStripMenuItem copyMenuItem = new ToolStripMenuItem();
+            copyMenuItem.Text = Properties.Resources.CONTEXTMENU_COPY_AXIS;
+            copyMenuItem.Click += new System.EventHandler(contextMenuItem_Click);
+            copyMenuItem.Tag = new AddAxisCmd(TargetInfo.AxisID, PlotterDropRegions.YAxisAfter, new AddNewAxisEventHandler(this.AddNewAxis),
                 true, e);
-            toFill.Items.Add(copysignals);
+            toFill.Items.Add(copyMenuItem);
         }
     }
 }

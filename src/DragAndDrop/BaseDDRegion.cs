@@ -295,7 +295,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             if ((allowCTRL && effectToSet == DragDropEffects.Move) || (allowCTRL && effectToSet == DragDropEffects.None))
             {
                 //use copy? -> Strg -> change to copy
-                if ((e.KeyState & 8) == 8)
+                if ((e.KeyState & DragDropAccessManager.CTRL_KEY) == DragDropAccessManager.CTRL_KEY)
                 {
                     effectToSet = DragDropEffects.Copy;
                     /* In case the effect cannot be allowed, it will automatically be set to "none" */
@@ -307,7 +307,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             if (!ctrlApplied && ((allowSHIFT && effectToSet == DragDropEffects.Copy) || (allowSHIFT && effectToSet == DragDropEffects.None)))
             {
                 //use move? -> Shift -> change to move
-                if ((e.KeyState & 4) == 4)
+                if ((e.KeyState & DragDropAccessManager.SHIFT_KEY) == DragDropAccessManager.SHIFT_KEY)
                 {
                     effectToSet = DragDropEffects.Move;
                 }
@@ -331,7 +331,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
                 // and is ignored.
                 BaseCmd menuCommand = (BaseCmd)item.Tag;
 
-                ((BaseCmd)menuCommand).Execute();
+                menuCommand.Execute();
             }
             catch (Exception)
             {

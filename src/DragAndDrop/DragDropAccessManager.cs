@@ -196,8 +196,8 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             DragDropManagerAxes dragDropManagerAxes = new DragDropManagerAxes(this);
             m_DragAndDropObjects.Add(dragDropManagerAxes);
 
-            DragDropManagerTrigger dragDropManagerTriggerAxes = new DragDropManagerTrigger(this);
-            m_DragAndDropObjects.Add(dragDropManagerTriggerAxes);
+            DragDropManagerTrigger dragDropManagerTrigger = new DragDropManagerTrigger(this);
+            m_DragAndDropObjects.Add(dragDropManagerTrigger);
         }
         #endregion
 

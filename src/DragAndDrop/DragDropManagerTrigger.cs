@@ -23,7 +23,7 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
         {
             BaseDDRegion region = null;
             // Regions other than start and stop trigger give no target.
-            switch ((PlotterDropRegions)CurrentDropRegion)
+            switch (CurrentDropRegion)
             {
                 case PlotterDropRegions.TriggerStart:
                     region = new TriggerDDRegionStartTrigger(this);

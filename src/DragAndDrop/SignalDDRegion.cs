@@ -117,8 +117,8 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
                 return;
 
             int newAxisID = this.DragDropComAccess.GetNextAxisKey();
-            // 32767 is the axis id used throughout this class for binary signals.
-            int firstSignalid = this.DragDropComAccess.GetNextSignalKey(32767);
+            // AXISID_LOGICANALYZER is the axis id used throughout this class for binary signals.
+            int firstSignalid = this.DragDropComAccess.GetNextSignalKey(DragDropAccessManager.AXISID_LOGICANALYZER);
             // Every insert starts by rewinding the shared stream, since earlier calls leave it at
             // another position.
             m_SignalsDataObject.UnmanagedStream.Seek(0, (int)SeekOrigin.Begin, System.IntPtr.Zero);
@@ -127,12 +127,12 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             if (SourceIncludesBinarySignal)
             {
                 // With binary signals present, each entry is added one at a time: binary ones to
-                // axis 32767 and the rest each to a new axis.
+                // axis AXISID_LOGICANALYZER and the rest each to a new axis.
                 foreach (torneTec.Visualization.Instruments.Adapter.VariableManagerPlotter vmp in m_SignalsDataObject.VariableManagerList.Values)
                 {
-                    if (vmp.AxisID == 32767)
+                    if (vmp.AxisID == DragDropAccessManager.AXISID_LOGICANALYZER)
                     {
-                        this.DragDropComAccess.AddSignalsToExistingAxis(32767, 1, m_SignalsDataObject.UnmanagedStream);
+                        this.DragDropComAccess.AddSignalsToExistingAxis(DragDropAccessManager.AXISID_LOGICANALYZER, 1, m_SignalsDataObject.UnmanagedStream);
                     }
                     else
                     {
@@ -227,14 +227,14 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 
                 foreach (torneTec.Visualization.Instruments.Adapter.VariableManagerPlotter vmp in SignalsDataObject.VariableManagerList.Values)
                 {
-                    // Axis 32767 marks a binary signal; a negative signal id is ignored.
-                    if (vmp.AxisID == 32767 && vmp.SignalID >= 0)
+                    // Axis AXISID_LOGICANALYZER marks a binary signal; a negative signal id is ignored.
+                    if (vmp.AxisID == DragDropAccessManager.AXISID_LOGICANALYZER && vmp.SignalID >= 0)
                     {
                         m_SourceIncludesBinarySignal = true;
                     }
 
                     // Analog axes are 0 to 32765; axis 32766 falls under neither flag.
-                    if (vmp.AxisID >= 0 && vmp.AxisID < 32766 && vmp.SignalID >= 0)
+                    if (vmp.AxisID >= 0 && vmp.AxisID < DragDropAccessManager.AXISID_XY_XSIGNAL && vmp.SignalID >= 0)
                     {
                         m_SourceIncludesAnalogSignal = true;
                     }

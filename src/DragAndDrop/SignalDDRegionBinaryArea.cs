@@ -45,9 +45,9 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
         /// <inheritdoc/>
         protected override void InsertClipboardElement()
         {
-            // 32767 is passed as the axis ID, the same value both context menu commands use, so a
+            // AXISID_LOGICANALYZER is passed as the axis ID, the same value both context menu commands use, so a
             // plain drop and a menu choice target the same axis.
-            AddSignalsToExistingAxis(32767);
+            AddSignalsToExistingAxis(DragDropAccessManager.AXISID_LOGICANALYZER);
         }
 
         /// <inheritdoc/>
@@ -66,13 +66,13 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             ToolStripMenuItem movesignals = new ToolStripMenuItem();
             movesignals.Text = Properties.Resources.CONTEXTMENU_MOVE_BINARY_SIGNALS;
             movesignals.Click += new System.EventHandler(contextMenuItem_Click);
-            movesignals.Tag = new AddSignalToAxisCmd(32767, new AddSignalsOnExistingAxisEventHandler(this.AddSignalsToExistingAxis),
+            movesignals.Tag = new AddSignalToAxisCmd(DragDropAccessManager.AXISID_LOGICANALYZER, new AddSignalsOnExistingAxisEventHandler(this.AddSignalsToExistingAxis),
                 false, e);
             toFill.Items.Add(movesignals);
             ToolStripMenuItem copysignals = new ToolStripMenuItem();
             copysignals.Text = Properties.Resources.CONTEXTMENU_COPY_BINARY_SIGNALS;
             copysignals.Click += new System.EventHandler(contextMenuItem_Click);
-            copysignals.Tag = new AddSignalToAxisCmd(32767, new AddSignalsOnExistingAxisEventHandler(this.AddSignalsToExistingAxis),
+            copysignals.Tag = new AddSignalToAxisCmd(DragDropAccessManager.AXISID_LOGICANALYZER, new AddSignalsOnExistingAxisEventHandler(this.AddSignalsToExistingAxis),
                 true, e);
             toFill.Items.Add(copysignals);
         }

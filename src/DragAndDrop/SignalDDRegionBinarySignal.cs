@@ -35,8 +35,8 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 
         protected override void InsertClipboardElement()
         {
-            // The dropped signal replaces the target binary signal in place on axis 32767.
-            ReplaceExistingSignal(32767, TargetInfo.SignalID);
+            // The dropped signal replaces the target binary signal in place on axis AXISID_LOGICANALYZER.
+            ReplaceExistingSignal(DragDropAccessManager.AXISID_LOGICANALYZER, TargetInfo.SignalID);
         }
 
         public override void FillContextMenu(ref ContextMenuStrip toFill, Point point, DragEventArgs e)
@@ -46,13 +46,13 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             item = new ToolStripMenuItem();
             item.Text = Resources.CONTEXTMENU_MOVE_AND_REPLACE_BINARY_SIGNALS;
             item.Click += new System.EventHandler(contextMenuItem_Click);
-            item.Tag = new ReplaceSignalCmd(32767, TargetInfo.SignalID, new ReplaceExistingSignalEventHandler(ReplaceExistingSignal), false, e);
+            item.Tag = new ReplaceSignalCmd(DragDropAccessManager.AXISID_LOGICANALYZER, TargetInfo.SignalID, new ReplaceExistingSignalEventHandler(ReplaceExistingSignal), false, e);
             toFill.Items.Add(item);
 
             item = new ToolStripMenuItem();
             item.Text = Resources.CONTEXTMENU_COPY_AND_REPLACE_BINARY_SIGNALS;
             item.Click += new System.EventHandler(contextMenuItem_Click);
-            item.Tag = new ReplaceSignalCmd(32767, TargetInfo.SignalID, new ReplaceExistingSignalEventHandler(ReplaceExistingSignal), true, e);
+            item.Tag = new ReplaceSignalCmd(DragDropAccessManager.AXISID_LOGICANALYZER, TargetInfo.SignalID, new ReplaceExistingSignalEventHandler(ReplaceExistingSignal), true, e);
             toFill.Items.Add(item);
         }
 

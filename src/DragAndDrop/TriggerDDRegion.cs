@@ -62,11 +62,11 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             {
                 if (this.DragDropManager.MeasurementAccess.SupportsClipboardObject(e))
                 {
-                    MeasurementConfiguration.ITriggers temp = this.DragDropManager.MeasurementAccess.GetMeasurementDataObject(e).Triggers;
-                    if (temp != null && temp.Count > 0)
+                    MeasurementConfiguration.ITriggers triggers = this.DragDropManager.MeasurementAccess.GetMeasurementDataObject(e).Triggers;
+                    if (triggers != null && triggers.Count > 0)
                     {
                         this.DataObjectTriggers = new List<MeasurementConfiguration.ITrigger>();
-                        this.DataObjectTriggers.Add(temp.Item(0));
+                        this.DataObjectTriggers.Add(triggers.Item(0));
                     }
                 }
             }

@@ -163,16 +163,16 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
             // calculate position of triangle
             startTriggerPosX = drawArea.Left + drawArea.Width / 2 - drawArea.Width / 10;
             startTriggerPosY = drawArea.Top + drawArea.Height / 2;
-            // height of triangle = width of triangle = 2 * dummyLineWidth
-            float dummyLineWidth = drawArea.Width / 8;
+            // height of triangle = width of triangle = 2 * triangleHalfSize
+            float triangleHalfSize = drawArea.Width / 8;
             // don't get bigger than the available rect
-            if (2 * dummyLineWidth >= drawArea.Height)
+            if (2 * triangleHalfSize >= drawArea.Height)
             {
-                dummyLineWidth = (drawArea.Height - 2) / 2;
+                triangleHalfSize = (drawArea.Height - 2) / 2;
             }
 
-            PointF pt1 = new PointF(startTriggerPosX - 2 * dummyLineWidth, startTriggerPosY - dummyLineWidth);
-            PointF pt2 = new PointF(startTriggerPosX - 2 * dummyLineWidth, startTriggerPosY + dummyLineWidth);
+            PointF pt1 = new PointF(startTriggerPosX - 2 * triangleHalfSize, startTriggerPosY - triangleHalfSize);
+            PointF pt2 = new PointF(startTriggerPosX - 2 * triangleHalfSize, startTriggerPosY + triangleHalfSize);
             PointF pt3 = new PointF(startTriggerPosX, startTriggerPosY);
             // Repeating pt1 closes the outline back to the first corner.
             PointF[] triangleToDraw = { pt1, pt2, pt3, pt1 };

@@ -73,14 +73,13 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 		protected override bool CanHandleRelevantData()
 		{
 			// Only a dragged trigger list is accepted; any other payload is refused.
-			bool result = false;
 			// only trigger lists can be handled, no other data
 			if (this.DataObjectTriggers != null)
 			{
 				return true;
 			}
 
-			return result;
+			return false;
 		}
 
 		/// <summary>
@@ -149,22 +148,22 @@ namespace torneTec.Visualization.Instruments.Adapter.DragAndDrop
 				r = (rect.Height - 2) / 2;
 			}
 
-			RectangleF radialRect = new RectangleF(x, y - r, 2 * r, 2 * r);
+			RectangleF squareRect = new RectangleF(x, y - r, 2 * r, 2 * r);
 
-			Pen blackPen120 = new Pen(Color.FromArgb(220, Color.Black));
+			Pen outlinePen = new Pen(Color.FromArgb(220, Color.Black));
 			// The shadow is filled 2 pixels down and right, then the square is outlined and filled
 			// in red at its real position.
 			graphics.TranslateTransform(2, 2);
-			using (SolidBrush shadowBrush = new SolidBrush(Color.FromArgb(100, Color.Black))) graphics.FillRectangle(shadowBrush, radialRect);
+			using (SolidBrush shadowBrush = new SolidBrush(Color.FromArgb(100, Color.Black))) graphics.FillRectangle(shadowBrush, squareRect);
 
 			graphics.TranslateTransform(-2, -2);
-			graphics.DrawRectangle(blackPen120, radialRect.X, radialRect.Y, radialRect.Width, radialRect.Height);
-			using (SolidBrush fillBrush = new SolidBrush(Color.FromArgb(220, Color.Red))) graphics.FillRectangle(fillBrush, radialRect);
+			graphics.DrawRectangle(outlinePen, squareRect.X, squareRect.Y, squareRect.Width, squareRect.Height);
+			using (SolidBrush fillBrush = new SolidBrush(Color.FromArgb(220, Color.Red))) graphics.FillRectangle(fillBrush, squareRect);
 			// The pens are released after their last use.
 			redPen.Dispose();
 			whitePen.Dispose();
 			blackPen.Dispose();
-			blackPen120.Dispose();
+			outlinePen.Dispose();
 		}
 		#endregion
 	}

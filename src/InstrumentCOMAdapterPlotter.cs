@@ -106,13 +106,13 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
     {
         // The version number decides which fields exist in the stream. InternalSelection is read
         // only from version 2 onward; older streams keep the default false.
-        int num = info.GetInt32("InstrumentCOMAdapterPlotterVersion");
+        int version = info.GetInt32("InstrumentCOMAdapterPlotterVersion");
         // The drag data provider is not serialized and is always rebuilt for this instance.
         m_DataProvider = new DragDataProviderPlotter(this);
         // The header is restored from the stream instead of being newly created. Its owner link is
         // set again later in OnDeserialization.
         m_InstrumentHeaderPlotter = (InstrumentHeaderPlotter)info.GetValue("InstrumentHeaderPlotter", typeof(InstrumentHeaderPlotter));
-        if (num >= 2)
+        if (version >= 2)
         {
             m_InternalSelection = info.GetBoolean("InternalSelection");
         }
@@ -172,7 +172,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
                 base.GlobalProperties.UseCustomHeaderVisibility = true;
                 HeaderVisible = false;
             }
-            IPersistStreamInit iPersistStreamInit = (IPersistStreamInit)(object)GetRCW();
+            IPersistStreamInit iPersistStreamInit = (IPersistStreamInit)GetRCW();
             iPersistStreamInit.Load(instrumentStream);
         }
         catch (Exception)
@@ -186,7 +186,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
     public void DeserializeChildInstrumentControlDesk(PlotterTypeConstants plotterType, System.Runtime.InteropServices.ComTypes.IStream stream)
     {
         SetPlotterType(plotterType);
-        IPersistStreamInit iPersistStreamInit = (IPersistStreamInit)(object)GetRCW();
+        IPersistStreamInit iPersistStreamInit = (IPersistStreamInit)GetRCW();
         iPersistStreamInit.Load(stream);
     }
 
@@ -280,7 +280,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         {
             // A COM object that does not implement the connection interface makes the cast throw.
             // The catch then turns this into "not accepted".
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
             result = dSComInstrument.AcceptVariableInfoItems(keyState, xCoord, yCoord, variables);
         }
         catch (Exception)
@@ -300,7 +300,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
     {
         try
         {
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
             dSComInstrument.ConnectWithVariables(keyState, xCoord, yCoord, variables);
         }
         catch (Exception)
@@ -316,7 +316,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
     {
         try
         {
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
             dSComInstrument.ConnectWithDefaultVariables(variables);
         }
         catch (Exception)
@@ -333,7 +333,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
     {
         try
         {
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
             dSComInstrument.ConnectReadVariable(variableInfo, InstrumentProperty);
         }
         catch (Exception)
@@ -348,7 +348,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
     {
         try
         {
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
             dSComInstrument.BeforeSwitchVariables();
         }
         catch (Exception)
@@ -363,7 +363,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
     {
         try
         {
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
             dSComInstrument.AfterSwitchVariables();
         }
         catch (Exception)
@@ -391,7 +391,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         VariableManagerCollection variableManagerCollection = new VariableManagerCollection();
         try
         {
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
             dSComInstrument.GetSelectedVariableManagers(variableManagerCollection);
         }
         catch
@@ -410,7 +410,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         VariableManagerCollection variableManagerCollection = new VariableManagerCollection();
         try
         {
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
             dSComInstrument.GetVariableManagersForAxis(axisID, variableManagerCollection);
         }
         catch
@@ -428,7 +428,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         VariableManagerCollection variableManagerCollection = new VariableManagerCollection();
         try
         {
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
             dSComInstrument.GetAllVariableManagers(variableManagerCollection);
         }
         catch
@@ -455,7 +455,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         IMeasurementDragDropServices clientComponent = GetClientComponent<IMeasurementDragDropServices>();
         // The drag and drop manager exists only from this point on. The drop target and context
         // menu methods below use it without a null check.
-        m_PlotterDragAndDropManager = new DragDropAccessManager((IDragDropPlotter)(object)GetComInstrument(), plotterConnectionObject, base.SensitiveRegion, m_LayeredWindow, clientComponent);
+        m_PlotterDragAndDropManager = new DragDropAccessManager((IDragDropPlotter)GetComInstrument(), plotterConnectionObject, base.SensitiveRegion, m_LayeredWindow, clientComponent);
         // Plotters inside an array follow the array's synchronized header settings. Standalone
         // plotters take their header settings from the layout unless global header settings are
         // used.
@@ -569,15 +569,15 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         bool result = base.HandleCommandMessage(message);
         switch (message)
         {
-            // The identifiers 36894 to 36897 repeat the ID_PLOTTER_* constants. Signal entries
-            // open the dialog on signals; axis entries open it on axes with analog signals forced.
-            case 36894u:
-            case 36896u:
+            // Signal entries open the dialog on signals; axis entries open it on axes with analog
+            // signals forced.
+            case ID_PLOTTER_SIGNALS_PROPERTIES:
+            case ID_PLOTTER_SIGNALS_DIALOG:
                 ShowSignalsAxesDialog(selectSignals: true, forceAnalogSignals: false, forceBinarySignals: false);
                 result = true;
                 break;
-            case 36895u:
-            case 36897u:
+            case ID_PLOTTER_AXES_PROPERTIES:
+            case ID_PLOTTER_AXES_DIALOG:
                 ShowSignalsAxesDialog(selectSignals: false, forceAnalogSignals: true, forceBinarySignals: false);
                 result = true;
                 break;
@@ -673,13 +673,13 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
 
     public override IDragDataProvider[] GetContextRelatedDragDataProvider(Point p)
     {
-        IDragDataProvider[] array = new IDragDataProvider[1];
+        IDragDataProvider[] providers = new IDragDataProvider[1];
         // The stored point is converted to screen coordinates. The single provider instance is
         // reused for every drag, so its state always reflects the latest call.
         m_DataProvider.Position = PointToScreen(p);
         m_DataProvider.DragDropAccessMgr = m_PlotterDragAndDropManager;
-        array[0] = m_DataProvider;
-        return array;
+        providers[0] = m_DataProvider;
+        return providers;
     }
 
     public override IDropTarget GetRelevantDropTarget(DragEventArgs e)
@@ -726,8 +726,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
 
     public override ContextMenuStrip GetContextMenu(Point point)
     {
-        ContextMenuStrip contextMenu = base.GetContextMenu(point);
-        return contextMenu;
+        return base.GetContextMenu(point);
     }
 
     [Browsable(false)]
@@ -941,18 +940,18 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
             // The cross lines start 5 pixels below the header and are inset by the border width
             // plus the bevel width. For example, a 20 pixel header with a 2 pixel border and 3
             // pixel bevel gives a start 25 pixels down and 5 pixels in.
-            int num = instrumentHeader.Bounds.Height + 5;
-            int num2 = m_Border.BevelWidth + m_Border.Width;
-            using Pen pen = new Pen(base.ColorProvider.ForegroundDisabledLeftUpUnSelected);
-            using Pen pen2 = new Pen(base.ColorProvider.ForegroundDisabledRightDown);
+            int crossTop = instrumentHeader.Bounds.Height + 5;
+            int crossInset = m_Border.BevelWidth + m_Border.Width;
+            using Pen leftUpPen = new Pen(base.ColorProvider.ForegroundDisabledLeftUpUnSelected);
+            using Pen rightDownPen = new Pen(base.ColorProvider.ForegroundDisabledRightDown);
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
-            e.Graphics.DrawLine(pen2, position.X + num2, position.Y + num, position.Right - num2, position.Bottom - num2);
-            e.Graphics.DrawLine(pen2, position.Right - num2, position.Y + num, position.Left + num2, position.Bottom - num2);
-            // The second pen is drawn again one pixel up and to the left, which gives the cross a
-            // raised look.
+            e.Graphics.DrawLine(rightDownPen, position.X + crossInset, position.Y + crossTop, position.Right - crossInset, position.Bottom - crossInset);
+            e.Graphics.DrawLine(rightDownPen, position.Right - crossInset, position.Y + crossTop, position.Left + crossInset, position.Bottom - crossInset);
+            // The cross is drawn again one pixel up and to the left with the left-up pen, which gives
+            // it a raised look.
             position.Offset(-1, -1);
-            e.Graphics.DrawLine(pen, position.X + num2, position.Y + num, position.Right - num2, position.Bottom - num2);
-            e.Graphics.DrawLine(pen, position.Right - num2, position.Y + num, position.Left + num2, position.Bottom - num2);
+            e.Graphics.DrawLine(leftUpPen, position.X + crossInset, position.Y + crossTop, position.Right - crossInset, position.Bottom - crossInset);
+            e.Graphics.DrawLine(leftUpPen, position.Right - crossInset, position.Y + crossTop, position.Left + crossInset, position.Bottom - crossInset);
         }
     }
 
@@ -1005,7 +1004,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
             int top = 0;
             int width = 0;
             int height = 0;
-            IDragDropPlotter dragDropPlotter = (IDragDropPlotter)(object)GetComInstrument();
+            IDragDropPlotter dragDropPlotter = (IDragDropPlotter)GetComInstrument();
             // The COM object reports the highlight rectangle in the same coordinates as Position.
             // The rectangle is then shifted to be relative to the instrument for the layered
             // window.
@@ -1021,17 +1020,15 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
                 return;
             }
             ISensitiveRegion sensitiveRegion = base.SensitiveRegion;
-            IntPtr intPtr = IntPtr.Zero;
-            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)(object)GetComInstrument();
-            intPtr = dSComInstrument.GetSensitiveRegion(keyState, xCoord, yCoord, variables);
+            IDSComInstrumentConnection dSComInstrument = (IDSComInstrumentConnection)GetComInstrument();
+            IntPtr regionHandle = dSComInstrument.GetSensitiveRegion(keyState, xCoord, yCoord, variables);
             if (sensitiveRegion != null)
             {
                 // A zero region handle means the COM object has no drop region for these
                 // variables, so the highlight is switched off.
-                if (intPtr.ToInt32() != 0)
+                if (regionHandle.ToInt32() != 0)
                 {
-                    Region region = new Region();
-                    region = Region.FromHrgn(intPtr);
+                    Region region = Region.FromHrgn(regionHandle);
                     sensitiveRegion.Region = region;
                     if (!sensitiveRegion.Enabled)
                     {
@@ -1108,7 +1105,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
 
     private void ShowLeadingRasterContextMenu()
     {
-        bool flag = true;
+        bool untriggeredManagerTaken = true;
         // Hovering entries changes TriggerSettings at once as a live preview. This snapshot lets
         // the menu's close handler undo the preview when the user leaves without clicking.
         StoreCurrentLeadingRasterStateForCancellation(TriggerSettings.TriggerModeEnabled, TriggerSettings.StartTrigger, TriggerSettings.StopTrigger, TriggerSettings.LeadingRasterEnabled, TriggerSettings.LeadingRaster);
@@ -1136,44 +1133,44 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         {
             toolStripMenuItem = new ToolStripMenuItem();
             toolStripMenuItem.Text = Properties.Resources.CONTEXT_MENU_TRIGGER_DISCRIPTION;
-            toolStripMenuItem.Image = (Image)(TriggerSettings.TriggerModeEnabled ? Properties.Resources.TriggerEnabled : Properties.Resources.TriggerDisabled);
+            toolStripMenuItem.Image = TriggerSettings.TriggerModeEnabled ? Properties.Resources.TriggerEnabled : Properties.Resources.TriggerDisabled;
             contextMenuStrip.Items.Add(toolStripMenuItem);
         }
         ToolStripItem toolStripItem = null;
         VariableManagerBase variableManagerBase = null;
         foreach (VariableManagerBase item in (List<VariableManagerBase>)(object)GetAllVariableManagers())
         {
-            string empty = string.Empty;
+            string rasterText = string.Empty;
             if (IsTriggeredRaster(item))
             {
                 if (item.GetVariableInfo() is IVaBufferVariableInfo { Signal: not null } vaBufferVariableInfo && vaBufferVariableInfo.Signal.Raster is ITriggeredRaster triggeredRaster)
                 {
-                    empty = triggeredRaster.Name + " (" + triggeredRaster.Platform.Name + ")";
+                    rasterText = triggeredRaster.Name + " (" + triggeredRaster.Platform.Name + ")";
                 }
             }
             else
             {
-                if (flag)
+                if (untriggeredManagerTaken)
                 {
                     continue;
                 }
-                flag = true;
+                untriggeredManagerTaken = true;
                 variableManagerBase = item;
                 continue;
             }
             // Several signals can share one triggered raster. Only the first manager per raster
             // text gets an entry, so each raster appears once and that manager's signal stands for
             // the raster.
-            if (!EntryExists(contextMenuStrip, empty))
+            if (!EntryExists(contextMenuStrip, rasterText))
             {
                 toolStripItem = new ToolStripMenuItem();
-                toolStripItem.Text = empty;
+                toolStripItem.Text = rasterText;
                 toolStripItem.Tag = item;
                 toolStripItem.Click += RasterContextMenu_Click;
                 toolStripItem.MouseHover += RasterContextMenu_MouseHover;
-                if (activeRaster == empty)
+                if (activeRaster == rasterText)
                 {
-                    toolStripItem.Image = (Image)Properties.Resources.TriggerEnabled;
+                    toolStripItem.Image = Properties.Resources.TriggerEnabled;
                 }
                 if (m_ShowTriggerMenuAsSubItems)
                 {
@@ -1254,9 +1251,9 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         // marked.
         for (int i = 0; i < toolStripMenuItem.Owner.Items.Count; i++)
         {
-            if (toolStripMenuItem.Owner.Items[i] is ToolStripMenuItem toolStripMenuItem2)
+            if (toolStripMenuItem.Owner.Items[i] is ToolStripMenuItem siblingItem)
             {
-                toolStripMenuItem2.Image = null;
+                siblingItem.Image = null;
             }
         }
         if (toolStripMenuItem.Tag is VariableManagerBase variableManagerBase)
@@ -1274,11 +1271,11 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
             }
             SwitchTriggeredModeIfNecessary(variableManagerBase);
         }
-        else if (sender is ToolStripMenuItem toolStripMenuItem3)
+        else if (sender is ToolStripMenuItem untaggedItem)
         {
             // Untagged entries are told apart by text. The "current settings" entry reverts to the
             // stored state; any other untagged entry means no leading raster.
-            if (toolStripMenuItem3.Text != Properties.Resources.CONTEXTMENU_TRIGGER_CurrentSettings)
+            if (untaggedItem.Text != Properties.Resources.CONTEXTMENU_TRIGGER_CurrentSettings)
             {
                 TriggerSettings.LeadingRaster = null;
                 SwitchTriggeredModeIfNecessary(null);
@@ -1303,9 +1300,9 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         }
         for (int i = 0; i < toolStripMenuItem.Owner.Items.Count; i++)
         {
-            if (toolStripMenuItem.Owner.Items[i] is ToolStripMenuItem toolStripMenuItem2)
+            if (toolStripMenuItem.Owner.Items[i] is ToolStripMenuItem siblingItem)
             {
-                toolStripMenuItem2.Image = null;
+                siblingItem.Image = null;
             }
         }
         if (toolStripMenuItem.Tag is VariableManagerBase varManager)
@@ -1316,7 +1313,7 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
                 if (vaBufferVariableInfo.Signal.Raster is ITriggeredRaster leadingRaster)
                 {
                     TriggerSettings.LeadingRaster = leadingRaster;
-                    toolStripMenuItem.Image = (Image)Properties.Resources.TriggerEnabled;
+                    toolStripMenuItem.Image = Properties.Resources.TriggerEnabled;
                 }
                 else
                 {
@@ -1336,15 +1333,15 @@ public abstract class InstrumentCOMAdapterPlotter : InstrumentCOMAdapter, IVaria
         }
         // When the entries are sub-items, the parent entry's icon follows the previewed trigger
         // mode.
-        if (toolStripMenuItem.OwnerItem is ToolStripMenuItem toolStripMenuItem3)
+        if (toolStripMenuItem.OwnerItem is ToolStripMenuItem parentItem)
         {
             if (TriggerSettings.TriggerModeEnabled)
             {
-                toolStripMenuItem3.Image = (Image)Properties.Resources.TriggerEnabled;
+                parentItem.Image = Properties.Resources.TriggerEnabled;
             }
             else
             {
-                toolStripMenuItem3.Image = (Image)Properties.Resources.TriggerDisabled;
+                parentItem.Image = Properties.Resources.TriggerDisabled;
             }
         }
     }

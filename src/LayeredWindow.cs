@@ -220,28 +220,28 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             // Last drawable pixel. For a 100x40 bitmap the outer frame spans x 0..99 and y 0..39;
             // the inner frame spans 1..98 and 1..38.
-            int w = --backRectangle.Width;
-            int y = --backRectangle.Height;
-            Pen b = new Pen(Color.FromArgb(220, Color.Black));
-            Pen p = new Pen(Color.FromArgb(160, Color.White));
-            Pen w2 = new Pen(Color.FromArgb(160, Color.White));
+            int right = --backRectangle.Width;
+            int bottom = --backRectangle.Height;
+            Pen outerPen = new Pen(Color.FromArgb(220, Color.Black));
+            Pen innerTopLeftPen = new Pen(Color.FromArgb(160, Color.White));
+            Pen innerBottomRightPen = new Pen(Color.FromArgb(160, Color.White));
             try
             {
-                graphics.DrawLine(b, 0, 0, w, 0);
-                graphics.DrawLine(b, 0, 0, 0, y);
-                graphics.DrawLine(b, w, 0, w, y);
-                graphics.DrawLine(b, 0, y, w, y);
-                --w; --y;
-                graphics.DrawLine(p, 1, 1, w, 1);
-                graphics.DrawLine(p, 1, 1, 1, y);
-                graphics.DrawLine(w2, w, 1, w, y);
-                graphics.DrawLine(w2, 1, y, w, y);
+                graphics.DrawLine(outerPen, 0, 0, right, 0);
+                graphics.DrawLine(outerPen, 0, 0, 0, bottom);
+                graphics.DrawLine(outerPen, right, 0, right, bottom);
+                graphics.DrawLine(outerPen, 0, bottom, right, bottom);
+                --right; --bottom;
+                graphics.DrawLine(innerTopLeftPen, 1, 1, right, 1);
+                graphics.DrawLine(innerTopLeftPen, 1, 1, 1, bottom);
+                graphics.DrawLine(innerBottomRightPen, right, 1, right, bottom);
+                graphics.DrawLine(innerBottomRightPen, 1, bottom, right, bottom);
             }
             finally
             {
-                w2.Dispose();
-                p.Dispose();
-                b.Dispose();
+                innerBottomRightPen.Dispose();
+                innerTopLeftPen.Dispose();
+                outerPen.Dispose();
             }
         }
 

@@ -38,7 +38,7 @@ namespace torneTec.Visualization.Instruments.Adapter.Navigator.Elements
         {
             // InflateOffset is applied on every side. For example, an offset of 2 turns a 10x10
             // box into 14x14, and a negative offset shrinks it.
-            Rectangle itemBounds = (Rectangle)Bounds;
+            Rectangle itemBounds = Bounds;
             itemBounds.Inflate(InflateOffset, InflateOffset);
             // The fill comes before the outline so the border stays visible. The brush and pen are
             // created and released on every call.

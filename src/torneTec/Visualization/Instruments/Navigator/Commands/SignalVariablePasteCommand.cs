@@ -16,13 +16,13 @@ namespace torneTec.Visualization.Instruments.Navigator.Commands
         /// <summary>
         /// Creates a new instance of this class for a given variable manager.
         /// </summary>
-        /// <param name="binarySignal">The signal this object shall be created for.</param>
+        /// <param name="signal">The signal this object shall be created for.</param>
         /// <param name="variableManager">The variable manager this 
         /// object shall be created for.</param>
-        public SignalVariablePasteCommand(Instruments.Adapter.Signal binarySignal, IVariableManager variableManager)
+        public SignalVariablePasteCommand(Instruments.Adapter.Signal signal, IVariableManager variableManager)
             : base(variableManager)
         {
-            this.signal = binarySignal;
+            this.signal = signal;
         }
 
         /// <summary>

@@ -37,11 +37,10 @@ namespace torneTec.Visualization.Instruments.Navigator.Commands
             {
                 // Exactly one clipboard variable is accepted, because it replaces the single XY
                 // variable.
-                bool enabled = (VisualizationFeatures.Full &&
+                return (VisualizationFeatures.Full &&
                                       VariableInfosFromClipboard != null &&
                                       VariableInfosFromClipboard.Count == 1 &&
                                       base.Enabled);
-                return enabled;
             }
         }
 

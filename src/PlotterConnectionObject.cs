@@ -52,12 +52,12 @@ namespace torneTec.Visualization.Instruments.Adapter {
         m_VariableManagerList = new Dictionary<KeyPair, VariableManagerPlotter>();
         KeyPair keyPair;
 
-        foreach(VariableManagerBase varObj in GetAllVariableManagers()) {
+        foreach(VariableManagerBase variableManager in GetAllVariableManagers()) {
           // Each key is the manager's own (SignalID, AxisID). A duplicate pair among the managers
           // makes Add throw and aborts serialization.
-          keyPair.SignalKey = ((VariableManagerPlotter)varObj).SignalID;
-          keyPair.AxisKey = ((VariableManagerPlotter)varObj).AxisID;
-          m_VariableManagerList.Add(keyPair, (VariableManagerPlotter)varObj);
+          keyPair.SignalKey = ((VariableManagerPlotter)variableManager).SignalID;
+          keyPair.AxisKey = ((VariableManagerPlotter)variableManager).AxisID;
+          m_VariableManagerList.Add(keyPair, (VariableManagerPlotter)variableManager);
         }
 
         //add version info for compatibility check while loading
@@ -78,12 +78,12 @@ namespace torneTec.Visualization.Instruments.Adapter {
 
         Dictionary<KeyPair, VariableManagerPlotter> varManagerList = new Dictionary<KeyPair, VariableManagerPlotter>();
         KeyPair keyPair;
-        foreach(VariableManagerBase varObj in GetSelectedVariableManagers()) {
-          keyPair.SignalKey = ((VariableManagerPlotter)varObj).SignalID;
-          keyPair.AxisKey = ((VariableManagerPlotter)varObj).AxisID;
+        foreach(VariableManagerBase variableManager in GetSelectedVariableManagers()) {
+          keyPair.SignalKey = ((VariableManagerPlotter)variableManager).SignalID;
+          keyPair.AxisKey = ((VariableManagerPlotter)variableManager).AxisID;
           // The returned dictionary is a new one on every call; changing it does not affect the
           // instrument.
-          varManagerList.Add(keyPair, (VariableManagerPlotter)varObj);
+          varManagerList.Add(keyPair, (VariableManagerPlotter)variableManager);
         }
         return varManagerList;
       }
@@ -102,10 +102,10 @@ namespace torneTec.Visualization.Instruments.Adapter {
       KeyPair keyPair;
       // The managers come live from the owner for the given axis; the local buffer is not
       // consulted.
-      foreach(VariableManagerBase varObj in ((InstrumentCOMAdapterPlotter)Owner).GetVariableManagersForAxis(axisID)) {
-        keyPair.SignalKey = ((VariableManagerPlotter)varObj).SignalID;
-        keyPair.AxisKey = ((VariableManagerPlotter)varObj).AxisID;
-        varManagerList.Add(keyPair, (VariableManagerPlotter)varObj);
+      foreach(VariableManagerBase variableManager in ((InstrumentCOMAdapterPlotter)Owner).GetVariableManagersForAxis(axisID)) {
+        keyPair.SignalKey = ((VariableManagerPlotter)variableManager).SignalID;
+        keyPair.AxisKey = ((VariableManagerPlotter)variableManager).AxisID;
+        varManagerList.Add(keyPair, (VariableManagerPlotter)variableManager);
       }
       return varManagerList;
     }
@@ -430,18 +430,18 @@ namespace torneTec.Visualization.Instruments.Adapter {
       DeleteVariableManagerList();
       m_VariableManagerList = new Dictionary<KeyPair, VariableManagerPlotter>();
 
-      VariableManagerPlotter muo;
-      foreach(VariableManagerPlotter mu in varManagerList.Values) {
+      VariableManagerPlotter clonedManager;
+      foreach(VariableManagerPlotter sourceManager in varManagerList.Values) {
         // The key keeps the source signal ID and only takes the new axis ID. If two source
         // managers share a signal ID, Add throws ArgumentException.
-        keyPair.SignalKey = mu.SignalID;
+        keyPair.SignalKey = sourceManager.SignalID;
         //clone managed object
-        muo = InstrumentCOMAdapterPlotter.CloneObject<VariableManagerPlotter>(mu);
+        clonedManager = InstrumentCOMAdapterPlotter.CloneObject<VariableManagerPlotter>(sourceManager);
         //set connection to variable model
-        muo.Initialize(ClientComponentAccessProvider, OwningInstrumentsAttributes, GlobalDisplayFormat, Owner);
+        clonedManager.Initialize(ClientComponentAccessProvider, OwningInstrumentsAttributes, GlobalDisplayFormat, Owner);
         //add to list
-        m_VariableManagerList.Add(keyPair, muo);
-        // The next iteration overwrites this value with mu.SignalID, so the increment has no
+        m_VariableManagerList.Add(keyPair, clonedManager);
+        // The next iteration overwrites this value with sourceManager.SignalID, so the increment has no
         // effect on the keys.
         keyPair.SignalKey++;
       }
@@ -466,14 +466,14 @@ namespace torneTec.Visualization.Instruments.Adapter {
       DeleteVariableManagerList();
       m_VariableManagerList = new Dictionary<KeyPair, VariableManagerPlotter>();
 
-      VariableManagerPlotter muo;
-      foreach(VariableManagerPlotter mu in varManagerList.Values) {
+      VariableManagerPlotter clonedManager;
+      foreach(VariableManagerPlotter sourceManager in varManagerList.Values) {
         //clone managed object
-        muo = InstrumentCOMAdapterPlotter.CloneObject<VariableManagerPlotter>(mu);
+        clonedManager = InstrumentCOMAdapterPlotter.CloneObject<VariableManagerPlotter>(sourceManager);
         //set connection to variable model
-        muo.Initialize(ClientComponentAccessProvider, OwningInstrumentsAttributes, GlobalDisplayFormat, Owner);
+        clonedManager.Initialize(ClientComponentAccessProvider, OwningInstrumentsAttributes, GlobalDisplayFormat, Owner);
         //add to list
-        m_VariableManagerList.Add(keyPair, muo);
+        m_VariableManagerList.Add(keyPair, clonedManager);
         keyPair.SignalKey++;
       }
     }
@@ -503,15 +503,15 @@ namespace torneTec.Visualization.Instruments.Adapter {
       // dropped. It does not mirror the live connections.
       m_VariableManagerList = new Dictionary<KeyPair, VariableManagerPlotter>();
 
-      VariableManagerPlotter muo;
-      foreach(VariableManagerPlotter mu in varManagerList.Values) {
-        // A source AxisID of 32767 is what this method treats as a binary signal. Binary managers
+      VariableManagerPlotter clonedManager;
+      foreach(VariableManagerPlotter sourceManager in varManagerList.Values) {
+        // A source AxisID of AXISID_LOGICANALYZER is what this method treats as a binary signal. Binary managers
         // all share that axis and only their signal key advances. Every other manager gets its own
         // new axis with signal key 0.
-        isBinarySignal = mu.AxisID == 32767;
+        isBinarySignal = sourceManager.AxisID == DragAndDrop.DragDropAccessManager.AXISID_LOGICANALYZER;
         //check if the variable manager is a binary variable manager
         if(isBinarySignal) {
-          keyPair.AxisKey = 32767;
+          keyPair.AxisKey = DragAndDrop.DragDropAccessManager.AXISID_LOGICANALYZER;
           keyPair.SignalKey = firstBinarySignalID = firstBinarySignalID + 1;
         }
         else {
@@ -523,11 +523,11 @@ namespace torneTec.Visualization.Instruments.Adapter {
         
         
         //clone managed object
-        muo = InstrumentCOMAdapterPlotter.CloneObject<VariableManagerPlotter>(mu);
+        clonedManager = InstrumentCOMAdapterPlotter.CloneObject<VariableManagerPlotter>(sourceManager);
         //set connection to variable model
-        muo.Initialize(ClientComponentAccessProvider, OwningInstrumentsAttributes, GlobalDisplayFormat, Owner);
+        clonedManager.Initialize(ClientComponentAccessProvider, OwningInstrumentsAttributes, GlobalDisplayFormat, Owner);
         //add to list
-        m_VariableManagerList.Add(keyPair, muo);
+        m_VariableManagerList.Add(keyPair, clonedManager);
       }
     }
 
@@ -577,24 +577,24 @@ namespace torneTec.Visualization.Instruments.Adapter {
         contextMenuData data;
         data.variables = varinfos;
         data.point = point;
-        menuItem.Tag = (object)data;
+        menuItem.Tag = data;
         toFill.Items.Add(menuItem);
       }
     }
 
-    public void ConnectMainVariable(object var, VariableManagerBase varManager) {
-      IVaVariableInfo vi = GetVariableInfoForAutomationObject(var);
+    public void ConnectMainVariable(object variable, VariableManagerBase varManager) {
+      IVaVariableInfo variableInfo = GetVariableInfoForAutomationObject(variable);
       // The check runs before the null test, so it also sees variables that do not resolve. An
       // unresolved variable clears the main connection.
-      CheckVariableForAutomation(var, varManager);
-      if(vi == null) {
+      CheckVariableForAutomation(variable, varManager);
+      if(variableInfo == null) {
         varManager.SetMainConnection(null);
       }
       else {
         IVaVariableInfos varinfos =
           (IVaVariableInfos)VarAccessManager.CreateInstance(typeof(IVaVariableInfos).GUID);
         if(varinfos != null) {
-          varinfos.Add(vi);
+          varinfos.Add(variableInfo);
           // Only the first, and only, entry is connected, and only if the plotter supports it.
           if(VariablesAreSupported(varinfos)) {
             ConnectSignal(varinfos.Item(0), varManager);
@@ -603,8 +603,8 @@ namespace torneTec.Visualization.Instruments.Adapter {
       }
     }
 
-    protected IVaVariableInfo GetVariableInfoForAutomationObject(object var) {
-      return VarAccessManager.GetVariableInfo(var);
+    protected IVaVariableInfo GetVariableInfoForAutomationObject(object variable) {
+      return VarAccessManager.GetVariableInfo(variable);
     }
 
     public void ConnectSignal(IVaVariableInfo variable, VariableManagerBase varManager) {

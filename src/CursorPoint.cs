@@ -124,8 +124,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                     // takes the else branch. Renaming the interface or the property breaks this
                     // string at run time.
                     torneTec.Common.Automation.STAInvoker.STACallWrapper<double> callwrapper = ((torneTec.Common.Automation.STAInvoker.STACallWrapper<double>)(Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapper<double>), this, "torneTec.Visualization.Automation.IViCursorPoint.get_ValueX")));
-                    double valueX = m_STAInvoker.Call<double>(callwrapper);
-                    return valueX;
+                    return m_STAInvoker.Call<double>(callwrapper);
                 }
                 else
                 {
@@ -179,8 +178,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                 if (m_STAInvoker.InvokeRequired)
                 {
                     torneTec.Common.Automation.STAInvoker.STACallWrapper<double> callwrapper = ((torneTec.Common.Automation.STAInvoker.STACallWrapper<double>)(Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapper<double>), this, "torneTec.Visualization.Automation.IViCursorPoint.get_ValueY")));
-                    double valueY = m_STAInvoker.Call<double>(callwrapper);
-                    return valueY;
+                    return m_STAInvoker.Call<double>(callwrapper);
                 }
                 else
                 {
@@ -205,8 +203,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                 // The delegate name must match the explicit interface method name exactly, or
                 // CreateDelegate fails at run time.
                 torneTec.Common.Automation.STAInvoker.STACallWrapper<double> callwrapper = ((torneTec.Common.Automation.STAInvoker.STACallWrapper<double>)(Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapper<double>), this, "torneTec.Visualization.Automation.IViCursorPoint.SelectNextValue")));
-                double point = m_STAInvoker.Call<double>(callwrapper);
-                return point;
+                return m_STAInvoker.Call<double>(callwrapper);
             }
             else
             {
@@ -228,8 +225,7 @@ namespace torneTec.Visualization.Instruments.Adapter
             if (m_STAInvoker.InvokeRequired)
             {
                 torneTec.Common.Automation.STAInvoker.STACallWrapper<double> callwrapper = ((torneTec.Common.Automation.STAInvoker.STACallWrapper<double>)(Delegate.CreateDelegate(typeof(torneTec.Common.Automation.STAInvoker.STACallWrapper<double>), this, "torneTec.Visualization.Automation.IViCursorPoint.SelectPreviousValue")));
-                double point = m_STAInvoker.Call<double>(callwrapper);
-                return point;
+                return m_STAInvoker.Call<double>(callwrapper);
             }
             else
             {

@@ -82,7 +82,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                     // ("namespace.Interface.get_Property"); if it does not, CreateDelegate throws
                     // at run time rather than at compile time.
                     STAInvoker.STACallWrapper<IViBinarySignals> wrapper = (STAInvoker.STACallWrapper<IViBinarySignals>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IViBinarySignals>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_BinarySignals");
-                    return (IViBinarySignals)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 // AutomationFlag marks the call as coming from automation for as long as it runs.
                 using( new AutomationFlag( true ) )
@@ -103,7 +103,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<bool> wrapper = (STAInvoker.STACallWrapper<bool>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<bool>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_BufferDataEnabled");
-                    return (bool)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -137,7 +137,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<IViCursor> wrapper = (STAInvoker.STACallWrapper<IViCursor>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IViCursor>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Cursor");
-                    return (IViCursor)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -155,7 +155,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<IViGrid> wrapper = (STAInvoker.STACallWrapper<IViGrid>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IViGrid>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Grid");
-                    return (IViGrid)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -173,7 +173,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<IViPlotterHeader> wrapper = (STAInvoker.STACallWrapper<IViPlotterHeader>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IViPlotterHeader>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Header");
-                    return (IViPlotterHeader)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -191,7 +191,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<IViPlotterSettings> wrapper = (STAInvoker.STACallWrapper<IViPlotterSettings>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IViPlotterSettings>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Settings");
-                    return (IViPlotterSettings)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -209,7 +209,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<IViXAxis> wrapper = (STAInvoker.STACallWrapper<IViXAxis>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IViXAxis>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_XAxis");
-                    return (IViXAxis)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -227,7 +227,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<bool> wrapper = (STAInvoker.STACallWrapper<bool>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<bool>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_XYModeEnabled");
-                    return (bool)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -245,7 +245,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<IViYAxes> wrapper = (STAInvoker.STACallWrapper<IViYAxes>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IViYAxes>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_YAxes");
-                    return (IViYAxes)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -262,7 +262,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<IViPlotterTrigger> wrapper = (STAInvoker.STACallWrapper<IViPlotterTrigger>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IViPlotterTrigger>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Trigger");
-                    return (IViPlotterTrigger)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -280,7 +280,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<string> wrapper = (STAInvoker.STACallWrapper<string>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<string>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Name");
-                    return (string)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -314,7 +314,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<string> wrapper = (STAInvoker.STACallWrapper<string>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<string>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_TypeName");
-                    return (string)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -332,7 +332,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<IRectangle> wrapper = (STAInvoker.STACallWrapper<IRectangle>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<IRectangle>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Position");
-                    return (IRectangle)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -349,7 +349,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<int> wrapper = (STAInvoker.STACallWrapper<int>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<int>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_UniqueID");
-                    return (int)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -367,7 +367,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<object> wrapper = (STAInvoker.STACallWrapper<object>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<object>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Parent");
-                    return (object)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -385,7 +385,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<Enums.SelectionBorderStyle> wrapper = (STAInvoker.STACallWrapper<Enums.SelectionBorderStyle>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<Enums.SelectionBorderStyle>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_SelectionBorderStyle");
-                    return (Enums.SelectionBorderStyle)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -419,7 +419,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<bool> wrapper = (STAInvoker.STACallWrapper<bool>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<bool>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Selected");
-                    return (bool)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -437,7 +437,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<bool> wrapper = (STAInvoker.STACallWrapper<bool>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<bool>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_IsMainItem");
-                    return (bool)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -471,7 +471,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                 if( this.m_STAInvoker.InvokeRequired )
                 {
                     STAInvoker.STACallWrapper<bool> wrapper = (STAInvoker.STACallWrapper<bool>)Delegate.CreateDelegate(typeof(STAInvoker.STACallWrapper<bool>), this, "torneTec.Visualization.Automation.IViPlotterInstrument.get_Active");
-                    return (bool)m_STAInvoker.Call(wrapper);
+                    return m_STAInvoker.Call(wrapper);
                 }
                 using( new AutomationFlag( true ) )
                 {
@@ -1900,7 +1900,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
         // dialog.
         private string InvokeEventFunctionsFromPropertyString(string propertyIdentification)
         {
-            string signalName = "";
+            string routedPropertyName = "";
             char[] delimiterChar = {'.'};
 
             // A path without any '.' yields a single element and falls through to the
@@ -1921,7 +1921,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                     {
                         // "YAxes.X" addresses the whole axes collection, so no index is parsed.
                         AxesPropertyChanged(allPropertyIdentifications[1]);
-                        signalName = allPropertyIdentifications[1];
+                        routedPropertyName = allPropertyIdentifications[1];
                     }
 
                     //YAxis changed: YAxes[n]
@@ -1937,7 +1937,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                             // Two segments ("YAxes[n].Prop") are an axis property; three or more
                             // are only routed when the second segment names the signals.
                             AxisPropertyChanged(axisID, allPropertyIdentifications[1]);
-                            signalName = allPropertyIdentifications[1];
+                            routedPropertyName = allPropertyIdentifications[1];
                         }
 
                         //Signals changed: YAxes[n].Signals,  YAxes[n].Signals[n]
@@ -1961,7 +1961,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                             }
                             // Any segments past the third are ignored; only the third is passed on
                             // and returned.
-                            signalName = allPropertyIdentifications[2];
+                            routedPropertyName = allPropertyIdentifications[2];
                         }
                     }
                 }
@@ -1984,7 +1984,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                         //BinarySignal changed PropertyChanged-Event    
                         BinarySignalPropertyChanged(signalID, allPropertyIdentifications[1]);
                     }
-                    signalName = allPropertyIdentifications[1];
+                    routedPropertyName = allPropertyIdentifications[1];
                 }
             }
 
@@ -1997,7 +1997,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
                     ((PlotterXAxisNavigatorInfo)this.XAxis.NavigatorInfo).InitializeVarManager();
             }
 
-            return signalName;
+            return routedPropertyName;
         }
 
         // Extracts the integer between the first '[' and the first ']' in a segment. Returns 0
@@ -2034,14 +2034,14 @@ namespace torneTec.Visualization.Instruments.Adapter {
             {
                 // Routing runs before the dialog check so the adapter wrappers and CLR events are
                 // updated in both branches.
-                string changedSignalName = this.InvokeEventFunctionsFromPropertyString(propertyIdentification);
+                string changedPropertyName = this.InvokeEventFunctionsFromPropertyString(propertyIdentification);
                 // While the signals dialog is open, changes go to the dialog instead of the base
                 // handler, and only when a name was routed.
                 if( m_SignalsDialog != null )
                 {
-                    if( changedSignalName != String.Empty )
+                    if( changedPropertyName != String.Empty )
                     {
-                        string convertedString = this.CorrectPropertyChangedString(changedSignalName);
+                        string convertedString = this.CorrectPropertyChangedString(changedPropertyName);
                         m_SignalsDialog.NotifyPropertyChanged(convertedString);
                     }
                 }

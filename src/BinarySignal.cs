@@ -277,7 +277,7 @@ namespace torneTec.Visualization.Instruments.Adapter
 		{
 			get
 			{
-				IVaVariableInfo renVal = null;
+				IVaVariableInfo returnValue = null;
 
 				// Only a VariableManagerBase exposes the variable info; any other manager type, or
 				// none, yields null here.
@@ -288,12 +288,12 @@ namespace torneTec.Visualization.Instruments.Adapter
 					// throwing.
 					if (myVariableManager.MainVariable != null)
 					{
-						renVal = myVariableManager.MainVariable.GetVariableInfo();
+						returnValue = myVariableManager.MainVariable.GetVariableInfo();
 					}
 
 				}
 
-				return renVal;
+				return returnValue;
 			}
 			set 
 			{
@@ -328,17 +328,17 @@ namespace torneTec.Visualization.Instruments.Adapter
 			{
 				// When no manager or main variable is present, decimal conversion is reported as
 				// the mode.
-				ValueConversionMode renVal = ValueConversionMode.ConvertValuesToDecimal;
+				ValueConversionMode returnValue = ValueConversionMode.ConvertValuesToDecimal;
 
 				IVariableManager variableManager = this.RCW.VariableManager;
 				if (variableManager != null)
 				{
 					IVariableAdapter mainVariable = variableManager.MainVariable;
 					if (mainVariable != null)
-						renVal = mainVariable.ValueConversionMode;
+						returnValue = mainVariable.ValueConversionMode;
 				}
 
-				return renVal;
+				return returnValue;
 			}
 			set
 			{
@@ -559,7 +559,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             get
             {
-                object renVal = null;
+                object returnValue = null;
 
                 IVariableManager myVariableManager = this.RCW.VariableManager;
                 if (myVariableManager != null)
@@ -570,11 +570,11 @@ namespace torneTec.Visualization.Instruments.Adapter
                     var myAutomationVM = myVariableManager as torneTec.Visualization.Automation.Internal.ISupportsMainVariableInternal;
                     if (myAutomationVM != null)
                     {
-                        renVal = myAutomationVM.MainVariable;
+                        returnValue = myAutomationVM.MainVariable;
                     }
                 }
 
-                return renVal;
+                return returnValue;
             }
             set
             {

@@ -287,10 +287,10 @@ namespace torneTec.Visualization.Instruments.Adapter {
 		internal void InitNewCollection() {
 			// The dispose loop runs over a snapshot array, so the list can be cleared afterwards
 			// without touching a list that is being iterated.
-			BinarySignal[] newColl = signalColl.ToArray();
+			BinarySignal[] oldSignals = signalColl.ToArray();
 
-			for (int i = 0; i < newColl.Length; i++) {
-				newColl[i].Dispose();
+			for (int i = 0; i < oldSignals.Length; i++) {
+				oldSignals[i].Dispose();
 			}
 			signalColl.Clear();
 			// Clear must come before Init, so the new wrappers start at index 0 and keep the index
@@ -313,7 +313,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
 			// one-change assumption.
 			for (int i = 0; i < signalColl.Count; i++) {
 				BinarySignal theBinarySignal = signalColl[i];
-				if (!windowContainsBinarySignal(theBinarySignal)) {
+				if (!RcwExists(theBinarySignal)) {
 					// signal deleted
 					theBinarySignal.Dispose();
 					signalColl.Remove(theBinarySignal);
@@ -327,8 +327,8 @@ namespace torneTec.Visualization.Instruments.Adapter {
 				torneTec.PlotterLib4.BinarySignal signal = RCW.Item(i);
 				if (!WrapperExists(signal)) {
 					// signal added
-					torneTec.PlotterLib4.BinarySignal signal2 = RCW.Item(i);
-					BinarySignal newSignal = new BinarySignal(signal2, this);
+					torneTec.PlotterLib4.BinarySignal addedSignal = RCW.Item(i);
+					BinarySignal newSignal = new BinarySignal(addedSignal, this);
 					signalColl.Insert(i, newSignal);
 					break;
 				}
@@ -345,7 +345,7 @@ namespace torneTec.Visualization.Instruments.Adapter {
 		/// </summary>
 		/// <param name="toSearch">BinarySignal to look for.</param>
 		/// <returns>True if toSearch is still a part of Plotter's collection.</returns>
-		private bool windowContainsBinarySignal(BinarySignal toSearch) {
+		private bool RcwExists(BinarySignal toSearch) {
 			bool foundSignalWithRCWInPlotter = false;
 			for (int i = 0; i < RCW.Count; i++) {
 				// Matching is by reference equality of the RCW objects, not by any signal

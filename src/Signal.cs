@@ -340,8 +340,7 @@ namespace torneTec.Visualization.Instruments.Adapter
                 // Cubic connection is allowed only while the owning display has XY mode enabled.
                 // Otherwise PCT reports a stored cubic value as linear, without changing the value
                 // held by the wrapped signal.
-                PCT returnValue = new PCT(this.RCW.PointConnectionType, m_Owner.Owner.Owner.Owner.XYModeEnabled);
-                return returnValue;
+                return new PCT(this.RCW.PointConnectionType, m_Owner.Owner.Owner.Owner.XYModeEnabled);
             }
             set
             {
@@ -534,12 +533,12 @@ namespace torneTec.Visualization.Instruments.Adapter
             get
             {
                 IVaVariableInfo returnValue = null;
-                VariableManagerBase tmpVM = RCW.VariableManager as VariableManagerBase;
+                VariableManagerBase variableManager = RCW.VariableManager as VariableManagerBase;
                 // Null is returned when there is no VariableManagerBase or it has no main
                 // variable.
-                if (tmpVM != null && tmpVM.MainVariable != null)
+                if (variableManager != null && variableManager.MainVariable != null)
                 {
-                    returnValue = tmpVM.MainVariable.GetVariableInfo();
+                    returnValue = variableManager.MainVariable.GetVariableInfo();
                 }
                 return returnValue;
             }
@@ -549,16 +548,16 @@ namespace torneTec.Visualization.Instruments.Adapter
                 // The connection is made only when the manager is a VariableManagerBase, the owner
                 // is set and the instrument's connection object is a PlotterConnectionObject. In
                 // any other case the assignment does nothing.
-                VariableManagerBase tmpVM = RCW.VariableManager as VariableManagerBase;
+                VariableManagerBase variableManager = RCW.VariableManager as VariableManagerBase;
 
-                if (tmpVM != null && m_Owner != null)
+                if (variableManager != null && m_Owner != null)
                 {
                     PlotterConnectionObject plotterCO;
                     // The fourth owner up is cast to ConnectableInstrument. A different type there
                     // throws InvalidCastException.
                     plotterCO = ((ConnectableInstrument)m_Owner.Owner.Owner.Owner).ConnectionObjectInternal as PlotterConnectionObject;
                     if (plotterCO != null)
-                        plotterCO.ConnectSignal(value, tmpVM);
+                        plotterCO.ConnectSignal(value, variableManager);
                 }
             }
         }
@@ -858,10 +857,10 @@ namespace torneTec.Visualization.Instruments.Adapter
                     // Both accessors forward to the variable manager only when it implements
                     // ISupportsMainVariableInternal. Otherwise the getter returns null and the
                     // setter ignores the value.
-                    ISupportsMainVariableInternal _old = vm as ISupportsMainVariableInternal;
-                    if (_old != null)
+                    ISupportsMainVariableInternal mainVariableSupport = vm as ISupportsMainVariableInternal;
+                    if (mainVariableSupport != null)
                     {
-                        returnValue = _old.MainVariable;
+                        returnValue = mainVariableSupport.MainVariable;
                     }
                 }
                 return returnValue;
@@ -872,10 +871,10 @@ namespace torneTec.Visualization.Instruments.Adapter
                 IVariableManager vm = RCW.VariableManager;
                 if (vm != null)
                 {
-                    ISupportsMainVariableInternal _old = vm as ISupportsMainVariableInternal;
-                    if (_old != null)
+                    ISupportsMainVariableInternal mainVariableSupport = vm as ISupportsMainVariableInternal;
+                    if (mainVariableSupport != null)
                     {
-                        _old.MainVariable = value;
+                        mainVariableSupport.MainVariable = value;
                     }
                 }
             }
@@ -896,10 +895,10 @@ namespace torneTec.Visualization.Instruments.Adapter
                 IVariableManager vm = RCW.VariableManager;
                 if (vm != null)
                 {
-                    ISupportsMainVariableInternal _old = vm as ISupportsMainVariableInternal;
-                    if (_old != null)
+                    ISupportsMainVariableInternal mainVariableSupport = vm as ISupportsMainVariableInternal;
+                    if (mainVariableSupport != null)
                     {
-                        return _old.CustomValueConversion;
+                        return mainVariableSupport.CustomValueConversion;
                     }
 
                 }

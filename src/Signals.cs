@@ -136,7 +136,7 @@ namespace torneTec.Visualization.Instruments.Adapter
 
         public Signal Item(int index)
         {
-            return (Signal)signalColl[index];
+            return signalColl[index];
         }
 
         /// <summary>

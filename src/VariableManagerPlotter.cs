@@ -50,7 +50,7 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             base.GetObjectData(info, context);
             // Marker entry for this subclass; the deserialization constructor does not read it.
-            info.AddValue("VariableManagerPlotter", (int)1, typeof(int));
+            info.AddValue("VariableManagerPlotter", 1, typeof(int));
         }
 
         #endregion

@@ -246,10 +246,10 @@ namespace torneTec.Visualization.Instruments.Adapter
                 IVariableManager variableManager = RCW.VariableManager;
                 if (variableManager != null)
                 {
-                    ISupportsMainVariableInternal lm = variableManager as ISupportsMainVariableInternal;
-                    if (lm != null)
+                    ISupportsMainVariableInternal mainVariableSupport = variableManager as ISupportsMainVariableInternal;
+                    if (mainVariableSupport != null)
                     {
-                        mainVariable = lm.MainVariable;
+                        mainVariable = mainVariableSupport.MainVariable;
                     }
                 }
                 return mainVariable;
@@ -262,10 +262,10 @@ namespace torneTec.Visualization.Instruments.Adapter
                 IVariableManager variableManager = RCW.VariableManager;
                 if (variableManager != null)
                 {
-                    ISupportsMainVariableInternal lm = variableManager as ISupportsMainVariableInternal;
-                    if (lm != null)
+                    ISupportsMainVariableInternal mainVariableSupport = variableManager as ISupportsMainVariableInternal;
+                    if (mainVariableSupport != null)
                     {
-                        lm.MainVariable = value;
+                        mainVariableSupport.MainVariable = value;
                     }
                 }
             }
@@ -278,10 +278,10 @@ namespace torneTec.Visualization.Instruments.Adapter
                 IVariableManager variableManager = RCW.VariableManager;
                 if (variableManager != null)
                 {
-                    ISupportsMainVariableInternal lm = variableManager as ISupportsMainVariableInternal;
-                    if (lm != null)
+                    ISupportsMainVariableInternal mainVariableSupport = variableManager as ISupportsMainVariableInternal;
+                    if (mainVariableSupport != null)
                     {
-                        return lm.CustomValueConversion;
+                        return mainVariableSupport.CustomValueConversion;
                     }
                 }
                 // Returns null when the manager does not support main-variable access.

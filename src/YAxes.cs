@@ -569,15 +569,15 @@ namespace torneTec.Visualization.Instruments.Adapter
             // Init only appends. Callers must clear axisColl first or wrappers are duplicated.
             for (int idx = 0; idx < RCW.Count; idx++)
             {
-                PlotterLib4.YAxis c1;
-                YAxis myCpx;     
+                PlotterLib4.YAxis rcwAxis;
+                YAxis axis;     
                 
-                c1 = RCW.Item(idx);
+                rcwAxis = RCW.Item(idx);
                 
-                myCpx = new YAxis(c1, this);
-                this.axisColl.Add(myCpx);
+                axis = new YAxis(rcwAxis, this);
+                this.axisColl.Add(axis);
                 //Init the YAxis object
-                myCpx.Init();
+                axis.Init();
             }
         }
 
@@ -633,13 +633,13 @@ namespace torneTec.Visualization.Instruments.Adapter
                 // Unlike Init, it is not initialised here.
                 if (WrapperExists(RCW.Item(idx)) == false)
                 {
-                    PlotterLib4.YAxis tmp;
-                    YAxis  wrap;
+                    PlotterLib4.YAxis rcwAxis;
+                    YAxis  newAxis;
                     
-                    tmp = RCW.Item(idx);
-                    wrap = new YAxis(tmp, this);
+                    rcwAxis = RCW.Item(idx);
+                    newAxis = new YAxis(rcwAxis, this);
 
-                    axisColl.Insert(idx, wrap);
+                    axisColl.Insert(idx, newAxis);
                     break;
                 }
             }
@@ -700,9 +700,9 @@ namespace torneTec.Visualization.Instruments.Adapter
         {
             bool ok = false;
 
-            foreach (YAxis tmp in this.axisColl)
+            foreach (YAxis axis in this.axisColl)
             {
-                if (tmp.RCW == toSearch)
+                if (axis.RCW == toSearch)
                 {
                     ok = true;
                     break;
@@ -732,21 +732,21 @@ namespace torneTec.Visualization.Instruments.Adapter
             // Owner property change events are suppressed while the native axis is created and
             // wrapped. The navigator is told only after the wrapper is in the list.
             this.m_Owner.LockPropertyChangeEvents = true;
-            PlotterLib4.YAxis o1;
-            YAxis help;
+            PlotterLib4.YAxis rcwAxis;
+            YAxis newAxis;
 
             try
             {
-                o1 = RCW.Add();
-                help = new YAxis(o1, this);
-                this.axisColl.Add(help);
+                rcwAxis = RCW.Add();
+                newAxis = new YAxis(rcwAxis, this);
+                this.axisColl.Add(newAxis);
             }
             finally
             {
                 this.m_Owner.LockPropertyChangeEvents = false;
             }
             this.m_Owner.NavigatorChildCollectionChanged();
-            return help;
+            return newAxis;
         }
 
         /// <summary>
@@ -802,17 +802,17 @@ namespace torneTec.Visualization.Instruments.Adapter
         [Browsable(false)]
         public bool IsInCollection(YAxis checkAxis)
         {
-            bool isInRCWCollection = false;
+            bool found = false;
             // The check is by reference identity, so only the exact wrapper instance counts.
             foreach (YAxis item in axisColl)
             {
                 if (item == checkAxis)
                 {
-                    isInRCWCollection = true;
+                    found = true;
                     break;
                 }
             }
-            return isInRCWCollection;
+            return found;
         }
 
         public virtual void Dispose()
@@ -940,20 +940,20 @@ namespace torneTec.Visualization.Instruments.Adapter
         /// <returns>YAxis</returns>
         IViYAxis IYAxesInternal.Item(int Index)
         {
-            IViYAxis tmp1 = null;
+            IViYAxis axis = null;
 
             // Automation callers get ArgumentOutOfRangeException for indexes outside 0 to Count -
             // 1, instead of the list's own exception.
             if ((Index >= 0) && (Index < Count))
             {
-                tmp1 = Item(Index);
+                axis = Item(Index);
             }
             else
             {
                 throw new ArgumentOutOfRangeException();
             }
 
-            return tmp1;
+            return axis;
         }
 
         /// <summary>
